@@ -1,0 +1,15 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace RenvoVio.X.Base.Resource.Style
+{
+    [XamlFilePath("Style/DefaultStyle.xaml")]
+    public partial class DefaultStyle : ResourceDictionary
+    {
+        public DefaultStyle()
+        {
+            // Fills this dictionary with the styles declared in DefaultStyle.xaml.
+            InitializeComponent();
+        }
+    }
+}

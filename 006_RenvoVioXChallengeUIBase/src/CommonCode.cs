@@ -1,0 +1,94 @@
+using System;
+using System.ComponentModel;
+
+namespace RenvoVio.X.Challenge.UI.Base
+{
+    /// <summary>
+    /// The numeric values are the codes exchanged with the API, so keep them as they are when
+    /// renaming.
+    /// </summary>
+    public enum ChallengeAdditionInfoCode
+    {
+        [Description("Rending")]
+        Rending = 1,
+        [Description("WebView")]
+        WebView = 2,
+        [Description("OutLink")]
+        OutLink = 3,
+    }
+
+    /// <summary>
+    /// 마케팅인사이트 타입 - API 응답의 /data/response/chanllgeInfo/additionInfo/
+    /// </summary>
+    public enum ChallengeMarketingInfoCode
+    {
+        [Description("Rending")]
+        Rending = 1,
+        [Description("WebView")]
+        WebView = 2,
+        [Description("OutLink")]
+        OutLink = 3,
+    }
+
+    public enum CameraOptions
+    {
+        Rear = 0,
+        Front = 1
+    }
+
+    /// <summary>
+    /// 유료 미션 타입별 code, SERVICE_TYPE_CODE
+    /// </summary>
+    public enum ChargedMissionCategoryCode
+    {
+        [Description("다이어트 식단")]
+        Meal = 1,
+        [Description("운동")]
+        Exercise = 2,
+        [Description("인바디")]
+        WelveTra = 3,
+        [Description("눈바디")]
+        EyeBody = 4,        
+    }
+
+    /// <summary>
+    /// 미션 인증 상태변경 Enum
+    /// </summary>
+    public enum MissionCertificateState
+    {
+        [Description("인증 요청 취소")]
+        Cancel = 1,
+        [Description("다른 미션으로 인증샷 이동")]
+        ChangeMission = 2,
+        [Description("코멘트 수정")]
+        ModifyComment = 3,
+        [Description("상세 보기")]
+        DetailView = 4,
+    }
+
+    //enum just 2 type
+    public enum HeaderButtonType
+    {
+        Back = 0,
+        Close = 1,
+    }
+
+    /// <summary>
+    /// ChallengeView 타입 enum
+    /// </summary>
+    public enum ChallengeViewCode
+    {
+        [Description("Rending")]
+        Rending = 1,
+        [Description("WebView")]
+        WebView = 2,
+        [Description("OutLink")]
+        OutLink = 3,
+        [Description("WebViewRecycle")]
+        WebViewRecycle = 4,
+        [Description("ParentWebView")]
+        ParentWebView = 5,
+        [Description("SharingText")]
+        SharingText = 6,
+    }
+}
