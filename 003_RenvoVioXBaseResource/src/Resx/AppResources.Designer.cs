@@ -27,7 +27,7 @@ namespace RenvoVio.X.Base.Resource.Resx {
             get {
                 if (object.ReferenceEquals(resourceMan, null) || object.ReferenceEquals(resourceCulture, null) || string.IsNullOrEmpty(resourceCulture.Name)==true)
                 {
-                    var localize = Xamarin.Forms.DependencyService.Get<RenvoVio.X.Base.Resource.Resx.ILocalize>();
+                    var localize = Xamarin.Forms.DependencyService.Get<RenvoVio.X.Base.Resource.ILocalize>();
                     //네이티브 국가코드 가져오기
                     var strLcoaleNative = localize.GetNativeToDotnetLanguage(Interface.Settings.GeneralSettingsLanguage);
                     if (resourceCulture == null)
@@ -67,7 +67,7 @@ namespace RenvoVio.X.Base.Resource.Resx {
             {
                 if (object.ReferenceEquals(resourceMan, null) || object.ReferenceEquals(resourceMan, null) == false && object.ReferenceEquals(value, resourceMan) == false)
                 {
-                    var localize = Xamarin.Forms.DependencyService.Get<RenvoVio.X.Base.Resource.Resx.ILocalize>();
+                    var localize = Xamarin.Forms.DependencyService.Get<RenvoVio.X.Base.Resource.ILocalize>();
                     //네이티브 국가코드 가져오기
                     var strLcoaleNative = localize.GetNativeToDotnetLanguage(Interface.Settings.GeneralSettingsLanguage);
 
@@ -118,7 +118,7 @@ namespace RenvoVio.X.Base.Resource.Resx {
         public static global::System.Globalization.CultureInfo Culture {
             get
             {
-                var localize = Xamarin.Forms.DependencyService.Get<RenvoVio.X.Base.Resource.Resx.ILocalize>();
+                var localize = Xamarin.Forms.DependencyService.Get<RenvoVio.X.Base.Resource.ILocalize>();
                 //네이티브 국가코드 가져오기
                 var strLcoaleNative = localize.GetNativeToDotnetLanguage(Interface.Settings.GeneralSettingsLanguage);
                 resourceCulture = CultureInfo.GetCultureInfo(strLcoaleNative);

@@ -3,7 +3,6 @@ using Xamarin.Forms.Xaml;
 
 namespace RenvoVio.X.Base.Resource.Style
 {
-    [XamlFilePath("Style/DefaultStyle.xaml")]
     public partial class DefaultStyle : ResourceDictionary
     {
         public DefaultStyle()

@@ -1,0 +1,14 @@
+using System;
+using System.IO;
+using System.Runtime.CompilerServices;
+
+namespace RenvoVio.X.Tests
+{
+    static class TestSetup
+    {
+        // The settings store of the whole test run is a fresh file, set before anything reads it.
+        [ModuleInitializer]
+        internal static void Init() =>
+            Environment.SetEnvironmentVariable("RENVOVIO_SETTINGS_FILE", Path.Combine(Path.GetTempPath(), "renvovio-tests-" + Guid.NewGuid().ToString("N"), "settings.json"));
+    }
+}
