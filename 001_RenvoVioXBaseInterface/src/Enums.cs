@@ -22,6 +22,16 @@ namespace RenvoVio.X.Base.Interface
         Overseas = 2,
         [Description("OnlineWelveTraChallenge")]
         OnlineWelveTraChallenge = 3,
+        [Description("Standard")]
+        Standard = 4,
+        [Description("Sleep")]
+        SLEEP = 5,
+        [Description("Compete")]
+        COMPETE = 6,
+        [Description("Family")]
+        FAMILY = 7,
+        [Description("Contest")]
+        CONTEST = 8,
     }
 
     /// <summary>
@@ -43,6 +53,15 @@ namespace RenvoVio.X.Base.Interface
 
         [Description("NutritionExerciseGuidePage")]
         NutritionExerciseGuidePage = 4,
+
+        [Description("Circle")]
+        CIRCLE = 5,
+
+        [Description("Share")]
+        Share = 6,
+
+        [Description("BodyStoryLanding")]
+        BODY_STORY_LANDING = 7,
 
     }
 }

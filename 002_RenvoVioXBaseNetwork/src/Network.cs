@@ -58,12 +58,17 @@ namespace RenvoVio.X.Base.Network
                 {
                     if (bIsURL)
                     {
+                        // Callers dispose the content once this call first yields (they don't await it),
+                        // so its bytes and headers are copied before anything is awaited.
+                        var sentContent = new ByteArrayContent(await httpContent.ReadAsByteArrayAsync());
+                        foreach (var header in httpContent.Headers)
+                            sentContent.Headers.TryAddWithoutValidation(header.Key, header.Value);
                         // A new HttpClient per call with its own timeout; it is never disposed.
                         var client = new HttpClient()
                         {
                             Timeout = TimeSpan.FromMilliseconds(dTimeoutFromMilliseconds),
                         };
-                        var response = await client.PostAsync(strURL, httpContent);
+                        var response = await client.PostAsync(strURL, sentContent);
                         // Throws on non-2xx, so the IsSuccessStatusCode branch is only reached on
                         // success and errors surface as HttpRequestException in the catch.
                         response.EnsureSuccessStatusCode();

@@ -6,7 +6,6 @@ using Xamarin.Forms.Xaml;
 namespace RenvoVio.X.Base.UI
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
-    [ContentProperty("lblState")]
     public partial class BaseBorderLabel : ContentView, IDisposable
     {
         private bool disposedValue;
@@ -43,12 +42,11 @@ namespace RenvoVio.X.Base.UI
         }
 
         /// <summary>
-        /// The change handler reads the new value as a hex string and parses it with Color.FromHex,
-        /// so the value reaching it is expected to be text such as "#FF0000".
+        /// A Color; a bound hex string such as "#FF0000" is converted to Color on the way in.
         /// </summary>
-        public static readonly BindableProperty TextColorProperty = BindableProperty.Create("TextColor", typeof(string), typeof(BaseBorderLabel), propertyChanged: (bindable, oldValue, newValue) =>
+        public static readonly BindableProperty TextColorProperty = BindableProperty.Create("TextColor", typeof(Color), typeof(BaseBorderLabel), propertyChanged: (bindable, oldValue, newValue) =>
         {
-            (bindable as BaseBorderLabel).label.TextColor = Color.FromHex(newValue as string);
+            (bindable as BaseBorderLabel).label.TextColor = (Color)newValue;
         });
         public Color TextColor
         {
@@ -61,14 +59,14 @@ namespace RenvoVio.X.Base.UI
         });
         public string TextColorHex
         {
-            get => (string)GetValue(TextColorProperty);
-            set => SetValue(TextColorProperty, value);
+            get => (string)GetValue(TextColorHexProperty);
+            set => SetValue(TextColorHexProperty, value);
         }
         /// <summary>
-        /// Failed hex parsing is swallowed here, so a bad value leaves the previous border colour
-        /// in place instead of throwing during binding.
+        /// A Color, as TextColor. A failure in the handler is swallowed, so it leaves the previous
+        /// border colour in place instead of throwing during binding.
         /// </summary>
-        public static readonly BindableProperty BorderColorProperty = BindableProperty.Create("BorderColor", typeof(string), typeof(BaseBorderLabel), propertyChanged: (bindable, oldValue, newValue) =>
+        public static readonly BindableProperty BorderColorProperty = BindableProperty.Create("BorderColor", typeof(Color), typeof(BaseBorderLabel), propertyChanged: (bindable, oldValue, newValue) =>
         {
             try
             {
@@ -76,7 +74,7 @@ namespace RenvoVio.X.Base.UI
                 // colour.
                 if (newValue != null)
                 {
-                    (bindable as BaseBorderLabel).border.BorderColor = Color.FromHex(newValue as string);
+                    (bindable as BaseBorderLabel).border.BorderColor = (Color)newValue;
                 }
 
             }
@@ -115,14 +113,14 @@ namespace RenvoVio.X.Base.UI
         /// The fill is applied to both the frame and the label so the label's own background does
         /// not show as a separate patch inside the badge.
         /// </summary>
-        public static readonly BindableProperty BorderFillColorProperty = BindableProperty.Create("BorderFillColor", typeof(string), typeof(BaseBorderLabel), propertyChanged: (bindable, oldValue, newValue) =>
+        public static readonly BindableProperty BorderFillColorProperty = BindableProperty.Create("BorderFillColor", typeof(Color), typeof(BaseBorderLabel), propertyChanged: (bindable, oldValue, newValue) =>
         {
             try
             {
                 if (newValue != null)
                 {
-                    (bindable as BaseBorderLabel).border.BackgroundColor = Color.FromHex(newValue as string);
-                    (bindable as BaseBorderLabel).label.BackgroundColor = Color.FromHex(newValue as string);
+                    (bindable as BaseBorderLabel).border.BackgroundColor = (Color)newValue;
+                    (bindable as BaseBorderLabel).label.BackgroundColor = (Color)newValue;
                 }
             }
             catch (System.Exception)

@@ -40,7 +40,7 @@ namespace RenvoVio.X.Base.UI
 
         public enum MapType
         {
-            BEFORE_NOW, BEFORE_NOW_GOAL
+            BEFORE_NOW, BEFORE_NOW_GOAL, CHALLENGE, MAIN, OTHPERSON, Share_Mine, Share_Other
         }
 
         private WelveTraMapData m_welveTraMapData;
@@ -565,7 +565,7 @@ namespace RenvoVio.X.Base.UI
                         // '1' is measured as '0', so the narrow digit gets the same advance as the
                         // other digits.
                         string tempIdx = w.Replace('1', '0');
-                        paint.MeasureText(tempIdx, out w2);
+                        paint.MeasureText(tempIdx, ref w2);
                         if (bSpace)
                         {
                             fTRTemp += w2.MidX / 2;
@@ -579,8 +579,8 @@ namespace RenvoVio.X.Base.UI
                     // title starts at centre minus that amount.
                     fTL = m_nSize / 2f - fTRTemp;
                     paint.Typeface = SKFontManager.Default.MatchCharacter(str[0]);
-                    SKRect titleBounds;
-                    paint.MeasureText(str, out titleBounds);
+                    SKRect titleBounds = new SKRect();
+                    paint.MeasureText(str, ref titleBounds);
                     SKRect textBackRect = titleBounds;
                     // The highlight box spans the full summed width plus 2 pixels, shifted 1 pixel
                     // left of the text start.
@@ -609,7 +609,7 @@ namespace RenvoVio.X.Base.UI
                         paint.Typeface = SKFontManager.Default.MatchCharacter(w[0]);
                         SKRect w2 = new SKRect();
                         string tempIdx = w.Replace('1', '0');
-                        paint.MeasureText(tempIdx, out w2);
+                        paint.MeasureText(tempIdx, ref w2);
                         canvas.DrawText(str[nIndex].ToString(), fTL + w2.Left, fY, paint);
 
                         if (bSpace)
@@ -736,7 +736,7 @@ namespace RenvoVio.X.Base.UI
                 paintText.Typeface = SKFontManager.Default.MatchCharacter(SMMText[0]);
                 paintText.MeasureText(SMMText);
                 textBounds = new SKRect();
-                paintText.MeasureText(SMMText, out textBounds);
+                paintText.MeasureText(SMMText, ref textBounds);
                 x = fLeft + (10 * fCell) - ((fCell * 4.0f) / 2) - textBounds.MidX;
                 y = fTop + 1.8f * fCell - (fCell / 2) - textBounds.MidY;
 
@@ -758,14 +758,14 @@ namespace RenvoVio.X.Base.UI
                 paintText.Color = SKColor.Parse("#a6a6a6");
                 paintText.Typeface = SKFontManager.Default.MatchCharacter(UnderText[0]);
                 textBounds = new SKRect();
-                paintText.MeasureText(UnderText, out textBounds);
+                paintText.MeasureText(UnderText, ref textBounds);
                 x = fLeft + (5 * fCell) - (fCell * 2.5f / 2) - textBounds.MidX;
                 y = fTop + 2.5f * fCell - (fCell / 2) - textBounds.MidY;
                 canvas.DrawText(UnderText, x, y, paintText);
 
                 paintText.Typeface = SKFontManager.Default.MatchCharacter(NormalText[0]);
                 textBounds = new SKRect();
-                paintText.MeasureText(NormalText, out textBounds);
+                paintText.MeasureText(NormalText, ref textBounds);
                 x = fLeft + (7 * fCell) - (fCell * 2 / 2) - textBounds.MidX;
                 y = fTop + 2.5f * fCell - (fCell / 2) - textBounds.MidY;
                 canvas.DrawText(NormalText, x, y, paintText);
@@ -773,7 +773,7 @@ namespace RenvoVio.X.Base.UI
                 paintText.Typeface = SKFontManager.Default.MatchCharacter(OverText[0]);
                 textBounds = new SKRect();
                 // The Over label is placed using the width measured from UnderText.
-                paintText.MeasureText(UnderText, out textBounds);
+                paintText.MeasureText(UnderText, ref textBounds);
                 x = fLeft + (12 * fCell) - (fCell * 3 / 2) - textBounds.MidX;
                 y = fTop + 2.5f * fCell - (fCell / 2) - textBounds.MidY;
                 canvas.DrawText(OverText, x, y, paintText);
@@ -795,7 +795,7 @@ namespace RenvoVio.X.Base.UI
                 paintText.Typeface = SKFontManager.Default.MatchCharacter(BFMText[0]);
                 paintText.MeasureText(BFMText);
                 textBounds = new SKRect();
-                paintText.MeasureText(BFMText, out textBounds);
+                paintText.MeasureText(BFMText, ref textBounds);
                 // In share mode the rotation centre is offset from the chart by fLeft and fTop.
                 // fLeft - fTop cancels that difference in the rotated coordinates; outside share
                 // mode both are 0.
@@ -815,7 +815,7 @@ namespace RenvoVio.X.Base.UI
                 paintText.Color = SKColor.Parse("#a6a6a6");
                 paintText.Typeface = SKFontManager.Default.MatchCharacter(UnderText[0]);
                 textBounds = new SKRect();
-                paintText.MeasureText(UnderText, out textBounds);
+                paintText.MeasureText(UnderText, ref textBounds);
                 // After the -90 rotation, x runs along the BFM axis in reverse, so Under sits at
                 // the high x value (12.5 cells) and Over at the low one.
                 x = fLeft + (12.5f * fCell) - (fCell * 2.5f / 2) - textBounds.MidX + fGapTemp;
@@ -824,13 +824,13 @@ namespace RenvoVio.X.Base.UI
 
                 paintText.Typeface = SKFontManager.Default.MatchCharacter(NormalText[0]);
                 textBounds = new SKRect();
-                paintText.MeasureText(NormalText, out textBounds);
+                paintText.MeasureText(NormalText, ref textBounds);
                 x = fLeft + (10 * fCell) - (fCell * 2 / 2) - textBounds.MidX + fGapTemp;
                 y = fTop + 2.5f * fCell - (fCell / 2) - textBounds.MidY + fGapTemp;
                 canvas.DrawText(NormalText, x, y, paintText);
                 paintText.Typeface = SKFontManager.Default.MatchCharacter(OverText[0]);
                 textBounds = new SKRect();
-                paintText.MeasureText(UnderText, out textBounds);
+                paintText.MeasureText(UnderText, ref textBounds);
                 x = fLeft + (6 * fCell) - (fCell * 3 / 2) - textBounds.MidX + fGapTemp;
                 y = fTop + 2.5f * fCell - (fCell / 2) - textBounds.MidY + fGapTemp;
                 canvas.DrawText(OverText, x, y, paintText);
@@ -864,7 +864,7 @@ namespace RenvoVio.X.Base.UI
                         paintText.Typeface = SKFontManager.Default.MatchCharacter(ChallengeBeforeText[0]);
                     }
                     textBounds = new SKRect();
-                    paintText.MeasureText(ChallengeBeforeText, out textBounds);
+                    paintText.MeasureText(ChallengeBeforeText, ref textBounds);
                     x = fLeft + 3 * fCell;
                     y = fTop + 14.5f * fCell - textBounds.MidY;
                     fSize = textBounds.Width;
@@ -891,7 +891,7 @@ namespace RenvoVio.X.Base.UI
                         paintText.Typeface = SKFontManager.Default.MatchCharacter(NowPositionText[0]);
                     }
                     textBounds = new SKRect();
-                    paintText.MeasureText(NowPositionText, out textBounds);
+                    paintText.MeasureText(NowPositionText, ref textBounds);
                     x = fLeft + 14 * fCell - textBounds.Width;
                     y = fTop + 14.5f * fCell - textBounds.MidY;
                     canvas.DrawText(NowPositionText, x, y, paintText);
@@ -903,7 +903,7 @@ namespace RenvoVio.X.Base.UI
                         paintText.Typeface = SKFontManager.Default.MatchCharacter(ChallengeBeforeText[0]);
                     }
                     textBounds = new SKRect();
-                    paintText.MeasureText(ChallengeBeforeText, out textBounds);
+                    paintText.MeasureText(ChallengeBeforeText, ref textBounds);
                     x = x - textBounds.Width - fCell;
                     canvas.DrawText(ChallengeBeforeText, x, y, paintText);
                     paintCircle.Color = SKColor.Parse("#969696");
@@ -920,7 +920,7 @@ namespace RenvoVio.X.Base.UI
                         paintText.Typeface = SKFontManager.Default.MatchCharacter(ChallengeBeforeText[0]);
                     }
                     textBounds = new SKRect();
-                    paintText.MeasureText(ChallengeBeforeText, out textBounds);
+                    paintText.MeasureText(ChallengeBeforeText, ref textBounds);
                     x = fLeft + 3 * fCell;
                     y = fTop + 14.5f * fCell - textBounds.MidY;
                     fSize = textBounds.Width;
@@ -934,7 +934,7 @@ namespace RenvoVio.X.Base.UI
                     }
                     x = (x + fCell + fSize);
                     textBounds = new SKRect();
-                    paintText.MeasureText(ChallengeText, out textBounds);
+                    paintText.MeasureText(ChallengeText, ref textBounds);
                     fSize = textBounds.Width;
                     paintCircle.Color = SKColor.Parse("#000000");
                     canvas.DrawCircle(x - (fPositionCircleSize * 2), fTop + 14.5f * fCell, fPositionCircleSize, paintCircle);
@@ -1003,7 +1003,7 @@ namespace RenvoVio.X.Base.UI
                 }
                 paintText.MeasureText(SMMText);
                 textBounds = new SKRect();
-                paintText.MeasureText(SMMText, out textBounds);
+                paintText.MeasureText(SMMText, ref textBounds);
                 x = fLeft + (10 * fCell) - (fCell * 4.0f / 2) - textBounds.MidX;
                 y = fTop + 1.8f * fCell - (fCell / 2) - textBounds.MidY;
                 SKRect rect = textBounds;
@@ -1058,7 +1058,7 @@ namespace RenvoVio.X.Base.UI
                         paintText.Typeface = SKFontManager.Default.MatchCharacter(UnderText[0]);
                     }
                     textBounds = new SKRect();
-                    paintText.MeasureText(UnderText, out textBounds);
+                    paintText.MeasureText(UnderText, ref textBounds);
                     x = fLeft + (2.5f * fCell) + fState / 2 - textBounds.MidX;
                     y = fTop + 2.5f * fCell - (fCell / 2) - textBounds.MidY;
                     canvas.DrawText(UnderText, x, y, paintText);
@@ -1087,7 +1087,7 @@ namespace RenvoVio.X.Base.UI
                         paintText.Typeface = SKFontManager.Default.MatchCharacter(NormalText[0]);
                     }
                     textBounds = new SKRect();
-                    paintText.MeasureText(NormalText, out textBounds);
+                    paintText.MeasureText(NormalText, ref textBounds);
                     x = fLeft + (2.5f * fCell) + fState + (fTextGapRate * fExpandScale) / 2 - textBounds.MidX;
                     y = fTop + 2.5f * fCell - (fCell / 2) - textBounds.MidY;
                     canvas.DrawText(NormalText, x, y, paintText);
@@ -1113,7 +1113,7 @@ namespace RenvoVio.X.Base.UI
                         paintText.Typeface = SKFontManager.Default.MatchCharacter(OverText[0]);
                     }
                     textBounds = new SKRect();
-                    paintText.MeasureText(OverText, out textBounds);
+                    paintText.MeasureText(OverText, ref textBounds);
                     x = fLeft + (2.5f * fCell) + fState + (fTextGapRate * fExpandScale) / 2 - textBounds.MidX;
                     y = fTop + 2.5f * fCell - (fCell / 2) - textBounds.MidY;
                     canvas.DrawText(OverText, x, y, paintText);
@@ -1137,7 +1137,7 @@ namespace RenvoVio.X.Base.UI
                 }
                 paintText.MeasureText(BFMText);
                 textBounds = new SKRect();
-                paintText.MeasureText(BFMText, out textBounds);
+                paintText.MeasureText(BFMText, ref textBounds);
                 // Same rotation offset correction as in the full-grid labels.
                 float fGapTemp = fLeft - fTop;
                 x = fLeft + (8 * fCell) - (fCell * 3.0f / 2) - textBounds.MidX + fGapTemp;
@@ -1187,7 +1187,7 @@ namespace RenvoVio.X.Base.UI
                         paintText.Typeface = SKFontManager.Default.MatchCharacter(UnderText[0]);
                     }
                     textBounds = new SKRect();
-                    paintText.MeasureText(UnderText, out textBounds);
+                    paintText.MeasureText(UnderText, ref textBounds);
                     x = fLeft + (12.5f * fCell) - fState / 2 - textBounds.MidX + fGapTemp;
                     y = fTop + 2.5f * fCell - (fCell / 2) - textBounds.MidY + fGapTemp;
                     canvas.DrawText(UnderText, x, y, paintText);
@@ -1214,7 +1214,7 @@ namespace RenvoVio.X.Base.UI
                         paintText.Typeface = SKFontManager.Default.MatchCharacter(NormalText[0]);
                     }
                     textBounds = new SKRect();
-                    paintText.MeasureText(NormalText, out textBounds);
+                    paintText.MeasureText(NormalText, ref textBounds);
                     x = fLeft + (12.5f * fCell) - fState - (fTextGapRate * fExpandScale) / 2 - textBounds.MidX + fGapTemp;
                     y = fTop + 2.5f * fCell - (fCell / 2) - textBounds.MidY + fGapTemp;
                     canvas.DrawText(NormalText, x, y, paintText);
@@ -1238,7 +1238,7 @@ namespace RenvoVio.X.Base.UI
                         paintText.Typeface = SKFontManager.Default.MatchCharacter(OverText[0]);
                     }
                     textBounds = new SKRect();
-                    paintText.MeasureText(OverText, out textBounds);
+                    paintText.MeasureText(OverText, ref textBounds);
                     x = fLeft + (12.5f * fCell) - fState - (fTextGapRate * fExpandScale) / 2 - textBounds.MidX + fGapTemp;
                     y = fTop + 2.5f * fCell - (fCell / 2) - textBounds.MidY + fGapTemp;
                     canvas.DrawText(OverText, x, y, paintText);

@@ -34,6 +34,7 @@ namespace RenvoVio.X.Base.UI
 		/// </summary>
 		public GridClickableView(Type itemTemplate, int maxColumns, float tileHeight)
 		{
+			InitializeComponent();
 			this.TileHeight = tileHeight;
 			this._maxColumns = maxColumns;
 			this.ItemTemplate = itemTemplate;

@@ -128,6 +128,31 @@ namespace RenvoVio.X.Base.UI
 		}
 
 
+		/// <summary>
+		/// False hides the check box images and leaves the text; IsChecked keeps its value.
+		/// </summary>
+		public static readonly BindableProperty ShowCheckBoxProperty =
+			BindableProperty.Create("ShowCheckBox", typeof(bool), typeof(ListCheckBox), true,
+				propertyChanged: (bindable, oldvalue, newvalue) =>
+				{
+					((View)((ListCheckBox)bindable).imgCheckBox.Parent).IsVisible = (bool)newvalue;
+				});
+
+		public bool ShowCheckBox
+		{
+			get { return (bool)GetValue(ShowCheckBoxProperty); }
+			set { SetValue(ShowCheckBoxProperty, value); }
+		}
+
+		/// <summary>
+		/// The width of the text label.
+		/// </summary>
+		public double LabelWidth
+		{
+			get { return textLabel.WidthRequest; }
+			set { textLabel.WidthRequest = value; }
+		}
+
 		private void OnCheckBoxTapped(object sender, EventArgs args)
 		{
 			// A tap flips IsSelected first, then copies it to IsChecked; CheckedChanged fires only

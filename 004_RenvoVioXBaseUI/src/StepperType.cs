@@ -7,6 +7,8 @@ namespace RenvoVio.X.Base.UI
         /// </summary>
         None,
         Minus,
-        Plus
+        Plus,
+        BFM,
+        SMM
     }
 }

@@ -151,7 +151,7 @@ namespace RenvoVio.X.Challenge.UI.Badge
 
         public async Task GetBadgeList(HttpContent httpContent)
         {
-            ResponseCode responseCode = await APIService.request(APIUrl.CHALLENGE_BADGE_NEW, httpContent);
+            ResponseCode responseCode = await new RenvoVio.X.Base.Network.Network().HttpRequestAPI("GetNewBadge", httpContent, "challenge_v3", 10000d);
             if (responseCode.IsSuccess)
             {
                 // Serializing and then deserializing converts the untyped response Data into a

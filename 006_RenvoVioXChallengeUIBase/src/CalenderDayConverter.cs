@@ -4,6 +4,71 @@ using Xamarin.Forms;
 
 namespace RenvoVio.X.Challenge.UI.Base
 {
+    /// <summary>
+    /// Day states stored in the int DayColorType of a calendar day: 1 for any other day, 2 for the
+    /// selected day, 3 for today; padding days keep 0.
+    /// </summary>
+    public static class CalendarDayColorType
+    {
+        public const int None = 0;
+        public const int IsActive = 1;
+        public const int IsSelect = 2;
+        public const int IsToday = 3;
+    }
+
+    /// <summary>
+    /// Border of a calendar day by its DayColorType: the selected day black, today red, every
+    /// other day none (transparent).
+    /// </summary>
+    public class CalenderDayBorderColorConverter : Xamarin.Forms.IValueConverter
+    {
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            int dayColorType = (int)value;
+            if (dayColorType == CalendarDayColorType.IsSelect) { return "#000000"; }
+            if (dayColorType == CalendarDayColorType.IsToday) { return "#f95c5c"; }
+            return "#00000000";
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            return null;
+        }
+    }
+
+    /// <summary>
+    /// Background of a day's mission-count pill: green once the day has a certification result,
+    /// light grey before.
+    /// </summary>
+    public class CalenderDayMissionCountViewColorConverter : Xamarin.Forms.IValueConverter
+    {
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            return (bool)value ? "#2abe93" : "#EEEEEE";
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            return null;
+        }
+    }
+
+    /// <summary>
+    /// Text of a day's mission count: white on the green pill, grey on the light one.
+    /// </summary>
+    public class CalenderDayMissionCountTextColorConverter : Xamarin.Forms.IValueConverter
+    {
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            return (bool)value ? "#FFFFFF" : "#BDBDBD";
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            return null;
+        }
+    }
+
 
     /// <summary>
     /// Maps an int day state to a text colour string. The value must be a boxed int, or the cast

@@ -95,7 +95,7 @@ namespace RenvoVio.X.Challenge.UI.Base
             {
             // Android gets a 1024x960 canvas and other platforms get a 1024x1024 square. On
             // Android these values are replaced by the photo's own size when the photo is drawn.
-            int nWidht = ClsInterfaceSettings.getInstance().DisplayWidth;
+            int nWidht = (int)ClsInterfaceSettings.getInstance().DisplayWidth;
 
             m_nSize = IMAGE_WIDTH;
 

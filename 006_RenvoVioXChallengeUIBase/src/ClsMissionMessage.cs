@@ -37,7 +37,7 @@ namespace RenvoVio.X.Challenge.UI.Base
                 // earlier values.
                 if (challengeProfile != null)
                 {
-                    ProfileImage = challengeProfile.ProfileImage;
+                    ProfileImage = challengeProfile.ProfileImage as ImageSource;
                     NickName = challengeProfile.NickName;
                     Gender = challengeProfile.Gender;
                     RankingCode1 = challengeProfile.RankingCode1;
@@ -161,7 +161,7 @@ namespace RenvoVio.X.Challenge.UI.Base
             // A null profile leaves the image, name, gender and ranking fields null.
             if (challengeProfile != null)
             {
-                ProfileImage = challengeProfile.ProfileImage;
+                ProfileImage = challengeProfile.ProfileImage as ImageSource;
                 NickName = challengeProfile.NickName;
                 Gender = challengeProfile.Gender;
                 RankingCode1 = challengeProfile.RankingCode1;

@@ -49,7 +49,7 @@ namespace RenvoVio.X.Challenge.UI.Base
         {
             // The typeface may come back null. Then the font size stays at 0 and no text is drawn,
             // but the background is still copied.
-            m_SKTypeface = DependencyService.Get<IShareFonts>().GetSKTypeface("BMEULJIRO.otf");
+            m_SKTypeface = DependencyService.Get<IShareFonts>().GetSKTypeface("BMEULJIRO.otf") as SKTypeface;
         }
 
         /// <summary>

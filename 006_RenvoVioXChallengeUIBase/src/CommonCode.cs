@@ -15,6 +15,14 @@ namespace RenvoVio.X.Challenge.UI.Base
         WebView = 2,
         [Description("OutLink")]
         OutLink = 3,
+        [Description("WebView_ExternalBrowser")]
+        WebView_ExternalBrowser = 4,
+        [Description("WebView_In_App_Browsing")]
+        WebView_In_App_Browsing = 5,
+        [Description("CommonPage")]
+        CommonPage = 6,
+        [Description("Chall_TakePhoto")]
+        Chall_TakePhoto = 7,
     }
 
     /// <summary>
@@ -28,6 +36,14 @@ namespace RenvoVio.X.Challenge.UI.Base
         WebView = 2,
         [Description("OutLink")]
         OutLink = 3,
+        [Description("WebView_ExternalBrowser")]
+        WebView_ExternalBrowser = 4,
+        [Description("WebView_In_App_Browsing")]
+        WebView_In_App_Browsing = 5,
+        [Description("CommonPage")]
+        CommonPage = 6,
+        [Description("Chall_TakePhoto")]
+        Chall_TakePhoto = 7,
     }
 
     public enum CameraOptions
@@ -48,7 +64,25 @@ namespace RenvoVio.X.Challenge.UI.Base
         [Description("인바디")]
         WelveTra = 3,
         [Description("눈바디")]
-        EyeBody = 4,        
+        EyeBody = 4,
+        /// <summary>
+        /// None and Ongoing are also compared with a card's certification state code: at or below
+        /// None nothing is pending, Ongoing (1) is the state that reads as registered/pending.
+        /// </summary>
+        None = 0,
+        Ongoing = 1,
+        PHOTOMISSION = 5,
+        FILMMISSION = 6,
+        WelveTraMeasurement = 7,
+        WelveTraMeasurementCertificate = 8,
+        Body = 9,
+        Proof = 10,
+        Care = 11,
+        Photo = 12,
+        Selfie = 13,
+        Daily = 14,
+        Habit = 15,
+        body_check = 16,
     }
 
     /// <summary>
@@ -90,5 +124,24 @@ namespace RenvoVio.X.Challenge.UI.Base
         ParentWebView = 5,
         [Description("SharingText")]
         SharingText = 6,
+        DEFAULT = 0,
+        MOBILE_WEB = 7,
+        RECHECK = 8,
+        Image = 9,
+        Video = 10,
+        Scheme = 11,
+        OpenWebView = 12,
+        OpenOutLink = 13,
+        OpenNewChallengeTabWebView = 14,
+    }
+
+    /// <summary>
+    /// Certification state codes held in the int CertificateMissionCode of a mission: 3 is a
+    /// completed WelveTra diary, 33 the same completed with less than one point (half success).
+    /// </summary>
+    public static class CertificateMissionCode
+    {
+        public const int WelveTraDiary = 3;
+        public const int WelveTraDiaryLT1Point = 33;
     }
 }

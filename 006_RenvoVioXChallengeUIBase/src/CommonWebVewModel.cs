@@ -19,6 +19,8 @@ namespace RenvoVio.X.Challenge.UI.Base
 
         public string WebViewData { get; set; }
 
+        public CallbackType WebViewCallbackType { get; set; }
+
         public string PageURL
         {
             get => m_PageURL;
@@ -32,5 +34,19 @@ namespace RenvoVio.X.Challenge.UI.Base
 
             }
         }
+    }
+
+    /// <summary>
+    /// What a page does with a web page's callback.
+    /// </summary>
+    public enum CallbackType
+    {
+        NORMAL = 0,
+        SHARE,
+        LANDING,
+        CAMERA1,
+        CAMERA2,
+        BADGE,
+        SHARING,
     }
 }

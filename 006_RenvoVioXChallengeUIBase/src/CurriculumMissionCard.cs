@@ -286,6 +286,9 @@ namespace RenvoVio.X.Challenge.UI.Base
 
         public string CheckListString { get; set; }
         public int ChallengeMissionCheckIDX { get; set; }
+        public int ChallengeMissionIDX { get; set; }
+        public int CertificateMissionCheckIDX { get; set; }
+        public int CertificateMissionResultIDX { get; set; }
 
         public bool IsDetailView { get; set; } = false;
 

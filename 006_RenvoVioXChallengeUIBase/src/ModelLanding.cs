@@ -3,7 +3,6 @@ using SkiaSharp;
 using SkiaSharp.Views.Forms;
 using Syncfusion.SfChart.XForms;
 using Syncfusion.SfGauge.XForms;
-using Syncfusion.SfListView.XForms;
 using Xamarin.Forms;
 
 namespace RenvoVio.X.Challenge.UI.Base

@@ -9,6 +9,9 @@ namespace RenvoVio.X.Challenge.UI.Base
         CategoryA,
         CategoryB,
         CategoryC,
-        CategoryD
+        CategoryD,
+        Job,
+        JobName,
+        Normal
     }
 }

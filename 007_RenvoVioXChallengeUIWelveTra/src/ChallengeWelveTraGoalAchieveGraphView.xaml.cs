@@ -92,12 +92,12 @@ namespace RenvoVio.X.Challenge.UI.WelveTra
 
                 // Only the centre graph gets the grade and the rate label. The side graphs get
                 // empty strings for these and show only their titles.
-                m_achieveGraph = new Base.ClsAchieveGraphNew(PartWidth, height, smm_value, "", "",
+                m_achieveGraph = new Base.ClsAchieveGraphNewSNS(PartWidth, height, smm_value, "", "",
                     "", RenvoVio.X.Base.Resource.Resx.AppResources.challenge_main_challengeachievement_3, !bAchieveSmm, smmColor, bAchieveSmm, false);
-                m_achieveGraph2 = new Base.ClsAchieveGraphNew(TotalWidth, height, total_value, totalGrade, "",
+                m_achieveGraph2 = new Base.ClsAchieveGraphNewSNS(TotalWidth, height, total_value, totalGrade, "",
                     strTotalAttainRate, RenvoVio.X.Base.Resource.Resx.AppResources.challenge_main_challengeachievement_1, false
                     , totalColor, bAchieveTotal, !bAchieveTotal);
-                m_achieveGraph3 = new Base.ClsAchieveGraphNew(PartWidth, height, bfm_value, "", "",
+                m_achieveGraph3 = new Base.ClsAchieveGraphNewSNS(PartWidth, height, bfm_value, "", "",
                     "", RenvoVio.X.Base.Resource.Resx.AppResources.challenge_main_challengeachievement_2, !bAchieveBfm, bfmColor, bAchieveBfm, false);
 
                 this.gridAchieveGraph.Children.Add(m_achieveGraph);
@@ -118,8 +118,8 @@ namespace RenvoVio.X.Challenge.UI.WelveTra
             }
         }
         /// <summary>
-        /// This is the sharing layout. It does the same width and rate handling but builds
-        /// ClsAchieveGraphNewSNS graphs, and bSNS itself is never read, so which constructor is
+        /// This is the sharing layout. It does the same width and rate handling but keeps its
+        /// graphs in the m_SNS fields, and bSNS itself is never read, so which constructor is
         /// called decides the layout.
         /// </summary>
         public ChallengeWelveTraGoalAchieveGraphView(
@@ -208,9 +208,9 @@ namespace RenvoVio.X.Challenge.UI.WelveTra
             }
         }
 
-        private Base.ClsAchieveGraphNew m_achieveGraph;
-        private Base.ClsAchieveGraphNew m_achieveGraph2;
-        private Base.ClsAchieveGraphNew m_achieveGraph3;
+        private Base.ClsAchieveGraphNewSNS m_achieveGraph;
+        private Base.ClsAchieveGraphNewSNS m_achieveGraph2;
+        private Base.ClsAchieveGraphNewSNS m_achieveGraph3;
 
         private Base.ClsAchieveGraphNewSNS m_SNSachieveGraph;
         private Base.ClsAchieveGraphNewSNS m_SNSachieveGraph2;

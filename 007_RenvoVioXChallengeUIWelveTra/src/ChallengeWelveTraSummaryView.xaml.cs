@@ -71,7 +71,7 @@ namespace RenvoVio.X.Challenge.UI.WelveTra
         {
             try
             {
-                ClsInterfaceSettings cis = ClsInterfaceSettings.getInstance();
+                ClsVariableSettings cis = ClsInterfaceSettings.getInstance();
                 m_ChallengeWelveTraSummaryViewModel = new ChallengeWelveTraSummaryViewModel(
                     m_Page,
                     new FormUrlEncodedContent(new[]

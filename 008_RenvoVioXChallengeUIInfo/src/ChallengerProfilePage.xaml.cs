@@ -2,21 +2,17 @@ using System;
 using System.Collections.Generic;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using RenvoVio.X.Badge.UI;
 using RenvoVio.X.Base.Interface;
 using Xamarin.Forms.PlatformConfiguration;
 using RenvoVio.X.Challenge.UI.Badge;
-using RenvoVio.X.Dependency;
 using RenvoVio.X.Challenge.UI.Base;
 using System.Threading.Tasks;
 using System.Net.Http;
-using RenvoVio.X.Base.Extension;
 using RenvoVio.X.Base.UI;
 using System.ComponentModel;
 using Newtonsoft.Json;
 using RenvoVio.X.Base.Network;
 using RenvoVio.X.Base.Network.Models;
-using RenvoVio.X.Base.UI.Controls.MessageBoxView;
 using RenvoVio.X.Base.Resource;
 using RenvoVio.X.Base.Resource.Resx;
 using RenvoVio.X.Base.Resource.Style;
@@ -245,7 +241,7 @@ namespace RenvoVio.X.Challenge.UI.Info
                 // main thread.
                 Device.BeginInvokeOnMainThread(() => {
                     GridProfileUserInfo.BindingContext = this.challengerProfilePageViewModel.xamlGridProfileUserInfo;
-                    imgProfileImage.Source = this.challengerProfilePageViewModel.xamlGridProfileUserInfo.ProfileImage;
+                    imgProfileImage.Source = (ImageSource)this.challengerProfilePageViewModel.xamlGridProfileUserInfo.ProfileImage;
                     lblNickName.Text = this.challengerProfilePageViewModel.xamlGridProfileUserInfo.NickName;
 
                     if (!string.IsNullOrEmpty(this.challengerProfilePageViewModel.xamlGridProfileUserInfo.RankingCode1))

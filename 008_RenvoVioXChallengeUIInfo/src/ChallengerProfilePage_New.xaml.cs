@@ -268,7 +268,7 @@ namespace RenvoVio.X.Challenge.UI.Info
                 Device.BeginInvokeOnMainThread(() =>
                 {
                     GridProfileUserInfo.BindingContext = challengerProfilePageViewModel.xamlGridProfileUserInfo;
-                    imgProfileImage.Source = challengerProfilePageViewModel.xamlGridProfileUserInfo.ProfileImage;
+                    imgProfileImage.Source = (ImageSource)challengerProfilePageViewModel.xamlGridProfileUserInfo.ProfileImage;
                     lblNickName.Text = challengerProfilePageViewModel.xamlGridProfileUserInfo.NickName;
 
                     if (string.IsNullOrEmpty(challengerProfilePageViewModel.MyResolution))

@@ -73,24 +73,24 @@ namespace RenvoVio.X.Challenge.UI.Main
             bool IsGoCertificateRulePage = false;
             if (m_MissionDetailLandingData != null)
             {
-                if (m_MissionDetailLandingData.MissionCategoryCode == ChargedMissionCategoryCode.MEAL && !ClsInterfaceSettings.getInstance().IsNotViewMissionCertificateRule_Meal)
+                if (m_MissionDetailLandingData.MissionCategoryCode == ChargedMissionCategoryCode.Meal && !ClsInterfaceSettings.getInstance().IsNotViewMissionCertificateRule_Meal)
                 {
                     IsGoCertificateRulePage = true;
                     // Type 0 marks the rule page as opened on entry. m_IsGoCertificateRulePage
                     // stays false, so closing it opens the camera on iOS.
                     GoMissionCertificateRulePage(0);
                 }
-                else if (m_MissionDetailLandingData.MissionCategoryCode == ChargedMissionCategoryCode.EXERCISE && !ClsInterfaceSettings.getInstance().IsNotViewMissionCertificateRule_Exercise)
+                else if (m_MissionDetailLandingData.MissionCategoryCode == ChargedMissionCategoryCode.Exercise && !ClsInterfaceSettings.getInstance().IsNotViewMissionCertificateRule_Exercise)
                 {
                     IsGoCertificateRulePage = true;
                     GoMissionCertificateRulePage(0);
                 }
-                else if (m_MissionDetailLandingData.MissionCategoryCode == ChargedMissionCategoryCode.WELVETRA && !ClsInterfaceSettings.getInstance().IsNotViewMissionCertificateRule_WelveTra)
+                else if (m_MissionDetailLandingData.MissionCategoryCode == ChargedMissionCategoryCode.WelveTra && !ClsInterfaceSettings.getInstance().IsNotViewMissionCertificateRule_WelveTra)
                 {
                     IsGoCertificateRulePage = true;
                     GoMissionCertificateRulePage(0);
                 }
-                else if (m_MissionDetailLandingData.MissionCategoryCode == ChargedMissionCategoryCode.EYEBODY && !ClsInterfaceSettings.getInstance().IsNotViewMissionCertificateRule_EyeBody)
+                else if (m_MissionDetailLandingData.MissionCategoryCode == ChargedMissionCategoryCode.EyeBody && !ClsInterfaceSettings.getInstance().IsNotViewMissionCertificateRule_EyeBody)
                 {
                     IsGoCertificateRulePage = true;
                     GoMissionCertificateRulePage(0);

@@ -212,6 +212,8 @@ namespace RenvoVio.X.Challenge.UI.Main
                     // 조정.
                     this.width = width;
                     this.height = height;
+                    // the photo is square: its side is the page width
+                    ClsInterfaceSettings.getInstance().CameraMissionWidth = width;
 
                     double displayHeight = ClsInterfaceSettings.getInstance().DisplayHeight;
                     // Half the space the square width leaves on the display. With displayHeight

@@ -174,7 +174,7 @@ namespace RenvoVio.X.Challenge.UI.Main
                 // The remote image is loaded on a worker thread and then waited on, so the
                 // constructor blocks until the download finishes; the task yields a nested task,
                 // which is why Result.Result is read.
-                Task<dynamic> imageTask = Task.Factory.StartNew(() =>
+                Task<Task<object>> imageTask = Task.Factory.StartNew(() =>
                 {
                     return new CommonUtils().ConverturiImageSource(m_ChargedMissionCard.MissionImageUrl);
                 });

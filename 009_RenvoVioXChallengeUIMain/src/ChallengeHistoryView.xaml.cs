@@ -6,7 +6,6 @@ using Xamarin.Forms.Xaml;
 
 using RenvoVio.X.Base.Resource;
 using RenvoVio.X.Base.UI;
-using RenvoVio.X.Base.Interface.Model;
 using RenvoVio.X.Base.Interface;
 using RenvoVio.X.Challenge.UI.Base;
 

@@ -14,7 +14,8 @@ namespace RenvoVio.X.Challenge.UI.Main
     {
         AgreeTOS,
         AgreePrivacy,
-        AgreeSensitivey
+        AgreeSensitivey,
+        AgreeService
     }
 
     public enum ChallengeInfoMode

@@ -39,7 +39,7 @@ namespace RenvoVio.X.Challenge.UI.Main
         private const string URL_CHECK_USER_NICKNAME = "GetChallengeUserNickNameCheck";
         private const string URL_SET_PROFILE_PHOTO = "SetProfilePhoto";
 
-        PreQuestionnairePage m_PreQuestionnairePage = null;
+        PreServeyPage m_PreQuestionnairePage = null;
         EntryChallengeView1 m_entryChallengeView1 = null;
         EntryChallengeView2 m_entryChallengeView2 = null;
         EntryChallengeView3_New m_entryChallengeView3 = null;
@@ -1001,7 +1001,7 @@ namespace RenvoVio.X.Challenge.UI.Main
 
 
             // A new survey page is made on each call; the earlier reference is simply dropped.
-            m_PreQuestionnairePage = new PreQuestionnairePage(true, challengeGoalModel);
+            m_PreQuestionnairePage = new PreServeyPage(true, challengeGoalModel);
             m_PreQuestionnairePage.evtClose += M_PreQuestionnairePage_EvtClose;
             m_PreQuestionnairePage.evtSetSurveyHistory += M_PreQuestionnairePage_EvtSetSurveyHistory;
 

@@ -17,7 +17,6 @@ using Xamarin.Forms;
 
 namespace RenvoVio.X.Challenge.UI.Main
 {
-    [global::Xamarin.Forms.Xaml.XamlFilePath("OnlineWelveTraChallenge/EntryOnlineChallengePage.xaml")]
     public partial class EntryOnlineChallengePage : ContentPage, IDisposable
     {
         private const string URL_CHECK_APPLY_CHALLENGE = "CheckApplyChallenge";
@@ -44,7 +43,7 @@ namespace RenvoVio.X.Challenge.UI.Main
             evtCompleteEntryChallenge?.Invoke(this, e);
         }
 
-        private PreQuestionnairePage m_PreQuestionnairePage;
+        private PreServeyPage m_PreQuestionnairePage;
 
         private EntryChallengeView1 m_entryChallengeView1;
         private EntryChallengeView2 m_entryChallengeView2;
@@ -850,7 +849,7 @@ namespace RenvoVio.X.Challenge.UI.Main
                 m_PreQuestionnairePage = null;
             }
             // A new survey page is built every time, holding the current goal model.
-            m_PreQuestionnairePage = new PreQuestionnairePage(true, challengeGoalModel);
+            m_PreQuestionnairePage = new PreServeyPage(true, challengeGoalModel);
             m_PreQuestionnairePage.evtClose += M_PreQuestionnairePage_EvtClose;
             m_PreQuestionnairePage.evtSetSurveyHistory += M_PreQuestionnairePage_EvtSetSurveyHistory;
             Navigation.PushModalAsync(m_PreQuestionnairePage, false);

@@ -14,7 +14,6 @@ using Xamarin.Forms.Xaml;
 
 namespace RenvoVio.X.Challenge.UI.Main
 {
-	[XamlFilePath ("InChallengeCurriculumListViewCell.xaml")]
 	public partial class InChallengeCurriculumListViewCell : Grid
 	{
 		Image imgAction;

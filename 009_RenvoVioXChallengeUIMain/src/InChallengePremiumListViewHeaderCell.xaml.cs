@@ -33,7 +33,7 @@ namespace RenvoVio.X.Challenge.UI.Main
 			// layout.
 			this.Children.Clear();
 						
-			int nWidth = RenvoVio.X.Base.Interface.ClsInterfaceSettings.getInstance().DisplayWidth;
+			int nWidth = (int)RenvoVio.X.Base.Interface.ClsInterfaceSettings.getInstance().DisplayWidth;
 
             BackgroundColor = Color.Transparent;
            

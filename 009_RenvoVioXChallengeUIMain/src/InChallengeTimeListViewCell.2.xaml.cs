@@ -2,8 +2,6 @@ using System;
 using ImageCircle.Forms.Plugin.Abstractions;
 using RenvoVio.X.Base.Resource;
 using RenvoVio.X.Base.UI;
-using RenvoVio.X.Base.Utill.DataModel;
-using RenvoVio.X.Challenge.UI.Badge.View;
 using RenvoVio.X.Challenge.UI.Base;
 using Newtonsoft.Json;
 using Xamarin.Forms;

@@ -6,7 +6,6 @@ using RenvoVio.X.Challenge.UI.Mission;
 using RenvoVio.X.Base.Network;
 using RenvoVio.X.Challenge.UI.Base;
 using RenvoVio.X.Base.UI.Touch;
-using RenvoVio.X.Base.UI.Components;
 using RenvoVio.X.Challenge.UI.WelveTra;
 using RenvoVio.X.Challenge.UI.Info;
 
@@ -16,7 +15,6 @@ using ImageCircle.Forms.Plugin.Abstractions;
 using Plugin.Media;
 using SkiaSharp;
 using Syncfusion.SfAutoComplete.XForms;
-using Syncfusion.SfListView.XForms;
 
 namespace RenvoVio.X.Challenge.UI.Main
 {
@@ -102,7 +100,7 @@ namespace RenvoVio.X.Challenge.UI.Main
 										// after the current scroll handling has returned.
 										Task.Run(() => {
 											Device.BeginInvokeOnMainThread(async () => {
-												await pnllisTimeLine.AddView();
+												await pnllisTimeLine.AddView(3);
 											});
 										});
 									}

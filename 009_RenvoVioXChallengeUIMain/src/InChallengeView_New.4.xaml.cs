@@ -12,22 +12,14 @@ using Xam.Plugin.WebView.Abstractions;
 using RenvoVio.X.Base.UI;
 using RenvoVio.X.Base.UI.Shared;
 using RenvoVio.X.Base.Network;
-using RenvoVio.X.Base.UI.Shared.Event;
-using RenvoVio.X.Base.Resource.Collections;
 using RenvoVio.X.Challenge.UI.Base;
 using RenvoVio.X.Challenge.UI.Mission;
 using RenvoVio.X.Challenge.UI.Badge;
 using RenvoVio.X.Challenge.UI.Info;
 using RenvoVio.X.Challenge.UI.WelveTra;
 #if !WIDGET
-using RenvoVio.X.Base.Resource.Models;
 using RenvoVio.X.Base.Interface;
-using RenvoVio.X.Base.Interface.AppLink;
-using RenvoVio.X.Base.Interface.Common;
-using RenvoVio.X.Base.Interface.Event;
-using RenvoVio.X.Base.Interface.Device;
 using RenvoVio.X.Base.Resource.Resx;
-using Syncfusion.XForms.AutoComplete;
 #endif
 using Newtonsoft.Json;
 namespace RenvoVio.X.Challenge.UI.Main

@@ -2,6 +2,7 @@ using RenvoVio.X.Base.Interface;
 using RenvoVio.X.Base.Network;
 using RenvoVio.X.Base.Network.Models;
 using RenvoVio.X.Base.Resource;
+using RenvoVio.X.Base.UI;
 using RenvoVio.X.Challenge.UI.Base;
 using Newtonsoft.Json;
 using System;

@@ -1,10 +1,8 @@
 using System;
 using System.Linq;
 using System.Net.Http;
-using Syncfusion.SfListView.XForms;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using RenvoVio.Resources;
 using Newtonsoft.Json;
 using RenvoVio.X.Base.Network;
 using RenvoVio.X.Base.Network.Models;

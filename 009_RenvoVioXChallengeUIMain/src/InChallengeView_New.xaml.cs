@@ -17,7 +17,6 @@ using RenvoVio.X.Challenge.UI.Badge;
 using RenvoVio.X.Challenge.UI.Base;
 using RenvoVio.X.Challenge.UI.Info;
 using RenvoVio.X.Challenge.UI.Mission;
-using Syncfusion.SfListView.XForms;
 
 namespace RenvoVio.X.Challenge.UI.Main
 {

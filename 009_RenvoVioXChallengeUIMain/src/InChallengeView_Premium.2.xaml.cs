@@ -1,11 +1,9 @@
 using RenvoVio.X.Base.Interface;
 using RenvoVio.X.Base.Network;
 using RenvoVio.X.Base.UI.Models;
-using RenvoVio.X.Base.UI.ViewPage;
 using RenvoVio.X.Challenge.UI.Base;
 using RenvoVio.X.Challenge.UI.WelveTra;
 using RenvoVio.X.Challenge.UI.Mission;
-using RenvoVio.X.Challenge.UI.Mission.Library;
 using Newtonsoft.Json;
 using Plugin.Media;
 using Plugin.Media.Abstractions;
@@ -411,7 +409,7 @@ namespace RenvoVio.X.Challenge.UI.Main
         {
             RenvoVio.X.Base.Network.Network api = new RenvoVio.X.Base.Network.Network();
             string url = URL_SET_BANNER_CLOSE;
-            ApiResult<String> result = await api.HttpRequestAPI(url, httpContent, URL_GET_BANNER_PATH, 10000);
+            RenvoVio.X.Base.Network.Models.ResponseCode result = await api.HttpRequestAPI(url, httpContent, URL_GET_BANNER_PATH, 10000);
             // The do/while(false) block is a single pass whose break skips the UI update on
             // failure. The loading indicator is cleared in either case.
             do
@@ -565,12 +563,12 @@ namespace RenvoVio.X.Challenge.UI.Main
                     // Past days and other mission kinds get only the remaining option.
                     if (contextData.CertificateMissionCode == (int)ChargedMissionImageType.Daily && dtSelectDay.Date.CompareTo(dtToDay.Date) >= 0)
                     {
-                        listButtons.Add(Base.Resource.Resx.AppResources.common_string_46);
-                        listButtons.Add(Base.Resource.Resx.AppResources.common_string_52);
+                        listButtons.Add(global::RenvoVio.X.Base.Resource.Resx.AppResources.common_string_46);
+                        listButtons.Add(global::RenvoVio.X.Base.Resource.Resx.AppResources.common_string_52);
                     }
                     else
                     {
-                        listButtons.Add(Base.Resource.Resx.AppResources.common_string_52);
+                        listButtons.Add(global::RenvoVio.X.Base.Resource.Resx.AppResources.common_string_52);
                     }
 
 
@@ -581,13 +579,13 @@ namespace RenvoVio.X.Challenge.UI.Main
                         {
                             // The sheet result is compared with the localized strings, so the
                             // button text must stay the same as the resource value.
-                            string actionSheet = await page.DisplayActionSheet(Base.Resource.Resx.AppResources.common_string_41, Base.Resource.Resx.AppResources.common_string_2, null, listButtons.ToArray());
+                            string actionSheet = await page.DisplayActionSheet(global::RenvoVio.X.Base.Resource.Resx.AppResources.common_string_41, global::RenvoVio.X.Base.Resource.Resx.AppResources.common_string_2, null, listButtons.ToArray());
 
-                            if (actionSheet == Base.Resource.Resx.AppResources.common_string_46)
+                            if (actionSheet == global::RenvoVio.X.Base.Resource.Resx.AppResources.common_string_46)
                             {
                                 // A second confirmation is required before the delete request is
                                 // sent.
-                                if (await page.DisplayAlert(Base.Resource.Resx.AppResources.common_string_42, Base.Resource.Resx.AppResources.common_string_47, Base.Resource.Resx.AppResources.common_string_4, Base.Resource.Resx.AppResources.common_string_2))
+                                if (await page.DisplayAlert(global::RenvoVio.X.Base.Resource.Resx.AppResources.common_string_42, global::RenvoVio.X.Base.Resource.Resx.AppResources.common_string_47, global::RenvoVio.X.Base.Resource.Resx.AppResources.common_string_4, global::RenvoVio.X.Base.Resource.Resx.AppResources.common_string_2))
                                 {
                                     // The payload reads m_SelectedCurriculumMissionCardContextData
                                     // at the moment the user confirms, not the captured
@@ -600,7 +598,7 @@ namespace RenvoVio.X.Challenge.UI.Main
                                         EntryMissionIDX = m_SelectedCurriculumMissionCardContextData.ChallengeMissionIDX,
                                         Cuid = ClsInterfaceSettings.getInstance().CUID,
                                         MissionCode = m_SelectedCurriculumMissionCardContextData.MissionCode,
-                                        MissionDay = m_SelectedCurriculumMissionCardContextData.MissionDay,
+                                        MissionDay = m_SelectedCurriculumMissionCardContextData.MissionDate,
                                         CertificateMissionCheckIDX = m_SelectedCurriculumMissionCardContextData.CertificateMissionCheckIDX,
                                         ChallengeMissionCheckIDX = m_SelectedCurriculumMissionCardContextData.ChallengeMissionCheckIDX,
                                         CertificateMissionResultIDX = m_SelectedCurriculumMissionCardContextData.CertificateMissionResultIDX
@@ -634,7 +632,7 @@ namespace RenvoVio.X.Challenge.UI.Main
                     // auto-certified missions continue past it.
                     if (dtSelectDay.Date.CompareTo(dtToDay.Date) < 0)
                     {
-                        await page.DisplayAlert(Base.Resource.Resx.AppResources.challenge_main_inchallenge_premium_33, Base.Resource.Resx.AppResources.challenge_main_inchallenge_premium_34, Base.Resource.Resx.AppResources.common_string_1);
+                        await page.DisplayAlert(global::RenvoVio.X.Base.Resource.Resx.AppResources.challenge_main_inchallenge_premium_33, global::RenvoVio.X.Base.Resource.Resx.AppResources.challenge_main_inchallenge_premium_34, global::RenvoVio.X.Base.Resource.Resx.AppResources.common_string_1);
 
                         if (contextData.IsAutoCertificate == false)
                         {
@@ -650,7 +648,7 @@ namespace RenvoVio.X.Challenge.UI.Main
                 {
                     // An http link opens externally and returns. A non-http link falls to break
                     // and does nothing. A null ImageOutLinkURL throws and is logged.
-                    case ChallengeViewCode.Webview:
+                    case ChallengeViewCode.WebView:
                         {
                             // webview - url 
                             if (contextData.ImageOutLinkURL.IndexOf("http") == 0)
@@ -774,7 +772,7 @@ namespace RenvoVio.X.Challenge.UI.Main
                 {
                     if (dtSelectDay.Date.CompareTo(dtToDay.Date) < 0)
                     {
-                        await page.DisplayAlert(Base.Resource.Resx.AppResources.challenge_main_inchallenge_premium_10, Base.Resource.Resx.AppResources.challenge_main_inchallenge_premium_11, Base.Resource.Resx.AppResources.common_string_1);
+                        await page.DisplayAlert(global::RenvoVio.X.Base.Resource.Resx.AppResources.challenge_main_inchallenge_premium_10, global::RenvoVio.X.Base.Resource.Resx.AppResources.challenge_main_inchallenge_premium_11, global::RenvoVio.X.Base.Resource.Resx.AppResources.common_string_1);
                         return;
                     }
                 }
@@ -791,14 +789,14 @@ namespace RenvoVio.X.Challenge.UI.Main
                     if (contextData.CertificateMissionCode == (int)ChargedMissionImageType.Daily && dtSelectDay.Date.CompareTo(dtToDay.Date) >= 0)
                     {
                         Console.WriteLine("WELVETRA Xamarin : InChallengePremiumListViewCell_EvtRightButton_Clicked() - 5");
-                        listButtons.Add(Base.Resource.Resx.AppResources.common_string_46);
-                        listButtons.Add(Base.Resource.Resx.AppResources.common_string_44);
-                        listButtons.Add(Base.Resource.Resx.AppResources.common_string_45);
+                        listButtons.Add(global::RenvoVio.X.Base.Resource.Resx.AppResources.common_string_46);
+                        listButtons.Add(global::RenvoVio.X.Base.Resource.Resx.AppResources.common_string_44);
+                        listButtons.Add(global::RenvoVio.X.Base.Resource.Resx.AppResources.common_string_45);
                     }
                     else
                     {
                         Console.WriteLine("WELVETRA Xamarin : InChallengePremiumListViewCell_EvtRightButton_Clicked() - 6");
-                        listButtons.Add(Base.Resource.Resx.AppResources.common_string_45);
+                        listButtons.Add(global::RenvoVio.X.Base.Resource.Resx.AppResources.common_string_45);
                     }
 
                     if (listButtons != null && listButtons.Count > 0)
@@ -809,11 +807,11 @@ namespace RenvoVio.X.Challenge.UI.Main
                             Device.BeginInvokeOnMainThread(async () =>
                             {
                                 Console.WriteLine("WELVETRA Xamarin : InChallengePremiumListViewCell_EvtRightButton_Clicked() - 7-2");
-                                string actionSheet = await page.DisplayActionSheet(Base.Resource.Resx.AppResources.common_string_41, Base.Resource.Resx.AppResources.common_string_2, null, listButtons.ToArray());
+                                string actionSheet = await page.DisplayActionSheet(global::RenvoVio.X.Base.Resource.Resx.AppResources.common_string_41, global::RenvoVio.X.Base.Resource.Resx.AppResources.common_string_2, null, listButtons.ToArray());
                                 Console.WriteLine("WELVETRA Xamarin : InChallengePremiumListViewCell_EvtRightButton_Clicked() - 8");
-                                if (actionSheet == Base.Resource.Resx.AppResources.common_string_46)
+                                if (actionSheet == global::RenvoVio.X.Base.Resource.Resx.AppResources.common_string_46)
                                 {
-                                    if (await page.DisplayAlert(Base.Resource.Resx.AppResources.common_string_42, Base.Resource.Resx.AppResources.common_string_47, Base.Resource.Resx.AppResources.common_string_4, Base.Resource.Resx.AppResources.common_string_2))
+                                    if (await page.DisplayAlert(global::RenvoVio.X.Base.Resource.Resx.AppResources.common_string_42, global::RenvoVio.X.Base.Resource.Resx.AppResources.common_string_47, global::RenvoVio.X.Base.Resource.Resx.AppResources.common_string_4, global::RenvoVio.X.Base.Resource.Resx.AppResources.common_string_2))
                                     {
                                         try
                                         {
@@ -847,10 +845,10 @@ namespace RenvoVio.X.Challenge.UI.Main
                                         }
                                     }
                                 }
-                                else if (actionSheet == Base.Resource.Resx.AppResources.common_string_43)
+                                else if (actionSheet == global::RenvoVio.X.Base.Resource.Resx.AppResources.common_string_43)
                                 {
                                 }
-                                else if (actionSheet == Base.Resource.Resx.AppResources.common_string_44)
+                                else if (actionSheet == global::RenvoVio.X.Base.Resource.Resx.AppResources.common_string_44)
                                 {
                                     {
                                         // Any previous edit page is dropped so a new one is built
@@ -869,7 +867,7 @@ namespace RenvoVio.X.Challenge.UI.Main
 
                                         // 기본정보 셋팅 후
                                         ClsInterfaceSettings.getInstance().CameraMissionTitle = m_SelectedChargedMissionCardContextData.MissionTitle;
-                                        ClsInterfaceSettings.getInstance().CameraMissionLinkTitle = Base.Resource.Resx.AppResources.challenge_mission_detaillist_25;
+                                        ClsInterfaceSettings.getInstance().CameraMissionLinkTitle = global::RenvoVio.X.Base.Resource.Resx.AppResources.challenge_mission_detaillist_25;
                                         ClsInterfaceSettings.getInstance().CameraMissionComment = m_SelectedChargedMissionCardContextData.Comment;
                                         ClsInterfaceSettings.getInstance().CameraMissionQuestionToExpert = m_SelectedChargedMissionCardContextData.QuestionToExpert;
                                         ClsInterfaceSettings.getInstance().CameraMissionTime = cameraMissionTime;
@@ -907,7 +905,7 @@ namespace RenvoVio.X.Challenge.UI.Main
                                         this.evtShowPage.Invoke(this, m_CameraViewPageEdit);
                                     }
                                 }
-                                else if (actionSheet == Base.Resource.Resx.AppResources.common_string_45)
+                                else if (actionSheet == global::RenvoVio.X.Base.Resource.Resx.AppResources.common_string_45)
                                 {
                                     Device.BeginInvokeOnMainThread(() =>
                                     {
@@ -971,7 +969,7 @@ namespace RenvoVio.X.Challenge.UI.Main
                     }
                     if (bIsTimeoutMission == true)
                     {
-                        await page.DisplayAlert("", Base.Resource.Resx.AppResources.challenge_main_inchallenge_premium_35, Base.Resource.Resx.AppResources.common_string_1);
+                        await page.DisplayAlert("", global::RenvoVio.X.Base.Resource.Resx.AppResources.challenge_main_inchallenge_premium_35, global::RenvoVio.X.Base.Resource.Resx.AppResources.common_string_1);
                     }
                     else
                     {

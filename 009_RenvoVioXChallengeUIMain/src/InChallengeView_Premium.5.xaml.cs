@@ -13,7 +13,6 @@ using System.Threading.Tasks;
 using Xam.Plugin.WebView.Abstractions.Delegates;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using static Syncfusion.ListView.XForms.SwipeStartedEventArgs;
 
 namespace RenvoVio.X.Challenge.UI.Main
 {

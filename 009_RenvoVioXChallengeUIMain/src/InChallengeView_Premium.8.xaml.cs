@@ -1,23 +1,16 @@
 using ImageCircle.Forms.Plugin.Abstractions;
-using RenvoVio.X.Base.Font;
 using RenvoVio.X.Base.Interface;
 using RenvoVio.X.Base.Network;
-using RenvoVio.X.Base.Resource.Constants;
-using RenvoVio.X.Base.Resource.Extension;
 using RenvoVio.X.Base.Resource.Resx;
 using RenvoVio.X.Base.Resource.Style;
 using RenvoVio.X.Base.UI;
-using RenvoVio.X.Base.UI.CustomControl;
 using RenvoVio.X.Challenge.UI.Base;
-using RenvoVio.X.Challenge.UI.Files;
 using RenvoVio.X.Challenge.UI.WelveTra;
 using Newtonsoft.Json;
 using System;
 using System.Net.Http;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
-using static RenvoVio.X.Base.Font.FontInfo;
-using static RenvoVio.X.Challenge.UI.Base.Interface;
 
 namespace RenvoVio.X.Challenge.UI.Main
 {

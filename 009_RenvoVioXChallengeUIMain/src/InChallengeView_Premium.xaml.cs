@@ -18,7 +18,6 @@ using Plugin.Connectivity;
 using Syncfusion.SfAutoComplete.XForms;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using static RenvoVio.X.Base.Interface.EnumClass;
 
 namespace RenvoVio.X.Challenge.UI.Main
 {

@@ -2,7 +2,6 @@ using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
-using RenvoVio.X.Base.Resource.Language;
 using RenvoVio.X.Base.UI;
 
 namespace RenvoVio.X.Challenge.UI.Main

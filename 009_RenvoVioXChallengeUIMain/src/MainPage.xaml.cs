@@ -46,7 +46,7 @@ namespace RenvoVio.X.Challenge.UI.Main
             set { m_nChallTabInfo = value; }
         }
 
-        PreQuestionnairePage m_PreQuestionnairePage;
+        PreServeyPage m_PreQuestionnairePage;
         NutritionExerciseGuidePage m_NutritionExerciseGuidePage;
         NutritionExerciseGuideIntroPage m_NutritionExerciseGuideIntroPage;
         SelectChallengeNewPage m_SelectChallengePage;
@@ -559,7 +559,7 @@ namespace RenvoVio.X.Challenge.UI.Main
                 {
                     case ChallengeViewCode.DEFAULT:
                         break;
-                    case ChallengeViewCode.OUT_LINK:
+                    case ChallengeViewCode.OutLink:
                         // Only URLs starting with "http" are opened externally.
                         if (!string.IsNullOrEmpty(applicableChallengeModel.OutLinkURL) && applicableChallengeModel.OutLinkURL.IndexOf("http") == 0)
                         {
@@ -636,7 +636,7 @@ namespace RenvoVio.X.Challenge.UI.Main
                             });
                         }
                         break;
-                    case ChallengeViewCode.PARENT_WEB:
+                    case ChallengeViewCode.ParentWebView:
                         // 뷰코드 5 모바일웹 ( 상단 + 새로고침 영역 있는 경우 )
                         if (!string.IsNullOrEmpty(applicableChallengeModel.WebViewUrl))
                         {
@@ -1092,7 +1092,7 @@ namespace RenvoVio.X.Challenge.UI.Main
                 // reloadChallengeMainDash.
                 switch (ClsInterfaceSettings.getInstance().ChallengeTypeCode)
                 {
-                    case CHALLENGE_TYPE.STANDARD:
+                    case CHALLENGE_TYPE.Standard:
                         {
                             if (m_InChallengeView_Premium == null)
                             {
@@ -1105,7 +1105,7 @@ namespace RenvoVio.X.Challenge.UI.Main
                             }
                         }
                         break;
-                    case CHALLENGE_TYPE.OVERSEAS:
+                    case CHALLENGE_TYPE.Overseas:
                         {
                             if (m_InChallengeView_Overseas == null)
                             {
@@ -1202,7 +1202,7 @@ namespace RenvoVio.X.Challenge.UI.Main
             {
                 // Only PARENT_WEB selections are handled here. Other view codes leave the
                 // selection page open.
-                if(e.ViewCode != ChallengeViewCode.PARENT_WEB)
+                if(e.ViewCode != ChallengeViewCode.ParentWebView)
                 {
                     return;
                 }
@@ -1418,7 +1418,7 @@ namespace RenvoVio.X.Challenge.UI.Main
 
             switch (ClsInterfaceSettings.getInstance().ChallengeTypeCode)
             {
-                case CHALLENGE_TYPE.STANDARD:
+                case CHALLENGE_TYPE.Standard:
                     {
                         if (m_InChallengeView_Premium == null)
                         {
@@ -1431,7 +1431,7 @@ namespace RenvoVio.X.Challenge.UI.Main
                         }
                     }
                     break;
-                case CHALLENGE_TYPE.OVERSEAS:
+                case CHALLENGE_TYPE.Overseas:
                     {
                         if (m_InChallengeView_Overseas == null)
                         {
@@ -1484,7 +1484,7 @@ namespace RenvoVio.X.Challenge.UI.Main
 
                 switch (ClsInterfaceSettings.getInstance().ChallengeTypeCode)
                 {
-                    case CHALLENGE_TYPE.STANDARD:
+                    case CHALLENGE_TYPE.Standard:
                         {
                             if (m_InChallengeView_Premium == null)
                             {
@@ -1497,7 +1497,7 @@ namespace RenvoVio.X.Challenge.UI.Main
                             }
                         }
                         break;
-                    case CHALLENGE_TYPE.OVERSEAS:
+                    case CHALLENGE_TYPE.Overseas:
                         {
                             if (m_InChallengeView_Overseas == null)
                             {
@@ -1548,7 +1548,7 @@ namespace RenvoVio.X.Challenge.UI.Main
                 IsPageLoading = true;
                 switch (ClsInterfaceSettings.getInstance().ChallengeTypeCode)
                 {
-                    case CHALLENGE_TYPE.OVERSEAS:
+                    case CHALLENGE_TYPE.Overseas:
                         {
                             if (m_InChallengeView_Overseas == null)
                             {
@@ -1569,7 +1569,7 @@ namespace RenvoVio.X.Challenge.UI.Main
                             }
                         }
                         break;
-                    case CHALLENGE_TYPE.STANDARD:
+                    case CHALLENGE_TYPE.Standard:
                         {
                             if (m_InChallengeView_Premium == null)
                             {
@@ -1678,7 +1678,7 @@ namespace RenvoVio.X.Challenge.UI.Main
 
                 switch (ClsInterfaceSettings.getInstance().ChallengeTypeCode)
                 {
-                    case CHALLENGE_TYPE.OVERSEAS:
+                    case CHALLENGE_TYPE.Overseas:
                         {
                             if (m_InChallengeView_Overseas == null)
                             {
@@ -1691,7 +1691,7 @@ namespace RenvoVio.X.Challenge.UI.Main
                             }
                         }
                         break;
-                    case CHALLENGE_TYPE.STANDARD:
+                    case CHALLENGE_TYPE.Standard:
                         {
                             if (m_InChallengeView_Premium == null)
                             {
@@ -1979,7 +1979,7 @@ namespace RenvoVio.X.Challenge.UI.Main
 
                 switch (ClsInterfaceSettings.getInstance().ChallengeTypeCode)
                 {
-                    case CHALLENGE_TYPE.OVERSEAS:
+                    case CHALLENGE_TYPE.Overseas:
                         {
                             if (m_InChallengeView_Overseas == null)
                             {
@@ -1992,7 +1992,7 @@ namespace RenvoVio.X.Challenge.UI.Main
                             }
                         }
                         break;
-                    case CHALLENGE_TYPE.STANDARD:
+                    case CHALLENGE_TYPE.Standard:
                         {
                             if (m_InChallengeView_Premium == null)
                             {
@@ -2166,7 +2166,7 @@ namespace RenvoVio.X.Challenge.UI.Main
                 IsPageLoading = true;
                 switch (ClsInterfaceSettings.getInstance().ChallengeTypeCode)
                 {
-                    case CHALLENGE_TYPE.OVERSEAS:
+                    case CHALLENGE_TYPE.Overseas:
                         {
                             if (m_InChallengeView_Overseas == null)
                             {
@@ -2179,7 +2179,7 @@ namespace RenvoVio.X.Challenge.UI.Main
                             }
                         }
                         break;
-                    case CHALLENGE_TYPE.STANDARD:
+                    case CHALLENGE_TYPE.Standard:
                         {
                             if (m_InChallengeView_Premium == null)
                             {
@@ -2267,7 +2267,7 @@ namespace RenvoVio.X.Challenge.UI.Main
                 IsPageLoading = true;
                 switch (ClsInterfaceSettings.getInstance().ChallengeTypeCode)
                 {
-                    case CHALLENGE_TYPE.OVERSEAS:
+                    case CHALLENGE_TYPE.Overseas:
                         {
                             if (m_InChallengeView_Overseas == null)
                             {
@@ -2280,7 +2280,7 @@ namespace RenvoVio.X.Challenge.UI.Main
                             }
                         }
                         break;
-                    case CHALLENGE_TYPE.STANDARD:
+                    case CHALLENGE_TYPE.Standard:
                         {
                             if (m_InChallengeView_Premium == null)
                             {
@@ -2783,7 +2783,7 @@ namespace RenvoVio.X.Challenge.UI.Main
                 IsPageLoading = true;
                 switch (ClsInterfaceSettings.getInstance().ChallengeTypeCode)
                 {
-                    case CHALLENGE_TYPE.OVERSEAS:
+                    case CHALLENGE_TYPE.Overseas:
                         {
                             if (m_InChallengeView_Overseas == null)
                             {
@@ -2796,7 +2796,7 @@ namespace RenvoVio.X.Challenge.UI.Main
                             }
                         }
                         break;
-                    case CHALLENGE_TYPE.STANDARD:
+                    case CHALLENGE_TYPE.Standard:
                         {
                             if (m_InChallengeView_Premium == null)
                             {
@@ -2889,7 +2889,7 @@ namespace RenvoVio.X.Challenge.UI.Main
                             {
                                 case ChallengeViewCode.DEFAULT:
                                     break;
-                                case ChallengeViewCode.OUT_LINK:
+                                case ChallengeViewCode.OutLink:
                                     if (!string.IsNullOrEmpty(landingModel.OutLinkURL) && landingModel.OutLinkURL.IndexOf("http") == 0)
                                     {
                                         try

@@ -21,7 +21,6 @@ using ImageCircle.Forms.Plugin.Abstractions;
 using Syncfusion.SfAutoComplete.XForms;
 using Syncfusion.ListView.XForms;
 using RenvoVio.X.Base.Network;
-using RenvoVio.X.Base.Language;
 using RenvoVio.X.Base.UI;
 using RenvoVio.X.Challenge.UI.Base;
 using RenvoVio.X.Challenge.UI.WelveTra;
@@ -40,9 +39,6 @@ using Android.Content;
 
 namespace RenvoVio.X.Challenge.UI.Main
 {
-    using static ClsLiveChallengeData;
-    using static ChallengeChangeModel;
-    using static ChallengeBadgeModel;
 
     [XamlCompilation(XamlCompilationOptions.Skip)]
     public partial class MainView : ContentView, IDisposable
@@ -77,7 +73,7 @@ namespace RenvoVio.X.Challenge.UI.Main
         #region VARIABLE AND OBJECT
 
         #region Challenge View And Challenge Pages
-        PreQuestionnairePage m_PreQuestionnairePage;
+        PreServeyPage m_PreQuestionnairePage;
         NutritionExerciseGuidePage m_NutritionExerciseGuidePage = null;
         NutritionExerciseGuideIntroPage m_NutritionExerciseGuideIntroPage = null;
         SelectChallengePage m_SelectChallengePage = null;
@@ -141,7 +137,7 @@ namespace RenvoVio.X.Challenge.UI.Main
                 {
                     switch (ClsInterfaceSettings.getInstance().ChallengeTypeCode)
                     {
-                        case CHALLENGE_TYPE.OVERSEAS:
+                        case CHALLENGE_TYPE.Overseas:
                             if (m_InChallengeView_Overseas == null)
                             {
                                 SetInChallengeOverseasView();
@@ -151,7 +147,7 @@ namespace RenvoVio.X.Challenge.UI.Main
                                 m_InChallengeView_Overseas.GetDashboardData(false);
                             }
                             break;
-                        case CHALLENGE_TYPE.ONLINE_WELVETRA_CHALLENGE:
+                        case CHALLENGE_TYPE.OnlineWelveTraChallenge:
                             if (m_InChallengeView_OnlineWelveTraChallenge == null)
                             {
                                 SetInChallengeOnlineWelveTraChallengeView();
@@ -161,7 +157,7 @@ namespace RenvoVio.X.Challenge.UI.Main
                                 m_InChallengeView_OnlineWelveTraChallenge.GetOnlineWelveTraChallengeInfo();
                             }
                             break;
-                        case CHALLENGE_TYPE.PREMIUM:
+                        case CHALLENGE_TYPE.Premium:
                             if (m_InChallengeView_Premium == null)
                             {
                                 SetInChallengePremiumView();
@@ -171,7 +167,7 @@ namespace RenvoVio.X.Challenge.UI.Main
                                 m_InChallengeView_Premium.GetDashboardData(false);
                             }
                             break;
-                        case CHALLENGE_TYPE.NORMAL:
+                        case CHALLENGE_TYPE.Normal:
                         default:
                             if (m_InChallengeView == null)
                             {
@@ -607,25 +603,25 @@ namespace RenvoVio.X.Challenge.UI.Main
 
                 switch (ClsInterfaceSettings.getInstance().ChallengeTypeCode)
                 {
-                    case CHALLENGE_TYPE.OVERSEAS:
+                    case CHALLENGE_TYPE.Overseas:
                         if (m_InChallengeView_Overseas == null)
                             SetInChallengeOverseasView();
                         else
                             m_InChallengeView_Overseas.GetDashboardData(false);
                         break;
-                    case CHALLENGE_TYPE.ONLINE_WELVETRA_CHALLENGE:
+                    case CHALLENGE_TYPE.OnlineWelveTraChallenge:
                         if (m_InChallengeView_OnlineWelveTraChallenge == null)
                             SetInChallengeOnlineWelveTraChallengeView();
                         else
                             m_InChallengeView_OnlineWelveTraChallenge.GetOnlineWelveTraChallengeInfo();
                         break;
-                    case CHALLENGE_TYPE.PREMIUM:
+                    case CHALLENGE_TYPE.Premium:
                         if (m_InChallengeView_Premium == null)
                             SetInChallengePremiumView();
                         else
                             m_InChallengeView_Premium.GetDashboardData(false);
                         break;
-                    case CHALLENGE_TYPE.NORMAL:
+                    case CHALLENGE_TYPE.Normal:
                     default:
                         if (m_InChallengeView == null)
                             SetInChallengeView();
@@ -890,7 +886,7 @@ namespace RenvoVio.X.Challenge.UI.Main
 
             switch (ClsInterfaceSettings.getInstance().ChallengeTypeCode)
             {
-                case CHALLENGE_TYPE.OVERSEAS:
+                case CHALLENGE_TYPE.Overseas:
                     if (m_InChallengeView_Overseas == null)
                     {
                         SetInChallengeOverseasView();
@@ -901,7 +897,7 @@ namespace RenvoVio.X.Challenge.UI.Main
                     }
 
                     break;
-                case CHALLENGE_TYPE.ONLINE_WELVETRA_CHALLENGE:
+                case CHALLENGE_TYPE.OnlineWelveTraChallenge:
                     if (m_InChallengeView_OnlineWelveTraChallenge == null)
                     {
                         SetInChallengeOnlineWelveTraChallengeView();
@@ -912,7 +908,7 @@ namespace RenvoVio.X.Challenge.UI.Main
                     }
 
                     break;
-                case CHALLENGE_TYPE.PREMIUM:
+                case CHALLENGE_TYPE.Premium:
                     if (m_InChallengeView_Premium == null)
                     {
                         SetInChallengePremiumView();
@@ -923,7 +919,7 @@ namespace RenvoVio.X.Challenge.UI.Main
                     }
 
                     break;
-                case CHALLENGE_TYPE.NORMAL:
+                case CHALLENGE_TYPE.Normal:
                 default:
                     if (m_InChallengeView == null)
                     {
@@ -966,7 +962,7 @@ namespace RenvoVio.X.Challenge.UI.Main
             {
                 switch (ClsInterfaceSettings.getInstance().ChallengeTypeCode)
                 {
-                    case CHALLENGE_TYPE.OVERSEAS:
+                    case CHALLENGE_TYPE.Overseas:
                         if (m_InChallengeView_Overseas == null)
                         {
                             SetInChallengeOverseasView();
@@ -976,7 +972,7 @@ namespace RenvoVio.X.Challenge.UI.Main
                             m_InChallengeView_Overseas.GetDashboardData(true);
                         }
                         break;
-                    case CHALLENGE_TYPE.ONLINE_WELVETRA_CHALLENGE:
+                    case CHALLENGE_TYPE.OnlineWelveTraChallenge:
                         if (m_InChallengeView_OnlineWelveTraChallenge == null)
                         {
                             SetInChallengeOnlineWelveTraChallengeView();
@@ -986,7 +982,7 @@ namespace RenvoVio.X.Challenge.UI.Main
                             m_InChallengeView_OnlineWelveTraChallenge.GetOnlineWelveTraChallengeInfo();
                         }
                         break;
-                    case CHALLENGE_TYPE.PREMIUM:
+                    case CHALLENGE_TYPE.Premium:
                         if (m_InChallengeView_Premium == null)
                         {
                             SetInChallengePremiumView();
@@ -996,7 +992,7 @@ namespace RenvoVio.X.Challenge.UI.Main
                             m_InChallengeView_Premium.GetDashboardData(true);
                         }
                         break;
-                    case CHALLENGE_TYPE.NORMAL:
+                    case CHALLENGE_TYPE.Normal:
                     default:
                         if (m_InChallengeView == null)
                         {
@@ -1022,7 +1018,7 @@ namespace RenvoVio.X.Challenge.UI.Main
             {
                 switch (ClsInterfaceSettings.getInstance().ChallengeTypeCode)
                 {
-                    case CHALLENGE_TYPE.OVERSEAS:
+                    case CHALLENGE_TYPE.Overseas:
                         if (m_InChallengeView_Overseas == null)
                         {
                             SetInChallengeOverseasView();
@@ -1032,7 +1028,7 @@ namespace RenvoVio.X.Challenge.UI.Main
                             m_InChallengeView_Overseas.RefreshChallenge();
                         }
                         break;
-                    case CHALLENGE_TYPE.ONLINE_WELVETRA_CHALLENGE:
+                    case CHALLENGE_TYPE.OnlineWelveTraChallenge:
                         if (m_InChallengeView_OnlineWelveTraChallenge == null)
                         {
                             SetInChallengeOnlineWelveTraChallengeView();
@@ -1042,7 +1038,7 @@ namespace RenvoVio.X.Challenge.UI.Main
                             m_InChallengeView_OnlineWelveTraChallenge.RefreshChallenge();
                         }
                         break;
-                    case CHALLENGE_TYPE.PREMIUM:
+                    case CHALLENGE_TYPE.Premium:
                         if (m_InChallengeView_Premium == null)
                         {
                             SetInChallengePremiumView();
@@ -1052,7 +1048,7 @@ namespace RenvoVio.X.Challenge.UI.Main
                             m_InChallengeView_Premium.RefreshChallenge();
                         }
                         break;
-                    case CHALLENGE_TYPE.NORMAL:
+                    case CHALLENGE_TYPE.Normal:
                         break;
                 }
             }
@@ -1114,7 +1110,7 @@ namespace RenvoVio.X.Challenge.UI.Main
 
                 switch (ClsInterfaceSettings.getInstance().ChallengeTypeCode)
                 {
-                    case CHALLENGE_TYPE.OVERSEAS:
+                    case CHALLENGE_TYPE.Overseas:
                         if (m_InChallengeView_Overseas == null)
                         {
                             SetInChallengeOverseasView();
@@ -1124,7 +1120,7 @@ namespace RenvoVio.X.Challenge.UI.Main
                             m_InChallengeView_Overseas.GetDashboardData(false);
                         }
                         break;
-                    case CHALLENGE_TYPE.ONLINE_WELVETRA_CHALLENGE:
+                    case CHALLENGE_TYPE.OnlineWelveTraChallenge:
                         if (m_InChallengeView_OnlineWelveTraChallenge == null)
                         {
                             SetInChallengeOnlineWelveTraChallengeView();
@@ -1134,7 +1130,7 @@ namespace RenvoVio.X.Challenge.UI.Main
                             m_InChallengeView_OnlineWelveTraChallenge.GetOnlineWelveTraChallengeInfo();
                         }
                         break;
-                    case CHALLENGE_TYPE.PREMIUM:
+                    case CHALLENGE_TYPE.Premium:
                         if (m_InChallengeView_Premium == null)
                         {
                             SetInChallengePremiumView();
@@ -1144,7 +1140,7 @@ namespace RenvoVio.X.Challenge.UI.Main
                             m_InChallengeView_Premium.GetDashboardData(false);
                         }
                         break;
-                    case CHALLENGE_TYPE.NORMAL:
+                    case CHALLENGE_TYPE.Normal:
                     default:
                         if (m_InChallengeView == null)
                         {
@@ -1350,19 +1346,19 @@ namespace RenvoVio.X.Challenge.UI.Main
 
                 switch (ClsInterfaceSettings.getInstance().ChallengeTypeCode)
                 {
-                    case CHALLENGE_TYPE.OVERSEAS:
+                    case CHALLENGE_TYPE.Overseas:
                         if (m_InChallengeView_Overseas == null)
                             SetInChallengeOverseasView();
                         else
                             m_InChallengeView_Overseas.GetDashboardData(false);
                         break;
-                    case CHALLENGE_TYPE.ONLINE_WELVETRA_CHALLENGE:
+                    case CHALLENGE_TYPE.OnlineWelveTraChallenge:
                         if (m_InChallengeView_OnlineWelveTraChallenge == null)
                             SetInChallengeOnlineWelveTraChallengeView();
                         else
                             m_InChallengeView_OnlineWelveTraChallenge.GetOnlineWelveTraChallengeInfo();
                         break;
-                    case CHALLENGE_TYPE.PREMIUM:
+                    case CHALLENGE_TYPE.Premium:
                         if (m_InChallengeView_Premium == null)
                             SetInChallengePremiumView();
                         else
@@ -1374,7 +1370,7 @@ namespace RenvoVio.X.Challenge.UI.Main
                             m_InChallengeView_Premium.GetDashboardData(false);
                         }
                         break;
-                    case CHALLENGE_TYPE.NORMAL:
+                    case CHALLENGE_TYPE.Normal:
                     default:
                         if (m_InChallengeView == null)
                             SetInChallengeView();
@@ -1412,25 +1408,25 @@ namespace RenvoVio.X.Challenge.UI.Main
             {
                 switch (ClsInterfaceSettings.getInstance().ChallengeTypeCode)
                 {
-                    case CHALLENGE_TYPE.OVERSEAS:
+                    case CHALLENGE_TYPE.Overseas:
                         if (m_InChallengeView_Overseas == null)
                             SetInChallengeOverseasView();
                         else
                             m_InChallengeView_Overseas.GetDashboardData(false);
                         break;
-                    case CHALLENGE_TYPE.ONLINE_WELVETRA_CHALLENGE:
+                    case CHALLENGE_TYPE.OnlineWelveTraChallenge:
                         if (m_InChallengeView_OnlineWelveTraChallenge == null)
                             SetInChallengeOnlineWelveTraChallengeView();
                         else
                             m_InChallengeView_OnlineWelveTraChallenge.GetOnlineWelveTraChallengeInfo();
                         break;
-                    case CHALLENGE_TYPE.PREMIUM:
+                    case CHALLENGE_TYPE.Premium:
                         if (m_InChallengeView_Premium == null)
                             SetInChallengePremiumView();
                         else
                             m_InChallengeView_Premium.GetDashboardData(false);
                         break;
-                    case CHALLENGE_TYPE.NORMAL:
+                    case CHALLENGE_TYPE.Normal:
                     default:
                         if (m_InChallengeView == null)
                             SetInChallengeView();
@@ -1891,7 +1887,7 @@ namespace RenvoVio.X.Challenge.UI.Main
 
                 switch (ClsInterfaceSettings.getInstance().ChallengeTypeCode)
                 {
-                    case CHALLENGE_TYPE.OVERSEAS:
+                    case CHALLENGE_TYPE.Overseas:
                         if (m_InChallengeView_Overseas == null)
                         {
                             SetInChallengeOverseasView();
@@ -1901,7 +1897,7 @@ namespace RenvoVio.X.Challenge.UI.Main
                             m_InChallengeView_Overseas.GetDashboardData(false);
                         }
                         break;
-                    case CHALLENGE_TYPE.ONLINE_WELVETRA_CHALLENGE:
+                    case CHALLENGE_TYPE.OnlineWelveTraChallenge:
                         if (m_InChallengeView_OnlineWelveTraChallenge == null)
                         {
                             SetInChallengeOnlineWelveTraChallengeView();
@@ -1911,7 +1907,7 @@ namespace RenvoVio.X.Challenge.UI.Main
                             m_InChallengeView_OnlineWelveTraChallenge.GetOnlineWelveTraChallengeInfo();
                         }
                         break;
-                    case CHALLENGE_TYPE.PREMIUM:
+                    case CHALLENGE_TYPE.Premium:
                         if (m_InChallengeView_Premium == null)
                         {
                             SetInChallengePremiumView();
@@ -1921,7 +1917,7 @@ namespace RenvoVio.X.Challenge.UI.Main
                             m_InChallengeView_Premium.GetDashboardData(false);
                         }
                         break;
-                    case CHALLENGE_TYPE.NORMAL:
+                    case CHALLENGE_TYPE.Normal:
                         break;
                 }
             }

@@ -11,7 +11,6 @@ using RenvoVio.X.Base.UI;
 using RenvoVio.X.Base.UI.Models;
 using RenvoVio.X.Base.UI.Permission;
 using RenvoVio.X.Base.Resource.Resx;
-using RenvoVio.X.Base.Model;
 using RenvoVio.X.Base.Interface;
 using RenvoVio.X.Challenge.UI.Info;
 using RenvoVio.X.Challenge.UI.Badge;
@@ -115,7 +114,7 @@ namespace RenvoVio.X.Challenge.UI.Main
 
                 if (m_WebViewDataModel != null)
                 {
-                    if (m_WebViewDataModel.BackButton == HeaderButtonType.CLOSE)
+                    if (m_WebViewDataModel.BackButton == HeaderButtonType.Close)
                     {
                         imgHeaderLeft.Source = ImageResources.ImageResourceSource("btnClose.png");
                     }

@@ -27,7 +27,7 @@ namespace RenvoVio.X.Challenge.UI.Main
 
         public event EventHandler<bool> EvtIsLoading;
         public event EventHandler evtClose;
-        public event RenvoVio.X.Base.Interface.EvtMessageBox evtMessageBox;
+        public event EvtMessageBox evtMessageBox;
         public event EventHandler<CertificateMissionWelveTra> EvtGoWelveTraData;
 
         [System.CodeDom.Compiler.GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]

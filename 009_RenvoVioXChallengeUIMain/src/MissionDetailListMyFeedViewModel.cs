@@ -8,7 +8,6 @@ using Newtonsoft.Json;
 using RenvoVio.X.Challenge.UI.Mission;
 using System.ComponentModel;
 using RenvoVio.X.Challenge.UI.WelveTra;
-using Xam.Plugin.WebView.Abstractions.Enumerations;
 using RenvoVio.X.Base.UI;
 using RenvoVio.X.Base.Network.Models;
 using RenvoVio.X.Base.Resource.Resx;
@@ -282,7 +281,7 @@ namespace RenvoVio.X.Challenge.UI.Main
                     //미션 방법 바인딩 임시조치
                     if (ContextChargedMissionInfoAPIModel.CertificateInfo != null)
                     {
-                        string url = ContextChargedMissionInfoAPIModel.CertificateInfo.Method;
+                        string url = ContextChargedMissionInfoAPIModel.CertificateInfo.LinkUrl;
                         // The link is always cleared, whatever the server sent. The method text
                         // read above is not used.
                         ContextChargedMissionInfoAPIModel.CertificateInfo.LinkUrl = "";

@@ -5,8 +5,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Internals;
 using Xamarin.Forms.Xaml;
 using RenvoVio.X.Base.Interface;
-using RenvoVio.X.Base.Network.BLL;
-using RenvoVio.X.Base.Network.Data;
 using RenvoVio.X.Base.Network;
 using RenvoVio.X.Base.UI;
 using Newtonsoft.Json;

@@ -245,7 +245,7 @@ namespace RenvoVio.X.Challenge.UI.Main
                     float valForWidthLarge = ClsInterfaceSettings.getInstance().DisplayWidth - (16 * 2);
 
 
-                    if (this.m_missionDetailLandingData.MissionCategoryCode == ChargedMissionCategoryCode.Welvetra)
+                    if (this.m_missionDetailLandingData.MissionCategoryCode == ChargedMissionCategoryCode.WelveTra)
                     {
                         if(ContextChargedMissionInfoAPIModel.MissionFeedWelveTra != null)
                         {

@@ -1,14 +1,12 @@
 using RenvoVio.X.Base.Interface;
 using RenvoVio.X.Base.Resource.Resx;
 using RenvoVio.X.Base.UI;
-using RenvoVio.X.Base.UI.Constants;
 using RenvoVio.X.Base.UI.Models;
 using RenvoVio.X.Base.UI.Permission;
 using RenvoVio.X.Challenge.UI.Badge;
 using RenvoVio.X.Challenge.UI.Base;
 using RenvoVio.X.Challenge.UI.WelveTra;
 using RenvoVio.X.Challenge.UI.Info;
-using RenvoVio.X.Challenge.UI.WelveTra.ViewModel;
 using RenvoVio.X.Challenge.UI.Mission;
 using RenvoVio.X.Challenge.UI.Mission.Model;
 using System;

@@ -24,7 +24,7 @@ namespace RenvoVio.X.Challenge.UI.Main
 
         private ChallengeGuideLandingData m_ChallengeGuideLandingData;
 
-        private PreQuestionnairePage m_PreQuestionnairePage;
+        private PreServeyPage m_PreQuestionnairePage;
         #endregion
 
         #region Constructor
@@ -152,7 +152,7 @@ namespace RenvoVio.X.Challenge.UI.Main
                             m_PreQuestionnairePage = null;
                         }
 
-                        m_PreQuestionnairePage = new PreQuestionnairePage(false);
+                        m_PreQuestionnairePage = new PreServeyPage(false);
                         m_PreQuestionnairePage.evtComplete += M_PreQuestionnairePage_EvtComplete;
                         m_PreQuestionnairePage.evtClose += M_PreQuestionnairePage_EvtClose;
 

@@ -33,7 +33,7 @@ namespace RenvoVio.X.Challenge.UI.Main
         private string m_strPageURL = "";
         #region Member Variable
         private NutritionExerciseGuidePageViewModel nutritionExerciseGuidePageViewModel;
-        private PreQuestionnairePage m_PreQuestionnairePage;
+        private PreServeyPage m_PreQuestionnairePage;
         private HybridWebView m_webView;
         private bool disposedValue = false;
         #endregion
@@ -137,7 +137,7 @@ namespace RenvoVio.X.Challenge.UI.Main
                 {
                     m_PreQuestionnairePage = null;
                 }
-                m_PreQuestionnairePage = new PreQuestionnairePage(false);
+                m_PreQuestionnairePage = new PreServeyPage(false);
                 // A new questionnaire page is built on each request and only its handlers are
                 // attached here, so each instance raises into this page just once.
                 m_PreQuestionnairePage.evtComplete += M_PreQuestionnairePage_EvtComplete;

@@ -171,7 +171,7 @@ namespace RenvoVio.X.Challenge.UI.Main
 
                 // With a guide image the flow starts at the intro page. Without one it goes
                 // straight to the nutrition and exercise guide and skips the survey.
-                if (challengeGuideLandingData.ImageUrl != null && !string.IsNullOrEmpty(challengeGuideLandingData.ImageUrl))
+                if (challengeGuideLandingData.ImageUrl != null && !string.IsNullOrEmpty(challengeGuideLandingData.ImageUrl.ToString()))
                 {
                     m_bIsFirst = true;
 

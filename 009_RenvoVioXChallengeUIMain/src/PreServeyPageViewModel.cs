@@ -6,7 +6,6 @@ using System.Net.Http;
 using System.Threading.Tasks;
 using Xamarin.Forms;
 using Syncfusion.SfAutoComplete.XForms;
-using Syncfusion.SfListView.XForms;
 using RenvoVio;
 using RenvoVio.X.Base.Network;
 using RenvoVio.X.Base.Network.Models;

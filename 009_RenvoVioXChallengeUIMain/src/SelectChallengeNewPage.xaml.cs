@@ -6,8 +6,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 using RenvoVio.X.Base.Resource;
-using RenvoVio.X.Base.Resource.Html;
-using RenvoVio.X.Base.Resource.Language;
 using RenvoVio.X.Base.Resource.Style;
 using RenvoVio.X.Base.Interface;
 
@@ -15,10 +13,7 @@ using RenvoVio.X.Challenge.UI;
 using RenvoVio.X.Challenge.UI.Base;
 
 using RenvoVio.X.Base.Network;
-using RenvoVio.X.Base.Interface.WebView;
 using Newtonsoft.Json;
-using RenvoVio.X.Base.Resource.Images;
-using RenvoVio.X.Base.UI.FadeAnimation;
 
 namespace RenvoVio.X.Challenge.UI.Main
 {

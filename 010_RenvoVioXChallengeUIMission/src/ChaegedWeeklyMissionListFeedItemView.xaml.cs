@@ -6,7 +6,6 @@ using Xamarin.Forms;
 using RenvoVio.X.Base.Network;
 using RenvoVio.X.Base.UI;
 using System.Net.Http;
-using RenvoVio.X.Challenge.UI.ChallengeInfoView;
 using ImageCircle.Forms.Plugin.Abstractions;
 using RenvoVio.X.Base.Interface;
 using RenvoVio.X.Challenge.UI.Base;

@@ -1,4 +1,3 @@
-using RenvoVio.X.Base.ConstPath;
 using RenvoVio.X.Base.UI;
 using RenvoVio.X.Challenge.UI.Base;
 using Xamarin.Forms;
@@ -6,7 +5,6 @@ using Xamarin.Forms;
 using System;
 using System.Collections.Generic;
 using System.Net.Http;
-using RenvoVio.X.Base.Resource.Resources;
 using RenvoVio.X.Base.Network.Models;
 using RenvoVio.X.Base.Interface;
 using RenvoVio.X.Base.Resource.Resx;
@@ -60,7 +58,7 @@ namespace RenvoVio.X.Challenge.UI.Mission
         {
             try
             {
-                ClsInterfaceSettings clsInterfaceSettings = ClsInterfaceSettings.getInstance();
+                ClsVariableSettings clsInterfaceSettings = ClsInterfaceSettings.getInstance();
 
                 // Creating the view model starts the request at once. The handlers are attached
                 // only after the constructor returns, so a reply that arrives earlier would have

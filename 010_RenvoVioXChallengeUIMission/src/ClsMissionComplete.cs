@@ -15,7 +15,7 @@ namespace RenvoVio.X.Challenge.UI.Mission
 
         public void RequestSetMissionComplete(String strChallengeID, String strCUID , String strMissionDate , bool bIsCompleted , String strMissionLibraryID)
         {
-            ClsInterfaceSettings clsInterfaceSettings = ClsInterfaceSettings.getInstance();
+            ClsVariableSettings clsInterfaceSettings = ClsInterfaceSettings.getInstance();
             // Completion is sent together with the shared app and locale fields. IsCompleted is
             // sent as "True" or "False".
             SetMissionCompleteViewModel viewModel = new SetMissionCompleteViewModel(new System.Net.Http.FormUrlEncodedContent(new[]

@@ -80,7 +80,7 @@ namespace RenvoVio.X.Challenge.UI.Mission
                 // Pill width is the measured text width plus 32 (16 padding each side); e.g. text
                 // measuring 40 gives a 72-wide pill. The 40000 bound keeps the measurement
                 // effectively unconstrained.
-                dblWidth = strCategory.GetTextSize(40000, 14.0) + 32.0;
+                dblWidth = TextUtils.GetTextSize(strCategory, 40000, 14.0) + 32.0;
 
                 Grid gridCategoryContainer = new Grid();
                 gridCategoryContainer.ColumnDefinitions.Add(new ColumnDefinition { Width = dblWidth });

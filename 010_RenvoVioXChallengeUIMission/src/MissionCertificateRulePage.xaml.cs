@@ -108,7 +108,7 @@ namespace RenvoVio.X.Challenge.UI.Mission
 					imgLinkImage.WidthRequest = width;
 					imgLinkImage.HeightRequest = height;
 					break;
-				case ChargedMissionCategoryCode.NoonBody:	//점심 말고 누운체지방 측정
+				case ChargedMissionCategoryCode.EyeBody:	//점심 말고 누운체지방 측정
 					height = (2494f / 750f) * width;
 					imgLinkImage.WidthRequest = width;
 					imgLinkImage.HeightRequest = height;
@@ -190,7 +190,7 @@ namespace RenvoVio.X.Challenge.UI.Mission
 			case ChargedMissionCategoryCode.WelveTra: //챌린지 미션 "측정 분석"
 				ClsInterfaceSettings.getInstance().IsNotViewMissionCertificateRule_WelveTra = true;
 				break;
-			case ChargedMissionCategoryCode.NoonBody: //챌린지 미션 "누운 체지방 측정"
+			case ChargedMissionCategoryCode.EyeBody: //챌린지 미션 "누운 체지방 측정"
 				ClsInterfaceSettings.getInstance().IsNotViewMissionCertificateRule_EyeBody = true;
 				break;
 			}

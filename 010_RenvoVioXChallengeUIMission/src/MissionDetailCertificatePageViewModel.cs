@@ -79,7 +79,7 @@ namespace RenvoVio.X.Challenge.UI.Mission
 		{
 			try
 			{
-				ClsInterfaceSettings clsInterfaceSettings = ClsInterfaceSettings.getInstance();
+				ClsVariableSettings clsInterfaceSettings = ClsInterfaceSettings.getInstance();
 				// Property names here form the JSON request body, so renaming them changes what
 				// the server receives.
 				var getChargedMissionImageReq = new

@@ -1,4 +1,3 @@
-using RenvoVio.X.Base.Media;
 using RenvoVio.X.Base.Network;
 using RenvoVio.X.Base.Resource;
 using RenvoVio.X.Base.Resource.Resx;
@@ -241,7 +240,7 @@ namespace RenvoVio.X.Challenge.UI.Mission {
     }
 
     void SetUserDetailMissionView(MissionDetailModel missionDetailModel) {
-      var defaultImage = missionDetailModel.ProfileImage;
+      object defaultImage = missionDetailModel.ProfileImage;
       var isRealImage = true;
 
       // The cast only lets IsNullOrEmpty test the value. An empty profile image switches the card

@@ -469,7 +469,7 @@ namespace RenvoVio.X.Challenge.UI.Mission
         /// Removing the photo also blanks the saved image paths, so the next save sends empty image
         /// fields and the server copy is dropped.
         /// </summary>
-        private async Task btnFoodDelete1_ClickedAsync(object sender, EventArgs e)
+        private async void btnFoodDelete1_ClickedAsync(object sender, EventArgs e)
         {
             if (await DisplayAlert(AppResources.challenge_mission_diary_4, AppResources.challenge_mission_diary_5, AppResources.common_string_4, AppResources.common_string_2))
             {

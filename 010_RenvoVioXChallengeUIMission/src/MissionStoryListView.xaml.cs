@@ -9,7 +9,6 @@ using Xfloc = RenvoVio.X.Base.Resource.Style.DefaultStyle;
 using RenvoVio.X.Base.UI;
 using RenvoVio.X.Challenge.UI.Base;
 using RenvoVio.X.Base.Resource.Resx;
-using RenvoVio.X.Base.Resource.Manager;
 using RenvoVio.X.Base.Resource;
 
 namespace RenvoVio.X.Challenge.UI.Mission

@@ -8,7 +8,6 @@ using Xfloc = RenvoVio.X.Base.Resource.Style.DefaultStyle;
 using RenvoVio.X.Base.UI;
 using RenvoVio.X.Challenge.UI.Base;
 using RenvoVio.X.Base.Resource.Resx;
-using RenvoVio.X.Base.Resource.Manager;
 using RenvoVio.X.Base.Resource;
 using ImageCircle.Forms.Plugin.Abstractions;
 

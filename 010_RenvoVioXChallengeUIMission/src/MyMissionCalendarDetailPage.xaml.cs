@@ -6,7 +6,6 @@ using Xamarin.Forms.Xaml;
 using RenvoVio.X.Base.Resource.Resx;
 using RenvoVio.X.Base.Resource.Style;
 using RenvoVio.X.Base.UI;
-using RenvoVio.X.Base.Resource.Manager;
 using RenvoVio.X.Base.Resource;
 
 

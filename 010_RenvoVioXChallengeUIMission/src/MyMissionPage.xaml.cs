@@ -214,6 +214,7 @@ namespace RenvoVio.X.Challenge.UI.Mission
             // Tabs are switched by visibility rather than by removing children, so each view keeps
             // its state between visits.
             gridContentTab1.IsVisible = true;
+            gridContentTab2.IsVisible = false;
             gridContentTab3.IsVisible = false;
         }
         private void setMyMissionTodayMissionView()          //미션 출력
@@ -235,6 +236,7 @@ namespace RenvoVio.X.Challenge.UI.Mission
                 m_MyMissionTodayMissionView.UpdateMissionList();
             }
             gridContentTab1.IsVisible = true;
+            gridContentTab2.IsVisible = false;
             gridContentTab3.IsVisible = false;
         }
 
@@ -268,11 +270,14 @@ namespace RenvoVio.X.Challenge.UI.Mission
                 m_MyMissionReportView.evtMessageBox += EvtMessageBox;
                 m_MyMissionReportView.evtStopMission += M_MyMissionReportView_EvtStopMission;
                 m_MyMissionReportView.EvtUpdate += M_MyMissionReportView_EvtUpdate;            //미션중지시 업데이트 처리
+                gridContentTab2.Children.Add(m_MyMissionReportView);
                 m_MyMissionReportView.Initialize();
             } else {
                 m_MyMissionReportView.UpdateData();
             }
             gridContentTab1.IsVisible = false;
+            gridContentTab2.IsVisible = true;
+            gridContentTab3.IsVisible = false;
         }
 
         private void M_MyMissionReportView_EvtUpdate(object sender, bool e)
@@ -299,6 +304,7 @@ namespace RenvoVio.X.Challenge.UI.Mission
                 m_MyMissionRankingView.UpdateData();
             }
             gridContentTab1.IsVisible = false;
+            gridContentTab2.IsVisible = false;
             gridContentTab3.IsVisible = true;
         }
 

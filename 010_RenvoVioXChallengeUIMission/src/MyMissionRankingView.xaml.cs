@@ -40,7 +40,7 @@ namespace RenvoVio.X.Challenge.UI.Mission
         {
             evtClose?.Invoke(this, e);
         }
-        public event Challenge.UI.Base.EvtMessageBox evtMessageBox;
+        public event EvtMessageBox evtMessageBox;
         protected virtual void OnEvtMessageBox(string strTitle, string strMent, params string[] strButtonName)
         {
             evtMessageBox?.Invoke(strTitle, strMent, strButtonName);
@@ -669,7 +669,7 @@ namespace RenvoVio.X.Challenge.UI.Mission
                 HorizontalTextAlignment = TextAlignment.End,
                 FontSize = 10,
                 FontAttributes = FontAttributes.None,
-                TextColor = this.COLOR_RANKINGLIST_REPORTDATE
+                TextColor = (Color)resourceDictionary["COLOR_RANKINGLIST_REPORTDATE"]
             };
             lblReportDate.SetBinding(Label.TextProperty, new Binding("ReportDate", BindingMode.OneWay));
 

@@ -260,7 +260,7 @@ namespace RenvoVio.X.Challenge.UI.Mission
             m_bRequestMissionReport = true;
             SetIsLoading();
 
-            ClsInterfaceSettings csIsetings = ClsInterfaceSettings.getInstance();
+            ClsVariableSettings csIsetings = ClsInterfaceSettings.getInstance();
 
             // The view model is created once, so its events are subscribed only once no matter how
             // often the report is requested.

@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Net.Http;
 using System.Runtime.CompilerServices;
 using RenvoVio.X.Base.Interface;
-using RenvoVio.X.Base.Network.Info;
 using RenvoVio.X.Base.Resource;
 using RenvoVio.X.Base.Resource.Resx;
 using RenvoVio.X.Base.Resource.Style;
@@ -73,7 +72,7 @@ namespace RenvoVio.X.Challenge.UI.Mission
         // 오늘 미션 리스트 요청
         private void RequestGetMissionUserList()
         {
-            ClsInterfaceSettings clsInterfaceSettingss = ClsInterfaceSettings.getInstance();
+            ClsVariableSettings clsInterfaceSettingss = ClsInterfaceSettings.getInstance();
 
             myMissionTodayMissionViewModel = new MyMissionTodayMissionViewModel(page, new FormUrlEncodedContent(new[]
             {
@@ -433,7 +432,7 @@ namespace RenvoVio.X.Challenge.UI.Mission
         // 오늘 미션, 수행하기
         private void RequestSetMissionComplete(bool bIsCompleted, string strMissionLibraryID)
         {
-            ClsInterfaceSettings clsInterfaceSettings = ClsInterfaceSettings.getInstance();
+            ClsVariableSettings clsInterfaceSettings = ClsInterfaceSettings.getInstance();
 
             ClsMissionComplete setMissionCompleteViewModel = new ClsMissionComplete();
             setMissionCompleteViewModel.EvtCheckRadioButton += SetMissionCompleteViewModel_EvtCheckRadioButtonAsync;

@@ -25,7 +25,6 @@ using Android.Media;
 using Java.IO;
 using Android.Provider;
 using RenvoVio.X.Challenge.UI.Main;
-using Android.Webkit;
 
 namespace RenvoVio.X.Main.Droid
 {

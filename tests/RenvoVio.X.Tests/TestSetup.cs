@@ -1,6 +1,10 @@
 using System;
 using System.IO;
 using System.Runtime.CompilerServices;
+using Xunit;
+
+// The tests share the process-wide settings (CountryAPI, language) and the one Forms UI thread.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace RenvoVio.X.Tests
 {

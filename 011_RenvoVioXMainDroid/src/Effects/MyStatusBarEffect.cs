@@ -12,7 +12,8 @@ using RenvoVio.X.Base.UI;
 using RenvoVio.X.Base.Interface;
 using Plugin.CurrentActivity;
 
-[assembly: ResolutionGroupName("Xamarin")]
+[assembly: ResolutionGroupName("RenvoVio.Challenge")]
+[assembly: ExportEffect(typeof(RenvoVio.X.Main.Droid.Effects.MyStatusBarEffect), "MyStatusBarEffect")]
 namespace RenvoVio.X.Main.Droid.Effects
 {
     /// <summary>
@@ -30,7 +31,7 @@ namespace RenvoVio.X.Main.Droid.Effects
 
             switch(effect)
             {
-                case StatusBarEffect.StatusBarTextEffectType.Dark:
+                case StatusBarEffect.StatusBarTextEffectType.REVERSE:
                     {
                         // Zero clears LightStatusBar along with every other visibility flag, and
                         // the bar colour is left as it was.
@@ -38,7 +39,7 @@ namespace RenvoVio.X.Main.Droid.Effects
                     }
                     break;
 
-                case StatusBarEffect.StatusBarTextEffectType.Light:
+                case StatusBarEffect.StatusBarTextEffectType.DEFAULT:
                     {
                         // LightStatusBar draws dark icons, and this assignment replaces all other
                         // visibility flags.

@@ -4,6 +4,8 @@ using Xamarin.Forms.Platform.Android;
 using AndroidW = Android.Widget;
 using AndroidG = Android.Graphics;
 
+[assembly: ExportEffect(typeof(RenvoVio.X.Main.Droid.Effects.PlatformLineThroughEffect), "PlatformLineThroughEffect")]
+
 namespace RenvoVio.X.Main.Droid.Effects
 {
     /// <summary>

@@ -33,14 +33,14 @@ namespace RenvoVio.X.Main.Droid.Shared
                     switch (n.Type)
                     {
                         case ConnectivityType.Mobile:
-                            return ConnectionType.Cellular;
+                            return ConnectionType.Mobile;
                         case ConnectivityType.Wifi:
-                            return ConnectionType.WiFi;
+                            return ConnectionType.Wifi;
                         default:
                             return ConnectionType.Other;
                     }
                 }
-                return ConnectionType.Disconnected;
+                return null;
             }
         }
 

@@ -13,7 +13,7 @@ namespace RenvoVio.X.Tests.Foundation
     public class NetworkTests
     {
         // Answers each request with the status and body given, after the delay given.
-        static (string url, Task served) Serve(int status, string body, int delayMs = 0)
+        static (string url, Task<string> served) Serve(int status, string body, int delayMs = 0)
         {
             var probe = new TcpListener(IPAddress.Loopback, 0);
             probe.Start();
@@ -25,11 +25,13 @@ namespace RenvoVio.X.Tests.Foundation
             var served = Task.Run(async () =>
             {
                 var ctx = await listener.GetContextAsync();
+                var received = await new System.IO.StreamReader(ctx.Request.InputStream).ReadToEndAsync();
                 await Task.Delay(delayMs);
                 ctx.Response.StatusCode = status;
                 var bytes = Encoding.UTF8.GetBytes(body);
                 try { await ctx.Response.OutputStream.WriteAsync(bytes); ctx.Response.Close(); } catch (Exception) { }
                 listener.Stop();
+                return received;
             });
             return ($"http://127.0.0.1:{port}", served);
         }
@@ -39,8 +41,13 @@ namespace RenvoVio.X.Tests.Foundation
         {
             var (url, served) = Serve(200, "{\"IsSuccess\":true,\"ErrorMsg\":\"\",\"Data\":{\"CUID\":\"7\"}}");
             Settings.GeneralSettingsCountryAPI = url;
-            var answer = await new Base.Network.Network().HttpRequestAPI("GetMyChallenge", new StringContent("a=1"));
+            // the pages dispose the content without awaiting the request
+            var content = new StringContent("a=1");
+            var request = new Base.Network.Network().HttpRequestAPI("GetMyChallenge", content);
+            content.Dispose();
+            var answer = await request;
             Assert.True(answer.IsSuccess);
+            Assert.Equal("a=1", await served);
             Assert.Equal(url + "/challenge_v3/GetMyChallenge", answer.URL);
             Assert.Equal("7", ((JObject)answer.Data)["CUID"].ToString());
         }
