@@ -32,6 +32,12 @@ namespace RenvoVio.X.Base.Interface
         FAMILY = 7,
         [Description("Contest")]
         CONTEST = 8,
+        /// <summary>
+        /// The type whose screens the host shows through MainView (getOnlineWelveTraChallengeView);
+        /// every other type goes through MainPage.
+        /// </summary>
+        [Description("OnlineInBodyChallenge")]
+        ONLINEINBODY_CHALLENGE = 9,
     }
 
     /// <summary>

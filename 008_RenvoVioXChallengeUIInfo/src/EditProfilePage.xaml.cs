@@ -403,8 +403,8 @@ namespace RenvoVio.X.Challenge.UI.Info
                 challengeUserProfile.JobCode = challengeJob.JobCode;
             }
 
-            // Saving a job closes this page as well, with a true result.
-            evtClose(sender, true);
+            // Back to this page; the job is sent with the other fields on Save.
+            Navigation.PopModalAsync(false);
         }
 
 

@@ -1004,8 +1004,9 @@ namespace RenvoVio.X.Challenge.UI.Main
             m_PreQuestionnairePage = new PreServeyPage(true, challengeGoalModel);
             m_PreQuestionnairePage.evtClose += M_PreQuestionnairePage_EvtClose;
             m_PreQuestionnairePage.evtSetSurveyHistory += M_PreQuestionnairePage_EvtSetSurveyHistory;
+            m_PreQuestionnairePage.evtComplete += M_PreQuestionnairePage_EvtComplete;
 
-            // Not awaited. The flow continues through the page's evtSetSurveyHistory or evtClose
+            // Not awaited. The flow continues through the page's evtComplete or evtClose
             // handlers.
             Navigation.PushModalAsync(m_PreQuestionnairePage, false);
         }

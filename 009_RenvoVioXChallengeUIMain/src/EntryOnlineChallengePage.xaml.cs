@@ -852,6 +852,7 @@ namespace RenvoVio.X.Challenge.UI.Main
             m_PreQuestionnairePage = new PreServeyPage(true, challengeGoalModel);
             m_PreQuestionnairePage.evtClose += M_PreQuestionnairePage_EvtClose;
             m_PreQuestionnairePage.evtSetSurveyHistory += M_PreQuestionnairePage_EvtSetSurveyHistory;
+            m_PreQuestionnairePage.evtComplete += M_PreQuestionnairePage_EvtComplete;
             Navigation.PushModalAsync(m_PreQuestionnairePage, false);
         }
         /// <summary>

@@ -337,9 +337,9 @@ namespace RenvoVio.X.Main.Droid
                 System.Console.WriteLine("WELVETRA Xamarin - MyActivity : OnResume()");
                 base.OnResume();
 
-                // CurrentPage is read fresh here, and any value set by the MyActivity broadcast is
-                // overwritten.
-                m_strPageName = ClsInterfaceSettings.getInstance().CurrentPage;
+                // The page name that MyClass sets before it starts this activity is read fresh here,
+                // and any value set by the MyActivity broadcast is overwritten.
+                m_strPageName = ClsInterfaceSettings.getInstance().ChallengePageName;
                 if (string.IsNullOrEmpty(m_strPageName)) m_strPageName = "";
 
                 System.Console.WriteLine("WELVETRA Xamarin OnResume! : " + m_strPageName);
@@ -385,7 +385,7 @@ namespace RenvoVio.X.Main.Droid
                 // is still broadcast with an empty name.
                 base.OnPause();
 
-                m_strPageName = ClsInterfaceSettings.getInstance().CurrentPage;
+                m_strPageName = ClsInterfaceSettings.getInstance().ChallengePageName;
                 if (string.IsNullOrEmpty(m_strPageName)) m_strPageName = "";
 
                 System.Console.WriteLine("WELVETRA Xamarin OnPause! : " + m_strPageName);

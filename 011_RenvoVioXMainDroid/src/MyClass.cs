@@ -125,7 +125,7 @@ namespace RenvoVio.X.Main.Droid
             RenvoVio.X.Base.Interface.ClsInterfaceSettings.getInstance().MobileNumber = strMobileNumber;
             RenvoVio.X.Base.Interface.ClsInterfaceSettings.getInstance().B2BCode = strB2BCode;
             // The host int is cast to CHALLENGE_TYPE without a range check, so an unknown number
-            // becomes an undefined enum value. Anything other than OnlineWelveTraChallenge takes
+            // becomes an undefined enum value. Anything other than ONLINEINBODY_CHALLENGE takes
             // the mainPage path.
             RenvoVio.X.Base.Interface.ClsInterfaceSettings.getInstance().ChallengeTypeCode = (RenvoVio.X.Base.Interface.CHALLENGE_TYPE)nChallengeTypeCode;
 
@@ -151,9 +151,9 @@ namespace RenvoVio.X.Main.Droid
             if (!string.IsNullOrEmpty(RenvoVio.X.Base.Interface.ClsInterfaceSettings.getInstance().ChallengeID))
             {
                 RenvoVio.X.Base.Interface.ClsInterfaceSettings.getInstance().IsChallengeUser = true;
-                // For OnlineWelveTraChallenge the view is only reloaded when it already exists. The
+                // For ONLINEINBODY_CHALLENGE the view is only reloaded when it already exists. The
                 // view itself is created by GetOnlineWelveTraChallengeView.
-                if (RenvoVio.X.Base.Interface.ClsInterfaceSettings.getInstance().ChallengeTypeCode == RenvoVio.X.Base.Interface.CHALLENGE_TYPE.OnlineWelveTraChallenge)
+                if (RenvoVio.X.Base.Interface.ClsInterfaceSettings.getInstance().ChallengeTypeCode == RenvoVio.X.Base.Interface.CHALLENGE_TYPE.ONLINEINBODY_CHALLENGE)
                 {
                     if (mainView != null)
                     {
@@ -521,7 +521,7 @@ namespace RenvoVio.X.Main.Droid
         }
 
         /// <summary>
-        /// The OnlineWelveTraChallenge counterpart of GetView. It creates a fresh MainView, wires
+        /// The ONLINEINBODY_CHALLENGE counterpart of GetView. It creates a fresh MainView, wires
         /// its events and returns its native view. A second call replaces mainView but does not
         /// unhook the old instance, and it adds another MyActivity.EvtCloseView subscription, so
         /// one close event then posts one broadcast per subscription. Unlike GetView, it does not
@@ -791,7 +791,7 @@ namespace RenvoVio.X.Main.Droid
         public void RefreshChallenge()
         {
             System.Console.WriteLine("WELVETRA Xamarin : RefreshChallenge() - Android");
-            if (RenvoVio.X.Base.Interface.ClsInterfaceSettings.getInstance().ChallengeTypeCode == RenvoVio.X.Base.Interface.CHALLENGE_TYPE.OnlineWelveTraChallenge)
+            if (RenvoVio.X.Base.Interface.ClsInterfaceSettings.getInstance().ChallengeTypeCode == RenvoVio.X.Base.Interface.CHALLENGE_TYPE.ONLINEINBODY_CHALLENGE)
             {
                 if (mainView != null)
                 {
@@ -810,7 +810,7 @@ namespace RenvoVio.X.Main.Droid
         [Java.Interop.Export("reloadChallengeMainDash")]
         public void ReloadChallengeMainDash()
         {
-            if (RenvoVio.X.Base.Interface.ClsInterfaceSettings.getInstance().ChallengeTypeCode == RenvoVio.X.Base.Interface.CHALLENGE_TYPE.OnlineWelveTraChallenge)
+            if (RenvoVio.X.Base.Interface.ClsInterfaceSettings.getInstance().ChallengeTypeCode == RenvoVio.X.Base.Interface.CHALLENGE_TYPE.ONLINEINBODY_CHALLENGE)
             {
                 if (mainView != null)
                 {
@@ -851,7 +851,7 @@ namespace RenvoVio.X.Main.Droid
 
         void OKAction(object sender, DialogClickEventArgs e)
         {
-            if (RenvoVio.X.Base.Interface.ClsInterfaceSettings.getInstance().ChallengeTypeCode == RenvoVio.X.Base.Interface.CHALLENGE_TYPE.OnlineWelveTraChallenge)
+            if (RenvoVio.X.Base.Interface.ClsInterfaceSettings.getInstance().ChallengeTypeCode == RenvoVio.X.Base.Interface.CHALLENGE_TYPE.ONLINEINBODY_CHALLENGE)
             {
                 if (mainView != null)
                 {
@@ -952,7 +952,7 @@ namespace RenvoVio.X.Main.Droid
         /// <summary>
         /// The main dispatcher for landing codes. It sets IsChallengeUser from whether a challenge
         /// ID is present, and it may reload the dashboard first. It then either drives mainView or
-        /// mainPage, or it forwards the code to the host as a broadcast. The OnlineWelveTraChallenge
+        /// mainPage, or it forwards the code to the host as a broadcast. The ONLINEINBODY_CHALLENGE
         /// type selects mainView. Every other type selects mainPage. A missing target is skipped
         /// without a word, so a code that comes in before its view exists has no effect.
         /// </summary>
@@ -989,7 +989,7 @@ namespace RenvoVio.X.Main.Droid
                     && !strLandingCode.Equals(LANDING_CODE_CURRICULUM_WEBVIEW) && !strLandingCode.Equals(LANDING_CODE_DIETTAB) && !strLandingCode.Equals(LANDING_CODE_WRITE_REVIEW)
                     && !strLandingCode.Equals(LANDING_CODE_SHARING_TEXT) && !strLandingCode.Equals(LANDING_CODE_ONINCHALL_CLOSE))
                 {
-                    if (RenvoVio.X.Base.Interface.ClsInterfaceSettings.getInstance().ChallengeTypeCode == RenvoVio.X.Base.Interface.CHALLENGE_TYPE.OnlineWelveTraChallenge)
+                    if (RenvoVio.X.Base.Interface.ClsInterfaceSettings.getInstance().ChallengeTypeCode == RenvoVio.X.Base.Interface.CHALLENGE_TYPE.ONLINEINBODY_CHALLENGE)
                     {
                         if (mainView != null)
                         {
@@ -1031,7 +1031,7 @@ namespace RenvoVio.X.Main.Droid
      
                     RenvoVio.X.Base.Interface.ClsInterfaceSettings.getInstance().IsChallengeUser = false;
 
-                    if (RenvoVio.X.Base.Interface.ClsInterfaceSettings.getInstance().ChallengeTypeCode == RenvoVio.X.Base.Interface.CHALLENGE_TYPE.OnlineWelveTraChallenge)
+                    if (RenvoVio.X.Base.Interface.ClsInterfaceSettings.getInstance().ChallengeTypeCode == RenvoVio.X.Base.Interface.CHALLENGE_TYPE.ONLINEINBODY_CHALLENGE)
                     {
                         System.Console.WriteLine("WELVETRA Xamarin - SetChallengeLandingNoChangeID(mainView) ");
                         if (mainView != null)
@@ -1055,7 +1055,7 @@ namespace RenvoVio.X.Main.Droid
 
                     RenvoVio.X.Base.Interface.ClsInterfaceSettings.getInstance().IsForceJoin = true;
 
-                    if (RenvoVio.X.Base.Interface.ClsInterfaceSettings.getInstance().ChallengeTypeCode == RenvoVio.X.Base.Interface.CHALLENGE_TYPE.OnlineWelveTraChallenge)
+                    if (RenvoVio.X.Base.Interface.ClsInterfaceSettings.getInstance().ChallengeTypeCode == RenvoVio.X.Base.Interface.CHALLENGE_TYPE.ONLINEINBODY_CHALLENGE)
                     {
                         if (mainView != null)
                         {
@@ -1072,7 +1072,7 @@ namespace RenvoVio.X.Main.Droid
                     break;
 
                 case LANDING_CODE_CHALLENGE_PROFILE:
-                    if (RenvoVio.X.Base.Interface.ClsInterfaceSettings.getInstance().ChallengeTypeCode == RenvoVio.X.Base.Interface.CHALLENGE_TYPE.OnlineWelveTraChallenge)
+                    if (RenvoVio.X.Base.Interface.ClsInterfaceSettings.getInstance().ChallengeTypeCode == RenvoVio.X.Base.Interface.CHALLENGE_TYPE.ONLINEINBODY_CHALLENGE)
                     {
                         if (mainView != null)
                         {
@@ -1089,7 +1089,7 @@ namespace RenvoVio.X.Main.Droid
                     break;
 
                 case LANDING_CODE_CHALLENGE_GUIDE:
-                    if (RenvoVio.X.Base.Interface.ClsInterfaceSettings.getInstance().ChallengeTypeCode == RenvoVio.X.Base.Interface.CHALLENGE_TYPE.OnlineWelveTraChallenge)
+                    if (RenvoVio.X.Base.Interface.ClsInterfaceSettings.getInstance().ChallengeTypeCode == RenvoVio.X.Base.Interface.CHALLENGE_TYPE.ONLINEINBODY_CHALLENGE)
                     {
                         if (mainView != null)
                         {
@@ -1106,7 +1106,7 @@ namespace RenvoVio.X.Main.Droid
                     break;
 
                 case LANDING_CODE_CHALLENGE_SELECT:
-                    if (RenvoVio.X.Base.Interface.ClsInterfaceSettings.getInstance().ChallengeTypeCode == RenvoVio.X.Base.Interface.CHALLENGE_TYPE.OnlineWelveTraChallenge)
+                    if (RenvoVio.X.Base.Interface.ClsInterfaceSettings.getInstance().ChallengeTypeCode == RenvoVio.X.Base.Interface.CHALLENGE_TYPE.ONLINEINBODY_CHALLENGE)
                     {
                         if (mainView != null)
                         {
@@ -1130,7 +1130,7 @@ namespace RenvoVio.X.Main.Droid
 
                     System.Console.WriteLine("WELVETRA Xamarin - LANDING_CODE_CHALLENGE_MARKETING -> FormsView_EvtClose ");
                     FormsView_EvtClose(null, null);
-                    if (RenvoVio.X.Base.Interface.ClsInterfaceSettings.getInstance().ChallengeTypeCode == RenvoVio.X.Base.Interface.CHALLENGE_TYPE.OnlineWelveTraChallenge)
+                    if (RenvoVio.X.Base.Interface.ClsInterfaceSettings.getInstance().ChallengeTypeCode == RenvoVio.X.Base.Interface.CHALLENGE_TYPE.ONLINEINBODY_CHALLENGE)
                     {
                         if (mainView != null)
                         {
@@ -1166,7 +1166,7 @@ namespace RenvoVio.X.Main.Droid
                     }
 
                     
-                    if (RenvoVio.X.Base.Interface.ClsInterfaceSettings.getInstance().ChallengeTypeCode == RenvoVio.X.Base.Interface.CHALLENGE_TYPE.OnlineWelveTraChallenge)
+                    if (RenvoVio.X.Base.Interface.ClsInterfaceSettings.getInstance().ChallengeTypeCode == RenvoVio.X.Base.Interface.CHALLENGE_TYPE.ONLINEINBODY_CHALLENGE)
                     {
                         if (mainView != null)
                         {
@@ -1192,7 +1192,7 @@ namespace RenvoVio.X.Main.Droid
                     // lambda runs, not when it is queued.
                     Device.BeginInvokeOnMainThread(() => 
                     {
-                        if (RenvoVio.X.Base.Interface.ClsInterfaceSettings.getInstance().ChallengeTypeCode == RenvoVio.X.Base.Interface.CHALLENGE_TYPE.OnlineWelveTraChallenge)
+                        if (RenvoVio.X.Base.Interface.ClsInterfaceSettings.getInstance().ChallengeTypeCode == RenvoVio.X.Base.Interface.CHALLENGE_TYPE.ONLINEINBODY_CHALLENGE)
                         {
                             if (mainView != null)
                             {
@@ -1212,7 +1212,7 @@ namespace RenvoVio.X.Main.Droid
 
                 case LANDING_CODE_CHALLENGE_MISSION_CARD:
 
-                    if (RenvoVio.X.Base.Interface.ClsInterfaceSettings.getInstance().ChallengeTypeCode == RenvoVio.X.Base.Interface.CHALLENGE_TYPE.OnlineWelveTraChallenge)
+                    if (RenvoVio.X.Base.Interface.ClsInterfaceSettings.getInstance().ChallengeTypeCode == RenvoVio.X.Base.Interface.CHALLENGE_TYPE.ONLINEINBODY_CHALLENGE)
                     {
                         if (mainView != null)
                         {
@@ -1232,7 +1232,7 @@ namespace RenvoVio.X.Main.Droid
 
                     System.Console.WriteLine("WELVETRA Xamarin - LANDING_CODE_CHALLENGE_MISSION_CARD_BOTTOM -> FormsView_EvtClose ");
                     FormsView_EvtClose(null, null);
-                    if (RenvoVio.X.Base.Interface.ClsInterfaceSettings.getInstance().ChallengeTypeCode == RenvoVio.X.Base.Interface.CHALLENGE_TYPE.OnlineWelveTraChallenge)
+                    if (RenvoVio.X.Base.Interface.ClsInterfaceSettings.getInstance().ChallengeTypeCode == RenvoVio.X.Base.Interface.CHALLENGE_TYPE.ONLINEINBODY_CHALLENGE)
                     {
                         if (mainView != null)
                         {
@@ -1252,7 +1252,7 @@ namespace RenvoVio.X.Main.Droid
 
                     System.Console.WriteLine("WELVETRA Xamarin - LANDING_CODE_CHALLENGE_MISSION_TODAY -> FormsView_EvtClose ");
                     FormsView_EvtClose(null, null);
-                    if (RenvoVio.X.Base.Interface.ClsInterfaceSettings.getInstance().ChallengeTypeCode == RenvoVio.X.Base.Interface.CHALLENGE_TYPE.OnlineWelveTraChallenge)
+                    if (RenvoVio.X.Base.Interface.ClsInterfaceSettings.getInstance().ChallengeTypeCode == RenvoVio.X.Base.Interface.CHALLENGE_TYPE.ONLINEINBODY_CHALLENGE)
                     {
                         if (mainView != null)
                         {
@@ -1272,7 +1272,7 @@ namespace RenvoVio.X.Main.Droid
 
                     System.Console.WriteLine("WELVETRA Xamarin - LANDING_CODE_CHALLENGE_MISSION_LIBRARY -> FormsView_EvtClose ");
                     FormsView_EvtClose(null, null);
-                    if (RenvoVio.X.Base.Interface.ClsInterfaceSettings.getInstance().ChallengeTypeCode == RenvoVio.X.Base.Interface.CHALLENGE_TYPE.OnlineWelveTraChallenge)
+                    if (RenvoVio.X.Base.Interface.ClsInterfaceSettings.getInstance().ChallengeTypeCode == RenvoVio.X.Base.Interface.CHALLENGE_TYPE.ONLINEINBODY_CHALLENGE)
                     {
                         if (mainView != null)
                         {
@@ -1292,7 +1292,7 @@ namespace RenvoVio.X.Main.Droid
 
                     System.Console.WriteLine("WELVETRA Xamarin - LANDING_CODE_CHALLENGE_MISSION_LIBRARY_ADD -> FormsView_EvtClose ");
                     FormsView_EvtClose(null, null);
-                    if (RenvoVio.X.Base.Interface.ClsInterfaceSettings.getInstance().ChallengeTypeCode == RenvoVio.X.Base.Interface.CHALLENGE_TYPE.OnlineWelveTraChallenge)
+                    if (RenvoVio.X.Base.Interface.ClsInterfaceSettings.getInstance().ChallengeTypeCode == RenvoVio.X.Base.Interface.CHALLENGE_TYPE.ONLINEINBODY_CHALLENGE)
                     {
                         if (mainView != null)
                         {
@@ -1312,7 +1312,7 @@ namespace RenvoVio.X.Main.Droid
 
                     System.Console.WriteLine("WELVETRA Xamarin - LANDING_CODE_CHALLENGE_MISSION_DIARY -> FormsView_EvtClose ");
                     FormsView_EvtClose(null, null);
-                    if (RenvoVio.X.Base.Interface.ClsInterfaceSettings.getInstance().ChallengeTypeCode == RenvoVio.X.Base.Interface.CHALLENGE_TYPE.OnlineWelveTraChallenge)
+                    if (RenvoVio.X.Base.Interface.ClsInterfaceSettings.getInstance().ChallengeTypeCode == RenvoVio.X.Base.Interface.CHALLENGE_TYPE.ONLINEINBODY_CHALLENGE)
                     {
                         if (mainView != null)
                         {
@@ -1329,7 +1329,7 @@ namespace RenvoVio.X.Main.Droid
                     break;
 
                 case LANDING_CODE_CHALLENGE_BADGE_GAIN:
-                    if (RenvoVio.X.Base.Interface.ClsInterfaceSettings.getInstance().ChallengeTypeCode == RenvoVio.X.Base.Interface.CHALLENGE_TYPE.OnlineWelveTraChallenge)
+                    if (RenvoVio.X.Base.Interface.ClsInterfaceSettings.getInstance().ChallengeTypeCode == RenvoVio.X.Base.Interface.CHALLENGE_TYPE.ONLINEINBODY_CHALLENGE)
                     {
                         if (mainView != null)
                         {
@@ -1346,7 +1346,7 @@ namespace RenvoVio.X.Main.Droid
                     break;
 
                 case LANDING_CODE_CHALLENGE_PROFILE_BADGE:
-                    if (RenvoVio.X.Base.Interface.ClsInterfaceSettings.getInstance().ChallengeTypeCode == RenvoVio.X.Base.Interface.CHALLENGE_TYPE.OnlineWelveTraChallenge)
+                    if (RenvoVio.X.Base.Interface.ClsInterfaceSettings.getInstance().ChallengeTypeCode == RenvoVio.X.Base.Interface.CHALLENGE_TYPE.ONLINEINBODY_CHALLENGE)
                     {
                         if (mainView != null)
                         {
@@ -1363,7 +1363,7 @@ namespace RenvoVio.X.Main.Droid
                     break;
 
                 case LANDING_CODE_CHALLENGE_REPORT:
-                    if (RenvoVio.X.Base.Interface.ClsInterfaceSettings.getInstance().ChallengeTypeCode == RenvoVio.X.Base.Interface.CHALLENGE_TYPE.OnlineWelveTraChallenge)
+                    if (RenvoVio.X.Base.Interface.ClsInterfaceSettings.getInstance().ChallengeTypeCode == RenvoVio.X.Base.Interface.CHALLENGE_TYPE.ONLINEINBODY_CHALLENGE)
                     {
                         if (mainView != null)
                         {
@@ -1408,7 +1408,7 @@ namespace RenvoVio.X.Main.Droid
                     break;
 
                 case LANDING_CODE_CHALLENGE_INFO:
-                    if (RenvoVio.X.Base.Interface.ClsInterfaceSettings.getInstance().ChallengeTypeCode == RenvoVio.X.Base.Interface.CHALLENGE_TYPE.OnlineWelveTraChallenge)
+                    if (RenvoVio.X.Base.Interface.ClsInterfaceSettings.getInstance().ChallengeTypeCode == RenvoVio.X.Base.Interface.CHALLENGE_TYPE.ONLINEINBODY_CHALLENGE)
                     {
                         if (mainView != null)
                         {
@@ -1427,7 +1427,7 @@ namespace RenvoVio.X.Main.Droid
                 case LANDING_CODE_CHALLENGE_CHARGED:
                     RenvoVio.X.Base.Interface.ClsInterfaceSettings.getInstance().IsChargedIntro = true;
 
-                    if (RenvoVio.X.Base.Interface.ClsInterfaceSettings.getInstance().ChallengeTypeCode == RenvoVio.X.Base.Interface.CHALLENGE_TYPE.OnlineWelveTraChallenge)
+                    if (RenvoVio.X.Base.Interface.ClsInterfaceSettings.getInstance().ChallengeTypeCode == RenvoVio.X.Base.Interface.CHALLENGE_TYPE.ONLINEINBODY_CHALLENGE)
                     {
                         if (mainView != null)
                         {
@@ -1444,7 +1444,7 @@ namespace RenvoVio.X.Main.Droid
                     break;
 
                 case LANDING_CODE_CHALLENGE_WELVETRA_CHANGE:
-                    if (RenvoVio.X.Base.Interface.ClsInterfaceSettings.getInstance().ChallengeTypeCode == RenvoVio.X.Base.Interface.CHALLENGE_TYPE.OnlineWelveTraChallenge)
+                    if (RenvoVio.X.Base.Interface.ClsInterfaceSettings.getInstance().ChallengeTypeCode == RenvoVio.X.Base.Interface.CHALLENGE_TYPE.ONLINEINBODY_CHALLENGE)
                     {
                         if (mainView != null)
                         {
@@ -1469,7 +1469,7 @@ namespace RenvoVio.X.Main.Droid
                     break;
 
                 case LANDING_CODE_CHALLENGE_MSCHECKBOX_LANDING:
-                    if (RenvoVio.X.Base.Interface.ClsInterfaceSettings.getInstance().ChallengeTypeCode == RenvoVio.X.Base.Interface.CHALLENGE_TYPE.OnlineWelveTraChallenge)
+                    if (RenvoVio.X.Base.Interface.ClsInterfaceSettings.getInstance().ChallengeTypeCode == RenvoVio.X.Base.Interface.CHALLENGE_TYPE.ONLINEINBODY_CHALLENGE)
                     {
                         if (mainView != null)
                         {
@@ -1486,7 +1486,7 @@ namespace RenvoVio.X.Main.Droid
                     break;
 
                 case LANDING_CODE_CHALLENGE_MSCHECKBOX_WEBVIEW:
-                    if (RenvoVio.X.Base.Interface.ClsInterfaceSettings.getInstance().ChallengeTypeCode == RenvoVio.X.Base.Interface.CHALLENGE_TYPE.OnlineWelveTraChallenge)
+                    if (RenvoVio.X.Base.Interface.ClsInterfaceSettings.getInstance().ChallengeTypeCode == RenvoVio.X.Base.Interface.CHALLENGE_TYPE.ONLINEINBODY_CHALLENGE)
                     {
                         if (mainView != null)
                         {
@@ -1503,7 +1503,7 @@ namespace RenvoVio.X.Main.Droid
                     break;
 
                 case LANDING_CODE_CHALLENGE_MSCERTIFICATERULE:
-                    if (RenvoVio.X.Base.Interface.ClsInterfaceSettings.getInstance().ChallengeTypeCode == RenvoVio.X.Base.Interface.CHALLENGE_TYPE.OnlineWelveTraChallenge)
+                    if (RenvoVio.X.Base.Interface.ClsInterfaceSettings.getInstance().ChallengeTypeCode == RenvoVio.X.Base.Interface.CHALLENGE_TYPE.ONLINEINBODY_CHALLENGE)
                     {
                         if (mainView != null)
                         {
@@ -1550,10 +1550,10 @@ namespace RenvoVio.X.Main.Droid
                     PostBroadCastData(challengeLandingModel);
                     break;
 
-                // The apply page exists only for the OnlineWelveTraChallenge type. For any other
+                // The apply page exists only for the ONLINEINBODY_CHALLENGE type. For any other
                 // type this code is ignored.
                 case LANDING_CODE_ONINCHALL_APPLY:
-                    if (RenvoVio.X.Base.Interface.ClsInterfaceSettings.getInstance().ChallengeTypeCode == RenvoVio.X.Base.Interface.CHALLENGE_TYPE.OnlineWelveTraChallenge)
+                    if (RenvoVio.X.Base.Interface.ClsInterfaceSettings.getInstance().ChallengeTypeCode == RenvoVio.X.Base.Interface.CHALLENGE_TYPE.ONLINEINBODY_CHALLENGE)
                     {
                         if (mainView != null)
                         {
@@ -1562,10 +1562,10 @@ namespace RenvoVio.X.Main.Droid
                     }
                     break;
 
-                // The close is forwarded only for the OnlineWelveTraChallenge type. For any other
+                // The close is forwarded only for the ONLINEINBODY_CHALLENGE type. For any other
                 // type the host never hears of it.
                 case LANDING_CODE_ONINCHALL_CLOSE:
-                    if (RenvoVio.X.Base.Interface.ClsInterfaceSettings.getInstance().ChallengeTypeCode == RenvoVio.X.Base.Interface.CHALLENGE_TYPE.OnlineWelveTraChallenge)
+                    if (RenvoVio.X.Base.Interface.ClsInterfaceSettings.getInstance().ChallengeTypeCode == RenvoVio.X.Base.Interface.CHALLENGE_TYPE.ONLINEINBODY_CHALLENGE)
                     {
                         PostBroadCastData(challengeLandingModel);
                     }
@@ -1755,7 +1755,7 @@ namespace RenvoVio.X.Main.Droid
         /// </summary>
         void MessageBox_Clicked(object sender, DialogClickEventArgs e)
         {
-            if (RenvoVio.X.Base.Interface.ClsInterfaceSettings.getInstance().ChallengeTypeCode == RenvoVio.X.Base.Interface.CHALLENGE_TYPE.OnlineWelveTraChallenge)
+            if (RenvoVio.X.Base.Interface.ClsInterfaceSettings.getInstance().ChallengeTypeCode == RenvoVio.X.Base.Interface.CHALLENGE_TYPE.ONLINEINBODY_CHALLENGE)
             {
                 if (mainView != null)
                 {
@@ -1823,7 +1823,7 @@ namespace RenvoVio.X.Main.Droid
         }
 
         /// <summary>
-        /// Closes the screen currently shown. For OnlineWelveTraChallenge it closes MyActivity, but
+        /// Closes the screen currently shown. For ONLINEINBODY_CHALLENGE it closes MyActivity, but
         /// only when mainView exists. Otherwise it pops one modal page from mainPage without
         /// animation. Only when no modal page is left does the host get a CHALL_CLOSE broadcast,
         /// and in the pop case only when there is no challenge ID. Exceptions are swallowed and
@@ -1834,7 +1834,7 @@ namespace RenvoVio.X.Main.Droid
             RenvoVio.X.Base.Interface.ClsInterfaceSettings.getInstance().ChallengePageName = "";
             try
             {
-                if (RenvoVio.X.Base.Interface.ClsInterfaceSettings.getInstance().ChallengeTypeCode == RenvoVio.X.Base.Interface.CHALLENGE_TYPE.OnlineWelveTraChallenge)
+                if (RenvoVio.X.Base.Interface.ClsInterfaceSettings.getInstance().ChallengeTypeCode == RenvoVio.X.Base.Interface.CHALLENGE_TYPE.ONLINEINBODY_CHALLENGE)
                 {
                     if(mainView != null)
                     {
@@ -2034,7 +2034,7 @@ namespace RenvoVio.X.Main.Droid
                     RenvoVio.X.Base.Network.ServerLog.ServerWriteLog("Challenge Test", "SetCapturedImage", RenvoVio.X.Base.Interface.ClsInterfaceSettings.getInstance().ChallengeID, "", "", "appdebug");
                 }
 
-                if (RenvoVio.X.Base.Interface.ClsInterfaceSettings.getInstance().ChallengeTypeCode == RenvoVio.X.Base.Interface.CHALLENGE_TYPE.OnlineWelveTraChallenge)
+                if (RenvoVio.X.Base.Interface.ClsInterfaceSettings.getInstance().ChallengeTypeCode == RenvoVio.X.Base.Interface.CHALLENGE_TYPE.ONLINEINBODY_CHALLENGE)
                 {
                     if (mainView != null)
                     {
@@ -2121,7 +2121,7 @@ namespace RenvoVio.X.Main.Droid
         {
             int nTag = e.Which;
 
-            if (RenvoVio.X.Base.Interface.ClsInterfaceSettings.getInstance().ChallengeTypeCode == RenvoVio.X.Base.Interface.CHALLENGE_TYPE.OnlineWelveTraChallenge)
+            if (RenvoVio.X.Base.Interface.ClsInterfaceSettings.getInstance().ChallengeTypeCode == RenvoVio.X.Base.Interface.CHALLENGE_TYPE.ONLINEINBODY_CHALLENGE)
             {
                 if (mainView != null)
                 {

@@ -26,7 +26,8 @@ namespace HostApp
   <exported name> ARGS...   calls that method of MyClass (e.g. setInterfaceSettings, getView 0 0 1080 1920,
                             showMainPage, setChallengeLanding ...); the activity and bundle parameters are the host's
   screen                    prints what the screen shows
-  tap TARGET [N]            taps the N-th (from 0) visible element named TARGET, else showing TARGET as text
+  tap TARGET [N]            taps the N-th (from 0) visible element named TARGET, else showing TARGET as text,
+                            else of the type TARGET (e.g. tap Button 2)
   type TARGET TEXT          types TEXT into the entry/editor named TARGET (or showing TARGET as placeholder/text)
   back                      the back key
   choose BUTTON             chooses a button (text or index) of the open dialog
