@@ -20,7 +20,7 @@ namespace HostApp
     {
     }
 
-    static class Program
+    public static class Program
     {
         const string Help = @"commands (arguments split like a shell line; """" is an empty argument):
   <exported name> ARGS...   calls that method of MyClass (e.g. setInterfaceSettings, getView 0 0 1080 1920,
@@ -42,17 +42,7 @@ namespace HostApp
         static int Main(string[] args)
         {
             Console.OutputEncoding = Encoding.UTF8;
-            exported = typeof(MyClass).GetMethods(BindingFlags.Public | BindingFlags.Instance)
-                .Select(m => (Method: m, Export: m.GetCustomAttribute<Java.Interop.ExportAttribute>()))
-                .Where(p => p.Export != null)
-                .ToDictionary(p => p.Export.Name, p => p.Method);
-
-            Host.BroadcastReceived += intent => Console.WriteLine("broadcast " + intent);
-            Host.ActivityRequested += (intent, requestCode) => Console.WriteLine("host: start activity " + intent + (requestCode >= 0 ? " for result " + requestCode : ""));
-            HeadlessPlatformServices.UriOpened += uri => Console.WriteLine("host: open " + uri);
-            Screen.DialogShown += text => Console.WriteLine(text);
-
-            myClass = UiThread.Run(() => new MyClass(activity));
+            Start();
 
             string line;
             while ((line = Console.ReadLine()) != null)
@@ -63,17 +53,49 @@ namespace HostApp
                 Console.WriteLine("> " + line);
                 try
                 {
-                    Run(Split(line));
+                    Execute(line);
                 }
                 catch (Exception e)
                 {
-                    while (e is TargetInvocationException && e.InnerException != null)
-                        e = e.InnerException;
                     Console.WriteLine("error: " + e.Message);
+                    UiThread.WaitIdle(10000);
                 }
-                UiThread.WaitIdle(10000);
             }
             return 0;
+        }
+
+        /// <summary>Creates a new MyClass as the host does (the first call also hooks the host's
+        /// printing of broadcasts, dialogs and intents).</summary>
+        public static void Start()
+        {
+            if (exported == null)
+            {
+                exported = typeof(MyClass).GetMethods(BindingFlags.Public | BindingFlags.Instance)
+                    .Select(m => (Method: m, Export: m.GetCustomAttribute<Java.Interop.ExportAttribute>()))
+                    .Where(p => p.Export != null)
+                    .ToDictionary(p => p.Export.Name, p => p.Method);
+
+                Host.BroadcastReceived += intent => Console.WriteLine("broadcast " + intent);
+                Host.ActivityRequested += (intent, requestCode) => Console.WriteLine("host: start activity " + intent + (requestCode >= 0 ? " for result " + requestCode : ""));
+                HeadlessPlatformServices.UriOpened += uri => Console.WriteLine("host: open " + uri);
+                Screen.DialogShown += text => Console.WriteLine(text);
+            }
+            myClass = UiThread.Run(() => new MyClass(activity));
+        }
+
+        /// <summary>Runs one command line, then lets the UI thread finish what it queued; an
+        /// error of the command is thrown.</summary>
+        public static void Execute(string line)
+        {
+            try
+            {
+                Run(Split(line));
+            }
+            catch (TargetInvocationException e) when (e.InnerException != null)
+            {
+                System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+            }
+            UiThread.WaitIdle(10000);
         }
 
         static void Run(List<string> words)

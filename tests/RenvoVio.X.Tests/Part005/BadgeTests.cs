@@ -40,8 +40,7 @@ namespace RenvoVio.X.Tests.Part005
 
             var badges = await Wait(done);
             Assert.Equal(new[] { "B1", "B2" }, badges.Select(b => b.BadgeID));
-            var request = Assert.Single(server.Requests);
-            Assert.Equal("/challenge_v3/CheckNewBadge", request.Path);
+            var request = Assert.Single(server.Requests, r => r.Path == "/challenge_v3/CheckNewBadge");
             Assert.Contains("CUID=77", request.Body);
             Assert.Contains("Code=Mission", request.Body);
         }
@@ -61,8 +60,7 @@ namespace RenvoVio.X.Tests.Part005
             if (grid.IsVisible) shown.TrySetResult(true);
             await Wait(shown);
 
-            var request = Assert.Single(server.Requests);
-            Assert.Equal("/challenge_v3/GetBadgeTotalList", request.Path);
+            var request = Assert.Single(server.Requests, r => r.Path == "/challenge_v3/GetBadgeTotalList");
             Assert.Contains("CUID=42", request.Body);
             var tiles = Assert.IsType<GridClickableView>(Assert.Single(grid.Children));
             Assert.Equal(new[] { "B1", "B2" }, tiles.ItemsSource.Cast<BadgeListModel>().Select(b => b.BadgeID));

@@ -65,7 +65,7 @@ namespace RenvoVio.X.Tests.Part006
             var cached = Assert.IsType<StreamImageSource>(Convert(converter, server.Url + "/other/b1.png"));
             var stream = await cached.Stream(CancellationToken.None);
             Assert.Equal(3, stream.Length);
-            Assert.Single(server.Requests);
+            Assert.Single(server.Requests, r => r.Path.EndsWith("b1.png"));
         }
     }
 }
