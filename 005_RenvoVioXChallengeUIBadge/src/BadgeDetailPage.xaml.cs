@@ -139,6 +139,19 @@ namespace RenvoVio.X.Challenge.UI.Badge
             btnShareSNS.IsVisible = false;
             gridChangeBadge.IsVisible = false;
             imgDefault.IsVisible = false;
+
+            // The landing names one badge; it is loaded here and shown once it arrives.
+            GetBadgeList(new FormUrlEncodedContent(new[]
+            {
+                new KeyValuePair<string,string>("CUID", challengeLandingModel.strCUID),
+                new KeyValuePair<string,string>("BadgeID", challengeLandingModel.strBadgeID),
+                new KeyValuePair<string,string>("LanguageCode", Settings.GeneralServerLanguage),
+                new KeyValuePair<string,string>("CountryCode", Settings.GeneralSettingsCountryCode),
+                new KeyValuePair<string,string>("AppType", ClsInterfaceSettings.getInstance().AppType),
+                new KeyValuePair<string,string>("AppVersion", ClsInterfaceSettings.getInstance().AppVersion),
+                new KeyValuePair<string,string>("OSVersion", ClsInterfaceSettings.getInstance().OSVersion),
+                new KeyValuePair<string,string>("PhoneModel", ClsInterfaceSettings.getInstance().PhoneModel)
+            }));
         }
 
         protected override void OnDisappearing()

@@ -125,14 +125,16 @@ namespace RenvoVio.X.Challenge.UI.Base
         [Description("SharingText")]
         SharingText = 6,
         DEFAULT = 0,
-        MOBILE_WEB = 7,
-        RECHECK = 8,
+        // 009's names for the codes above (the server sends the numbers): MOBILE_WEB is WebView,
+        // RECHECK WebViewRecycle, OpenWebView WebView, OpenOutLink OutLink, OpenNewChallengeTabWebView ParentWebView.
+        MOBILE_WEB = 2,
+        RECHECK = 4,
         Image = 9,
         Video = 10,
         Scheme = 11,
-        OpenWebView = 12,
-        OpenOutLink = 13,
-        OpenNewChallengeTabWebView = 14,
+        OpenWebView = 2,
+        OpenOutLink = 3,
+        OpenNewChallengeTabWebView = 5,
     }
 
     /// <summary>

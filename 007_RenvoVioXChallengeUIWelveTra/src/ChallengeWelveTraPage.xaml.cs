@@ -96,6 +96,8 @@ namespace RenvoVio.X.Challenge.UI.WelveTra
             try
             {
                 base.OnAppearing();
+                // New body composition badges pop up over the page.
+                RequestCheckNewBadge();
             }
             catch (Exception e)
             {

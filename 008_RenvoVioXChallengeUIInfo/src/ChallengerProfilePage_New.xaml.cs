@@ -373,7 +373,8 @@ namespace RenvoVio.X.Challenge.UI.Info
         protected override void OnAppearing()
         {
             base.OnAppearing();
-            
+            // New body composition badges pop up over the profile.
+            RequestCheckNewBadge();
         }
 
         private void InitData()

@@ -346,9 +346,9 @@ namespace RenvoVio.X.Challenge.UI.Main
 
                             case 1:
                             default:
-                                // View code 1 and any unknown code fall here; nothing is shown
-                                // unless the server sent a RendingCode, and then no click log is
-                                // written.
+                                // View code 1 and any unknown code fall here; a RendingCode
+                                // from the server is landed on, else the challenge's intro page
+                                // opens (apply enabled when the server answers APPLY).
                                 if (!string.IsNullOrEmpty(availableChallenge.RendingCode))
                                 {
                                     // This raises EvtTimeLineLanding without a null check, so a
@@ -358,6 +358,8 @@ namespace RenvoVio.X.Challenge.UI.Main
                                     EvtTimeLineLanding(this, new string[] { availableChallenge.RendingCode, availableChallenge.RendingData });
                                     bIsLog = true;
                                 }
+                                else
+                                    GoIntroChallenge(item.ChallengeInfo, availableChallenge.ResultType == PayResultType.APPLY);
                                 break;
                         }
                         

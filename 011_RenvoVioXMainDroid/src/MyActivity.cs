@@ -292,6 +292,7 @@ namespace RenvoVio.X.Main.Droid
                     base.OnBackPressed();
 
                     System.Console.WriteLine("WELVETRA Xamarin - OnBackPressed() -> EvtCloseView");
+                    EvtCloseView?.Invoke(this, null);
                 }
 
 

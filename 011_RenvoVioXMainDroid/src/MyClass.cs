@@ -637,6 +637,7 @@ namespace RenvoVio.X.Main.Droid
             {
                 mainPage = new MainPage();
                 mainPage.EvtClose += MainPage_EvtClose;
+                mainPage.evtMessageBox += FormsView_EvtMessageBox;
                 mainPage.evtCheckMissionContinue += (strTitle, strMent, strButtonName) =>
                 {
                     MainView_evtCheckMissionContinue(strTitle, strMent, strButtonName);
@@ -701,7 +702,7 @@ namespace RenvoVio.X.Main.Droid
         /// <summary>
         /// Handles a tab tap in mainPage. The page is closed and the host gets a close broadcast
         /// carrying the tapped tab index as Data, so the host can switch to that tab. During a
-        /// load, only the tab whose TabInfo entry is "CHALLENE" may get through. This blocks the
+        /// load, only the tab whose TabInfo entry is "CHALLENGE" may get through. This blocks the
         /// page reload loop that the Continue button can cause.
         /// </summary>
         private void MainPage_EvtTabClick(object sender, int e)
@@ -713,15 +714,15 @@ namespace RenvoVio.X.Main.Droid
             {
                 System.Console.WriteLine("WELVETRA Xamarin - MainPage_EvtTabClick() Tab : " + e);
 
-                // The tab index from the page is matched against the position of "CHALLENE" in the
-                // ';'-split TabInfo. For example, with TabInfo "HOME;CHALLENE;MY", index 1 is the
+                // The tab index from the page is matched against the position of "CHALLENGE" in the
+                // ';'-split TabInfo. For example, with TabInfo "HOME;CHALLENGE;MY", index 1 is the
                 // default tab. The string must match exactly, including its spelling.
                 bool isDefaultTab = false;
                 if (RenvoVio.X.Base.Interface.ClsInterfaceSettings.getInstance().TabInfo != null && RenvoVio.X.Base.Interface.ClsInterfaceSettings.getInstance().TabInfo.Length > 0)
                 {
                     for (int i = 0; i < RenvoVio.X.Base.Interface.ClsInterfaceSettings.getInstance().TabInfo.Length; i++)
                     {
-                        if (RenvoVio.X.Base.Interface.ClsInterfaceSettings.getInstance().TabInfo[i].Equals("CHALLENE") && e == i)
+                        if (RenvoVio.X.Base.Interface.ClsInterfaceSettings.getInstance().TabInfo[i].Equals("CHALLENGE") && e == i)
                         {
                             isDefaultTab = true;
                             break;

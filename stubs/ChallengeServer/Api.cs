@@ -31,6 +31,8 @@ namespace ChallengeServer
             V3("GetChallengeUserInfo", GetChallengeUserInfo); V3("SetChallengeUserInfo", SetChallengeUserInfo); V3("SetProfilePhoto", SetProfilePhoto);
             V3("GetChallengeJobList", r => Ok(S.Jobs.Where(j => j.B2BCode == "" || j.B2BCode == r.S("B2BCode")).Select(j => new { j.JobCode, j.JobNameKor, j.JobNameEng, j.JobNameChn, j.JobNameJpn })));
             V3("CheckNewBadge", CheckNewBadge);
+            V3("GetBadgeTotalList", r => { var u = U(r); return Ok(S.Badges.Select(b => BadgeModel(r, b, u.Badges.FirstOrDefault(g => g.BadgeID == b.BadgeID)))); });
+            V3("GetNewBadge", r => { var u = U(r); var b = S.Badges.FirstOrDefault(x => x.BadgeID == r.S("BadgeID")); return b == null ? Fail("No badge " + r["BadgeID"]) : Ok(BadgeModel(r, b, u.Badges.FirstOrDefault(g => g.BadgeID == b.BadgeID))); });
             // lists, apply, join
             V3("GetMyChallenge", r => Ok(MyChallenges(r, S.User(r["CUID"])?.UID).Select(x => Info(r, x.c, x.u))));
             V3("GetApplyChallenge", GetApplyChallenge); H["challenge_v4/GetMyChallengeV2"] = GetMyChallengeV2;
@@ -111,6 +113,7 @@ namespace ChallengeServer
 
         Res GetChallengeUserInfo(Req r)
         {
+            if (string.IsNullOrEmpty(r["CUID"])) return Ok(new { CUID = "", NickName = "", Promise = "", JobCode = "" }); // not joined yet (entry page)
             var u = U(r);
             if (r.B("IsView")) u.ViewCount++;
             return Ok(UserInfo(r, u));
@@ -205,8 +208,8 @@ namespace ChallengeServer
                 UTC_Offset = TimeZoneInfo.Local.GetUtcOffset(Today).TotalHours.ToString(), ChallengeStartDateUTC = Utc(c.S), ChallengeEndDateUTC = Utc(c.E.AddDays(1).AddSeconds(-1)),
                 ChallengeWeek = c.Weeks.ToString(), IsEnd = false, IsCustomAgree = "False", c.IsDoApplySurvey, ChallengeIconImage = Art(r, "challenge_" + c.ChallengeID),
                 ADStartDate = Ymd(c.AS), IsAdminLevel = false, IsApply = Joined(uid, c.ChallengeID) != null, ChallengeBannerURL = Art(r, "banner_" + c.ChallengeID),
-                ViewCode = 1, RendingCode = Joined(uid, c.ChallengeID) != null ? "CHALL_MAIN" : "CHALL_JOIN", RendingData = c.ChallengeID,
-                WebViewUrl = r.Base + "/challenge_v3/ChallengeApplyView?ChallengeID=" + c.ChallengeID, WebViewData = "", OutLinkURL = "",
+                ViewCode = Joined(uid, c.ChallengeID) != null ? 1 : 5, RendingCode = Joined(uid, c.ChallengeID) != null ? "CHALL_MAIN" : "", RendingData = Joined(uid, c.ChallengeID) is CUser ju ? JsonSerializer.Serialize(new { c.ChallengeID, ju.CUID, ChallengeTypeCode = c.Type }) : c.ChallengeID, // 5: apply page in MainPage's web area
+                WebViewUrl = r.Base + "/challenge_v3/ChallengeApplyView?ChallengeID=" + c.ChallengeID, WebViewData = JsonSerializer.Serialize(new { c.ChallengeName }), OutLinkURL = "",
                 ChallengePeorid = Ymd(c.S) + " ~ " + Ymd(c.E),
             });
             var mine = MyChallenges(r, uid).Select(x => new
@@ -228,7 +231,7 @@ namespace ChallengeServer
             {
                 ResultType = type, ChargedWebApplyUrl = c.IsCharged ? r.Base + "/challenge_v3/ChallengeApplyView?ChallengeID=" + c.ChallengeID + "&UID=" + uid : "",
                 ChargedCompletedImageUrl = c.IsCharged ? Art(r, "charged_complete_" + c.ChallengeID) : "", CUID = u == null ? 0 : Int(u.CUID), c.IsCharged, ViewCode = 1,
-                RendingCode = type == 0 ? "" : u != null ? "CHALL_MAIN" : "CHALL_JOIN", RendingData = c.ChallengeID,
+                RendingCode = u != null ? "CHALL_MAIN" : "", RendingData = u != null ? JsonSerializer.Serialize(new { c.ChallengeID, u.CUID, ChallengeTypeCode = c.Type }) : c.ChallengeID, // CHALL_MAIN reads a ChallengeInfoModel; no code: the app opens its intro page
                 WebViewUrl = r.Base + "/challenge_v3/ChallengeInfoView?challengeID=" + c.ChallengeID, OutLinkURL = "",
             });
         }
@@ -339,6 +342,9 @@ namespace ChallengeServer
                 var r0 = S.RecentBody(u);
                 double smm = Num(u.G("SMM_Goal"), r0.SMM), bfm = Num(u.G("BFM_Goal"), r0.BFM);
                 list.Add(m.Row(new Body { WT = Num(u.G("WT_Goal"), r0.WT + (smm - r0.SMM) + (bfm - r0.BFM)), SMM = smm, BFM = bfm, Time = c.E.AddHours(23) }, "cGOAL", u.CUID, c.ChallengeID, u.NickName));
+                // the row after the goal: the goal's change from the start (the app reads it as the promised change)
+                var g = (Dictionary<string, object>)list[^1]; var s0 = m.Row(start, "", u.CUID, c.ChallengeID, u.NickName);
+                list.Add(new[] { "WT", "SMM", "BFM", "PBF" }.ToDictionary(k => k, k => (object)F(double.Parse((string)g[k], System.Globalization.CultureInfo.InvariantCulture) - double.Parse((string)s0[k], System.Globalization.CultureInfo.InvariantCulture))));
             }
             return Ok(list);
         }
@@ -636,7 +642,8 @@ namespace ChallengeServer
             return new
             {
                 cm.MissionType, cm.MissionCode, ChallengeID = Int(u.ChallengeID), CUID = Int(u.CUID), CardType = cm.MissionType, CertificateMissionCode = x == null ? 0 : 1,
-                CertificateMissionText = x == null ? (d < Today ? "Missed" : "Not yet") : "Certified", MissionTitle = cm.MissionName, cm.MissionName, RendingCode = "", RendingData = "",
+                CertificateMissionText = x == null ? (d < Today ? "Missed" : "Not yet") : "Certified", MissionTitle = cm.MissionName, cm.MissionName, RendingCode = "CHALL_MS_CARD",
+                RendingData = JsonSerializer.Serialize(new { MissionCode = Int(cm.MissionCode), MissionCategoryCode = cm.Category, CertificateMissionImageURL = Art(r, "certificate_" + cm.Category) }),
                 ImageRendingCode = "", ImageRendingData = "", CustomWatermark = "", WaterMarkList = new object[0], MissionImageThumbNailUrl = Url(r, x?.Thumb), MissionImageUrl = Url(r, x?.Image),
                 IsChecked = x != null, IsMissionImage = x != null && x.Image != "", IsPast = d < Today, MissionIconImage = Art(r, "mission_" + cm.Category),
                 CertificateMissionPoint = x == null ? 0f : 1f, CertificateMissionPointText = x == null ? "0" : "1", CertificateMissionFailReason = "",
@@ -680,7 +687,7 @@ namespace ChallengeServer
             return Ok(new
             {
                 ChallengeID = Int(c.ChallengeID), CUID = Int(u.CUID), c.ChallengeName, u.NickName, IsB2B = c.B2BCode != "", ChallengeStartDateString = Ymd(c.S), ChallengeStartDateString2 = c.S.ToString("yyyy.MM.dd"),
-                ChallengeEndDateString = Ymd(c.E), OpenChatUrl = "", QnAUrl = r.Base + "/ChargedChallenge/QnAView?CUID=" + u.CUID, IsUseGuide = false, GuideNoMessage = "", DashBoard = Dash(r, u),
+                ChallengeEndDateString = Ymd(c.E), OpenChatUrl = "", QnAUrl = r.Base + "/ChargedChallenge/QnAView?CUID=" + u.CUID, IsUseGuide = false, GuideNoMessage = "No guide for this challenge yet", DashBoard = Dash(r, u),
                 Calendar = cal, Banner = BannersOf(r, u),
                 Contents = new
                 {
@@ -765,7 +772,7 @@ namespace ChallengeServer
         Res GetChargedWelveTraChangeV2(Req r)
         {
             var u = U(r);
-            if (!S.HasGoal(u)) return Fail("Empty:Goal", GoalIntro(r, u));
+            if (!S.HasGoal(u)) return Fail("Empty:Goal", Dash(r, u)); // the app reads the dashboard (RequireGoalUrl) from it
             var s = S.StartBody(u); var rec = S.RecentBody(u); var prev = S.BodyOf(u).LastOrDefault(b => rec != null && b.Time < rec.Time) ?? rec;
             double gw = Num(u.G("WT_Goal"), double.NaN), gs = Num(u.G("SMM_Goal")), gb = Num(u.G("BFM_Goal"));
             float? N(double v) => double.IsNaN(v) ? null : (float)v;
@@ -795,7 +802,8 @@ namespace ChallengeServer
         {
             var u = U(r); var c = S.Chal(u.ChallengeID); var b = S.RecentBody(u); var m = S.Member(u.UID);
             if (b == null) return Fail("EmptyData");
-            var code = r.S("GoalCode") == "" ? (u.G("GoalCode") ?? "BFMSMM") : r.S("GoalCode");
+            // the app asks by number (0 = recommended, 1 BFM, 2 SMM, 3 both) and switches on the names
+            var code = r.S("GoalCode") switch { "1" => "BFM", "2" => "SMM", "3" => "SMM_BFM", "" or "0" => u.G("GoalCode") ?? "SMM_BFM", var x => x };
             int weeks = Math.Max(1, (int)Math.Ceiling((c.E - Today).TotalDays / 7));
             var d = GoalModel(m, b, c, u.CUID, code, weeks);
             d.Remove("RecommendMent");
@@ -922,14 +930,14 @@ namespace ChallengeServer
         Res GetOnlineInfo(Req r)
         {
             var u = U(r); var c = S.Chal(u.ChallengeID); var rec = S.RecentBody(u); var a = S.Achieve(u); var d = (dynamic)DashV2(u); var list = AchieveList(c.ChallengeID);
-            var photos = Enumerable.Range(1, c.Weeks).Select(w =>
+            var photos = Enumerable.Range(1, 8).Select(w => // the app shows eight week slots and reads them by index
             {
                 DateTime ws = c.S.AddDays(7 * (w - 1)); u.ContestPhotos.TryGetValue(w.ToString(), out var p);
-                return new { Week = w.ToString(), StartDate = Ymd(ws), EndDate = Ymd(ws.AddDays(6)), ImageStatus = p.Img == null ? (ws > Today ? "NOTYET" : "NONE") : "DONE", ImageURL = Url(r, p.Img), IsImageOpen = p.Img != null };
+                return new { Week = w.ToString(), StartDate = Ymd(ws), EndDate = Ymd(ws.AddDays(6)), ImageStatus = p.Img != null ? "REGIST" : ws > Today ? "NOTYET" : ws.AddDays(6) < Today ? "NONE" : "OPEN", ImageURL = Url(r, p.Img), IsImageOpen = ws <= Today && Today <= ws.AddDays(6) };
             });
             return Ok(new
             {
-                ChallengeStartDate = Ymd(c.S), ChallengeEndDate = Ymd(c.E), DDAY = DDay(c), HasWelvetraGoal = S.HasGoal(u), ChallengeStatus = Today < c.S ? "READY" : Today > c.E ? "END" : "ING",
+                ChallengeStartDate = Ymd(c.S), ChallengeEndDate = Ymd(c.E), DDAY = (c.S - Today).Days.ToString(), HasWelvetraGoal = S.HasGoal(u), ChallengeStatus = Today < c.S ? "READY" : Today > c.E ? "END" : "START",
                 AdvertisingList = S.Ads.Where(x => x.ChallengeID == c.ChallengeID).Select((x, i) => new
                 {
                     x.AdvertisingID, Sort = (i + 1).ToString(), DDay = DDay(c), ImageURL = Art(r, "ad_" + x.AdvertisingID), WebURL = r.Base + "/OnlineWelveTraChallenge/AdView?AdvertisingID=" + x.AdvertisingID,
@@ -948,7 +956,7 @@ namespace ChallengeServer
                     RankingData = new { AchieveRate = F(a.Total), AchieveRateAVG = F(list.Average(x => x.v)), Ranking = (list.FindIndex(x => x.u.CUID == u.CUID) + 1).ToString(), ChallengeUserCount = list.Count.ToString(), IsFirstDay = Today <= c.S },
                     GraphData = RankGraph(c.ChallengeID + "_Goal_T_T", list, u.CUID),
                 },
-                IsVotePopup = false,
+                IsVotePopup = c.E < Today && Today <= c.E.AddDays(7), // the vote runs in the week after the contest
             });
         }
 

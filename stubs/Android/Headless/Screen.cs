@@ -179,7 +179,7 @@ namespace HeadlessAndroid
         });
 
         /// <summary>Taps the index-th visible element whose x:Name is the target, else whose text is
-        /// the target, else whose text contains it, else whose type is named so: the nearest of it and its ancestors that takes a
+        /// the target, else whose type is named so, else whose text contains it: the nearest of it and its ancestors that takes a
         /// tap gets it (button, tap gesture, list row or item, switch, check box). Returns what was tapped.</summary>
         public static string Tap(string target, int index = 0)
         {
@@ -371,11 +371,12 @@ namespace HeadlessAndroid
                     byText.Add(element);
                 else if (!string.IsNullOrEmpty(target) && (text?.Contains(target) == true || placeholder?.Contains(target) == true))
                     containing.Add(element);
-                else if (element.GetType().Name == target)
+                if (element.GetType().Name == target)
                     ofType.Add(element);
                 return true;
             });
-            var matches = byName.Count > 0 ? byName : byText.Count > 0 ? byText : containing.Count > 0 ? containing : ofType;
+            // a type name (tap Button 2) counts before a text that only contains it ("NotiOnButton")
+            var matches = byName.Count > 0 ? byName : byText.Count > 0 ? byText : ofType.Count > 0 ? ofType : containing;
             if (index >= matches.Count)
                 throw new InvalidOperationException("no visible element " + Quote(target) + (index > 0 ? " #" + index : "") + " on the screen");
             return matches[index];

@@ -48,6 +48,9 @@ namespace RenvoVio.X.Tests.Jobs
 
             Host.ClearBroadcasts();
             UiThread.ClearErrors();
+            // The part tests may have put an English ILocalize in; getView registers the Droid one by type only,
+            // which doesn't replace it: put the Droid one back as the host's process has it.
+            Xamarin.Forms.DependencyService.Register<RenvoVio.X.Base.Resource.ILocalize, RenvoVio.X.Main.Droid.Localize>();
             HostApp.Program.Start();
             Run($"setInterfaceSettings {kg} {cm} {language} US {Api} 0 1.0.0 {Api}");
             Run("getView 0 0 1080 1920");

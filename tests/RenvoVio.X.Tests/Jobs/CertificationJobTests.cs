@@ -1,0 +1,127 @@
+using System;
+using System.IO;
+using System.Linq;
+using Xunit;
+
+namespace RenvoVio.X.Tests.Jobs
+{
+    [Collection(nameof(JobHost))]
+    public class CertificationJobTests
+    {
+        // a 1x1 PNG: the photo the host's camera took
+        static string Photo()
+        {
+            var path = Path.Combine(Path.GetTempPath(), "renvovio-cert.png");
+            File.WriteAllBytes(path, Convert.FromBase64String(PhotoBase64));
+            return path;
+        }
+        const string PhotoBase64 = "iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mP8z8DwHwAFBQIAX8jx0gAAAABJRU5ErkJggg==";
+
+        // the dump from the card's list cell up to its title
+        static string Card(string screen, string title)
+        {
+            int end = screen.IndexOf('"' + title + '"');
+            return screen.Substring(screen.LastIndexOf("InChallengePremiumListViewCell", end), end - screen.LastIndexOf("InChallengePremiumListViewCell", end));
+        }
+
+        // Job 12: a paid mission's photo button hands the camera to the host (Android); the host certifies and
+        // returns the photo; the mission detail list, the certificate rule page and the checkbox web view open.
+        [Fact]
+        public void A_paid_mission_is_certified_with_the_hosts_photo_and_its_pages_open()
+        {
+            using var host = new JobHost();
+            host.Run("setInterfaceUserInfo 1001 5002 102 \"\" M 34 01000000000 1");
+            var screen = host.Screen("Workout photo");
+            Assert.Contains("Not yet", Card(screen, "Workout photo"));
+            // the card's photo button: the second button of the card (buttons are counted as `tap Button N` does)
+            int before = screen.Substring(0, screen.IndexOf("\"Workout photo\"")).Split('\n')
+                .Count(l => (l.Trim() == "Button" || l.Trim().StartsWith("Button ")) && !l.Contains("(hidden)"));
+            host.Run($"tap Button {before + 1}");
+            Assert.Contains(host.Broadcasts(), b => b.StartsWith("CHALL_TAKEPHOTO:") && b.Contains("\"MissionCode\":2") && b.Contains("TAKEPHOTO_MISSOIN"));
+            // the user leaves the host's camera without a photo: nothing is certified
+            host.Run("setCapturedImage TAKEPHOTO_MISSOIN \"\"", "wait 1500");
+            Assert.Contains("Not yet", Card(host.Screen("Workout photo"), "Workout photo"));
+            // the host certifies the photo with the mission code it got, then hands the photo back
+            Assert.Contains("\"IsSuccess\":true", host.Post("ChargedChallenge/SetChargedMissionExecution", ("CUID", "5002"), ("ChallengeID", "102"), ("MissionCode", "2"), ("ImageData", PhotoBase64)));
+            host.Run($"setCapturedImage TAKEPHOTO_MISSOIN {Photo()}", "wait 1500");
+            Assert.Contains("Certified", Card(host.Screen("Workout photo"), "Workout photo"));
+            Assert.Contains("\"SuccessCount\":2", host.Post("ChargedChallenge/GetChargedMissionInfo", ("CUID", "5002"), ("MissionCategoryCode", "2")));
+
+            host.Run("setChallengeLanding 5002 \"\" 102 CHALL_MS_CARD '{\"MissionCode\":3,\"MissionCategoryCode\":3}' \"\" \"\" \"\" \"\"");
+            Assert.Contains("MissionWelveTraDetailListFeedItemView", host.Screen("MissionWelveTraDetailListFeedItemView"));
+            host.Run("back", "wait 500", "setChallengeLanding 5002 \"\" 102 CHALL_MS_CERTIFICATERULE \"\" \"\" \"\" \"\" '{\"MissionCode\":2,\"MissionCategoryCode\":2,\"CertificateMissionImageURL\":\"" + host.Api + "/art/rule_2.png\"}'");
+            Assert.Contains("rule_2.png", host.Screen("MissionCertificateRulePage"));
+            host.Run("tap btnClose", "wait 500", "setChallengeLanding 5002 \"\" 102 CHALL_MSCHECKBOX_WEBVIEW \"\" \"\" \"\" \"\" '{\"ChallengeMissionCertificateCheckboxText\":\"Followed the guide\",\"WebViewUrl\":\"" + host.Api + "/ChargedChallenge/CheckListView\"}'");
+            Assert.Contains("\"Followed the guide\"", host.Screen("CommonWebVewPageNew"));
+        }
+
+        // Job 13: the weekly reports; a week the challenge has no report for shows the first week; another week is
+        // chosen on the report list page.
+        [Fact]
+        public void The_weekly_report_opens_and_another_week_is_chosen_from_the_list()
+        {
+            using var host = new JobHost();
+            host.Run("setInterfaceUserInfo 1001 5002 102 \"\" M 34 01000000000 1", "wait 1500");
+            host.Run("setChallengeLanding 5002 \"\" 102 CHALL_REPORT \"\" \"\" \"\" 9 \"\"");
+            var screen = host.Screen("ReportWeek=1");
+            Assert.Contains("ViewReportPage", screen);
+            Assert.Contains("#lbltopTitle \"Week 1\"", screen);
+            host.Run("tap btnSelectChallengeList");
+            Assert.Contains("TextCell \"Week 2\"", host.Screen("TextCell \"Week 2\""));
+            host.Run("tap \"Week 2\"", "tap btnHeaderLeft");
+            screen = host.Screen("ReportWeek=2");
+            Assert.Contains("#lbltopTitle \"Week 2\"", screen);
+            Assert.Contains("report_week_2.png", screen);
+        }
+
+        // Job 14: the guide landing opens the guide page, or the intro and its survey (saved) from its data; with
+        // no data the dashboard's GuideNoMessage shows; the survey does not start without a body-composition goal.
+        [Fact]
+        public void The_guide_landing_opens_the_guide_or_its_intro_and_the_survey_is_saved()
+        {
+            using var host = new JobHost();
+            host.Run("setInterfaceUserInfo 1001 5002 102 \"\" M 34 01000000000 1", "wait 1500");
+            host.Run("setChallengeLanding 5002 \"\" 102 CHALL_GUIDE \"\" \"\" \"\" \"\" \"\"");
+            Assert.Contains("No guide for this challenge yet", host.Screen("No guide for this challenge yet"));
+            host.Run("choose 0", "setChallengeLanding 5002 \"\" 102 CHALL_GUIDE \"\" \"\" \"\" \"\" '{\"IsFirst\":false}'");
+            Assert.Contains("HybridWebView", host.Screen("NutritionExerciseGuidePage"));
+            host.Run("back", "setChallengeLanding 5002 \"\" 102 CHALL_GUIDE \"\" \"\" \"\" \"\" '{\"IsFirst\":true,\"HasWelvetraGoal\":false}'", "tap btnStart");
+            Assert.Contains("challenge_main_NutritionExerciseGuide_4", host.Screen("challenge_main_NutritionExerciseGuide_4"));
+            host.Run("choose 0", "back", "setChallengeLanding 5002 \"\" 102 CHALL_GUIDE \"\" \"\" \"\" \"\" '{\"IsFirst\":true,\"HasWelvetraGoal\":true}'", "tap btnStart");
+            host.Screen("survey_q_3_a_1");
+            host.Run("tap survey_q_4_a_1", "tap survey_q_5_a_1", "tap survey_q_1_1_a_1", "tap survey_q_1_2_a_1", "tap survey_q_1_3_a_1", "tap survey_q_2_a_1", "tap survey_q_3_a_1", "tap btnComplete");
+            Assert.Contains("NutritionExerciseGuidePage", host.Screen("NutritionExerciseGuidePage"));
+            Assert.Contains("\"QuestionNumber\":\"2\"", host.Post("DietGuide/GetGuideSurvey", ("UID", "1001")));
+        }
+
+        // Job 15: the body contest on the online dashboard: the open week's photo goes to the host's camera (a week
+        // not open yet does nothing); the info page withdraws the candidacy on the server and the dashboard follows.
+        [Fact]
+        public void The_body_contest_hands_the_open_weeks_photo_to_the_host_and_the_info_page_withdraws()
+        {
+            using var host = new JobHost();
+            host.Run("setOnlineWelveTraChallengeID 104", "setInterfaceUserInfo 1002 5005 104 \"\" M 34 01000000000 3", "closeMyActivity",
+                "getOnlineWelveTraChallengeView 0 0 1080 1920");
+            Assert.Contains("lblPeriod2 \"2주차", host.Screen("lblPeriod2 \"2주차"));
+            host.Run("tap btnAddPhotoWeek2", "tap btnAddPhotoWeek1");
+            var photo = Assert.Single(host.Broadcasts(), b => b.StartsWith("ONINCHALL_TAKEPHOTO:"));
+            Assert.Contains("\"Week\":1", photo);
+            Assert.Contains("\"CUID\":\"5005\"", photo);
+            host.Run("tap BtnViewDetail");
+            Assert.Contains("online_welvetra_challenge_12", host.Screen("BodyContestInfoPage"));
+            host.Run("tap StackLayoutMainView");
+            Assert.Contains("#chkCandidateStatus \"online_welvetra_challenge_11\"", host.Screen("online_welvetra_challenge_11"));
+            Assert.Contains("\"CandidateStatus\":\"NONE\"", host.Post("OnlineWelveTraChallenge/GetOnlineWelveTraChallengeInfo", ("CUID", "5005"), ("ChallengeID", "104")));
+            host.Run("tap btnHeaderLeft");
+            var screen = host.Screen("screen: host showing MainView");
+            Assert.Contains("#chkCandidateStatus \"online_welvetra_challenge_11\"", screen);
+            Assert.Contains("#btnBodyContestResult (hidden)", screen);
+            // a contest that has ended: its vote pops up, and the dashboard opens the result page
+            host.Run("setOnlineWelveTraChallengeID 106", "setInterfaceUserInfo 1002 5008 106 \"\" M 34 01000000000 3", "closeMyActivity",
+                "getOnlineWelveTraChallengeView 0 0 1080 1920");
+            Assert.Contains("> BodyContestVotePage", host.Screen("> BodyContestVotePage"));
+            host.Run("closeMyActivity", "tap btnBodyContestResult");
+            Assert.Contains("> BodyContestResultPage", host.Screen("> BodyContestResultPage"));
+        }
+    }
+}
