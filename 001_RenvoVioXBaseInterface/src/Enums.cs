@@ -34,10 +34,11 @@ namespace RenvoVio.X.Base.Interface
         CONTEST = 8,
         /// <summary>
         /// The type whose screens the host shows through MainView (getOnlineWelveTraChallengeView);
-        /// every other type goes through MainPage.
+        /// every other type goes through MainPage. It is the Standard challenge: the mission pages
+        /// that MainView opens show today's missions for Standard only.
         /// </summary>
         [Description("OnlineInBodyChallenge")]
-        ONLINEINBODY_CHALLENGE = 9,
+        ONLINEINBODY_CHALLENGE = Standard,
     }
 
     /// <summary>

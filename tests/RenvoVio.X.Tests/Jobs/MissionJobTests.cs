@@ -10,21 +10,21 @@ namespace RenvoVio.X.Tests.Jobs
         static JobHost OnlineHost()
         {
             var host = new JobHost();
-            host.Run("setInterfaceUserInfo 1001 5001 101 \"\" M 34 010 9", "getOnlineWelveTraChallengeView 0 0 1080 1920");
+            host.Run("setInterfaceUserInfo 1001 5001 101 \"\" M 34 010 4", "getOnlineWelveTraChallengeView 0 0 1080 1920");
             return host;
         }
 
         string Done(JobHost host, string mission, DateTime day) => host.Post("challenge_v3/GetMissionUserDetail",
             ("CUID", "5001"), ("MissionLibraryID", mission), ("MissionDate", day.ToString("yyyy-MM-dd")));
 
-        // Job 9: CHALL_MS_TODAY opens MyMissionPage; on the report a mission is stopped and another's alarm days
+        // Job 9: CHALL_MS_TODAY opens MyMissionPage on today's missions; on the report a mission is stopped and another's alarm days
         // set; its calendar gives a day's missions to check and uncheck (a day long past is refused); the ranking.
         [Fact]
         public void My_missions_are_checked_stopped_and_ranked()
         {
             using var host = OnlineHost();
             host.Run("setChallengeLanding 5001 \"\" 101 CHALL_MS_TODAY \"\" \"\" \"\" \"\" \"\"");
-            Assert.Contains("MyMissionPage", host.Screen("ChallengeMissionSummaryView"));
+            Assert.Contains("m_MyMissionTodayMissionView", host.Screen("Drink 8 glasses of water"));   // today's missions
             host.Run("tap btnTab2");
             Assert.Contains("30 minutes of walking", host.Screen("20 squats"));
             host.Run("tap btnStopMission", "choose challenge_mission_mymission_11", "wait 1000");
@@ -54,7 +54,8 @@ namespace RenvoVio.X.Tests.Jobs
         }
 
         // Job 10: CHALL_MS_LIBRARY_ADD opens a library mission; its week days (unchecking every day is
-        // refused) and times are set and the mission is created in today's list; CHALL_MS_LIBRARY shows it.
+        // refused) and times are set and the mission is created in today's list; CHALL_MS_LIBRARY opens the
+        // library over today's list, which shows it.
         [Fact]
         public void A_library_mission_is_added_with_its_week_and_times()
         {
@@ -75,9 +76,11 @@ namespace RenvoVio.X.Tests.Jobs
             Assert.Contains("\"MissionLibraryID\":\"ML04\"", list);
             Assert.Contains($"\"MissionWeek\":\"{code}\",\"MissionTime\":\"22:30\"", list);
             host.Run("setChallengeLanding 5001 \"\" 101 CHALL_MS_LIBRARY \"\" \"\" \"\" \"\" \"\"");
-            host.Screen("MyMissionPage");
-            host.Run("tap btnTab2");
-            Assert.Contains("Sleep 7 hours", host.Screen("Sleep 7 hours"));
+            host.Screen("MissionLibraryPage_New");
+            host.Run("tap btnHeaderLeft");   // back to today's missions, the new one among them
+            var todayList = host.Screen("m_MyMissionTodayMissionView");
+            Assert.DoesNotContain("MissionLibraryPage_New", todayList);
+            Assert.Contains("Sleep 7 hours", todayList);
         }
 
         // Job 11: CHALL_MS_DIARY opens MissionDiaryPage; a cancelled photo adds none, a gallery photo and
