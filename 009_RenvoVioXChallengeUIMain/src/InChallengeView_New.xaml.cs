@@ -171,9 +171,9 @@ namespace RenvoVio.X.Challenge.UI.Main
         }
 
         /// <summary>
-        /// This overload only clears the loading state and hides the blank-tab overlay. Its
-        /// parameters are not read, and it sends no request. Callers that expect it to refresh the
-        /// server data get only this reset.
+        /// Clears the loading state, hides the blank-tab overlay and requests the dashboard of the
+        /// timeline day (dtCurrentDay). A non-empty strTime sends that time along and refreshes
+        /// only its timeline group through GetSeveralDashboardData. bDataClear is not read.
         /// </summary>
         public void GetDashboardData(bool bDataClear = false, string strTime = "")
         {
@@ -181,6 +181,26 @@ namespace RenvoVio.X.Challenge.UI.Main
             {
                 SetIsLoading(false);
                 EvtSetVisibleTabBlank?.Invoke(this, false);
+
+                var dicValues = new List<KeyValuePair<string, string>>();
+                dicValues.Add(new KeyValuePair<string, string>("toDay", dtCurrentDay.ToString("yyyy-MM-dd", System.Globalization.CultureInfo.InvariantCulture)));
+                dicValues.Add(new KeyValuePair<string, string>("CUID", ClsInterfaceSettings.getInstance().CUID));
+                dicValues.Add(new KeyValuePair<string, string>("ChallengeID", ClsInterfaceSettings.getInstance().ChallengeID));
+                dicValues.Add(new KeyValuePair<string, string>("LanguageCode", Settings.GeneralServerLanguage));
+                dicValues.Add(new KeyValuePair<string, string>("CountryCode", Settings.GeneralSettingsCountryCode));
+                dicValues.Add(new KeyValuePair<string, string>("AppType", ClsInterfaceSettings.getInstance().AppType));
+                dicValues.Add(new KeyValuePair<string, string>("AppVersion", ClsInterfaceSettings.getInstance().AppVersion));
+                dicValues.Add(new KeyValuePair<string, string>("OSVersion", ClsInterfaceSettings.getInstance().OSVersion));
+                dicValues.Add(new KeyValuePair<string, string>("PhoneModel", ClsInterfaceSettings.getInstance().PhoneModel));
+                if (!string.IsNullOrEmpty(strTime))
+                {
+                    dicValues.Add(new KeyValuePair<string, string>("Time", strTime));
+                    GetSeveralDashboardData(new FormUrlEncodedContent(dicValues));
+                }
+                else
+                {
+                    GetDashboardData(new FormUrlEncodedContent(dicValues));
+                }
             }
             catch (Exception ex)
             {
@@ -381,8 +401,8 @@ namespace RenvoVio.X.Challenge.UI.Main
                         //다시 불러와서 싱크를 맞춘다.
                         GetDashboardData();
                     }
-                    // This clears the loading state on both outcomes. On success it can run before
-                    // the overload called above does its own reset.
+                    // This clears the loading state on both outcomes. On success the reload
+                    // started above clears it again when its data arrives.
                     SetIsLoading(false);
                 }
             }
@@ -547,8 +567,8 @@ namespace RenvoVio.X.Challenge.UI.Main
         }
 
         /// <summary>
-        /// A successful create triggers GetDashboardData. With no arguments, that call resolves to
-        /// the reset-only overload, so no new data is fetched. A failure clears the loading state.
+        /// A successful create reloads the dashboard through GetDashboardData. A failure clears the
+        /// loading state.
         /// </summary>
         async void AddMissionLibraryInfo(HttpContent httpContent)
         {

@@ -44,7 +44,7 @@ namespace ChallengeServer
             // body composition
             V3("GetWelveTraMapData", GetWelveTraMapData); V3("GetWelveTraGoalRatio", GetWelveTraGoalRatio); V3("GetGoalData", GetGoalData);
             V3("GetAchieveRateRanking", GetAchieveRateRanking); V3("GetRankingStandardData", r => Ok(RankGraph(r.S("Code"), AchieveList(r.S("ChallengeID")), r["CUID"])));
-            V3("GetChallengeReportWeek", GetChallengeReportWeek);
+            V3("GetChallengeReportWeek", GetChallengeReportWeek); V3("GetDashboardData", GetDashboardV2);
             // missions
             V3("SetMissionCreate", SetMissionCreate); V3("GetMissionUserList", GetMissionUserList); V3("GetMissionUserDetail", GetMissionUserDetail);
             V3("SetMissionDiary", SetMissionDiary); V3("SetMissionDiaryPhoto", SetMissionDiaryPhoto); V3("SetMissionComplete", SetMissionComplete);
@@ -436,6 +436,37 @@ namespace ChallengeServer
             }
             if (weeks >= 2) S.Award(u, "B06");
             return Ok(list);
+        }
+
+        /// <summary>The normal challenge's dashboard (ChallengeDashboardV2Model): body and mission figures and the timeline of
+        /// the day toDay, one group a mission time ("HH:mm"; a mission without a time at "00:00").</summary>
+        Res GetDashboardV2(Req r)
+        {
+            var u = U(r); var c = S.Chal(u.ChallengeID); var day = ParseDay(r["toDay"]); var a = S.Achieve(u); var body = S.BodyOf(u);
+            if (day < c.S) day = c.S; if (day > c.E) day = c.E;
+            var s0 = S.StartBody(u); var rec = S.RecentBody(u); var prev = rec == null ? null : body.LastOrDefault(b => b.Time < rec.Time) ?? rec;
+            string Diff(Func<Body, double> v, Body from) => rec == null || from == null ? "-" : F(v(rec) - v(from));
+            var wr = AchieveList(c.ChallengeID); var mr = S.UsersOf(c.ChallengeID).Select(x => (u: x, st: S.AllMissionStats(x))).OrderByDescending(x => x.st.Done).ThenBy(x => Int(x.u.CUID)).ToList();
+            var all = S.AllMissionStats(u); var sched = u.Missions.Where(m => S.Scheduled(u, m, day)).ToList();
+            var slots = sched.SelectMany(m => m.MissionTime.Split(',').Select(t => (m, t: t.Trim() == "" ? "00:00" : t.Trim()))).OrderBy(x => x.t).ThenBy(x => x.m.MissionLibraryID).ToList();
+            var timeline = slots.Select((x, i) =>
+            {
+                bool done = S.IsDone(u, x.m.MissionLibraryID, day); var l = S.Lib(x.m.MissionLibraryID);
+                var card = JsonSerializer.Serialize(new { Category = l?.MissionCategory ?? "", ContinueCount = S.MissionStats(u, x.m).Continue.ToString(), Message = l?.MissionName ?? x.m.MissionLibraryID,
+                    IsCompleted = done, IsRecommend = false, IsDisabled = !Checkable(u, day), LinkUrl = "CHALL_MS_CARD", LinkData = x.m.MissionLibraryID, Time = x.t, Index = i });
+                return new { Index = i, Code = x.m.MissionLibraryID, Time = x.t, Flag = done ? "Mission_Check" : "Mission_NoCheck", TimelineCard = new[] { new { MsgType = done ? "LINK_CHECKON" : "LINK_CHECKOFF", MsgData = card } } };
+            }).ToList();
+            return Ok(new
+            {
+                u.CUID, u.NickName, c.ChallengeID, c.ChallengeName, ChallengeIconImage = Art(r, "challenge_" + c.ChallengeID), OpenChatUrl = "", ChallengeStartDate = Ymd(c.S), ChallengeEndDate = Ymd(c.E),
+                IsUseGuide = false, GuideNoMessage = "No guide for this challenge yet", TotalGrade = Grade(a.Total), TotalColor = Color(a.Total).ToString(), TotalChangeRatio = F(a.Total),
+                ElapsedDay = Math.Clamp((Today - c.S).Days + 1, 0, c.Days).ToString(), DiffSMM_Start = Diff(b => b.SMM, s0), DiffSMM_Recent = Diff(b => b.SMM, prev), DiffBFM_Start = Diff(b => b.BFM, s0),
+                DiffBFM_Recent = Diff(b => b.BFM, prev), WelveTraRanking = (wr.FindIndex(x => x.u.CUID == u.CUID) + 1).ToString(), WelveTraRankingTotalCount = wr.Count.ToString(),
+                MissionComplete = all.Done.ToString(), MissionTotal = all.Total.ToString(), MissionCompleteRate = (all.Total == 0 ? 0 : (int)Math.Round(100.0 * all.Done / all.Total)).ToString(),
+                MissionRanking = (mr.FindIndex(x => x.u.CUID == u.CUID) + 1).ToString(), MissionRankingTotalCount = mr.Count.ToString(),
+                MissionToday = sched.Count(m => S.IsDone(u, m.MissionLibraryID, day)).ToString(), MissionTodayTotal = sched.Count.ToString(),
+                ChallengeDDay = (c.E - Today).Days.ToString(), TodayDate = Ymd(Today), TimelineData = timeline, PopupListInfo = new object[0],
+            });
         }
 
         // ================= missions =================

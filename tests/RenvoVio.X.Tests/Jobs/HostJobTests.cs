@@ -53,6 +53,17 @@ namespace RenvoVio.X.Tests.Jobs
             screen = host.Screen("Grid #gridOfflineMode\n");
             Assert.Contains("Grid #gridOfflineMode\n", screen);
             Assert.Contains("lblBFM_ChangeRatioText \"24.0%\"", screen);
+
+            // type 4 (Standard): MainView's InChallengeView_New loads the dashboard of its timeline day; a day back loads that day
+            host.Run($"setInterfaceSettings 1 1 en US {host.Api} 0 1.0.0 {host.Api}", "setInterfaceUserInfo 1001 5001 101 \"\" M 34 010 4",
+                "getOnlineWelveTraChallengeView 0 0 1080 1920");
+            screen = host.Screen("Button \"Drink 8 glasses of water\"");
+            Assert.Contains("InChallengeView_New #m_InChallengeView", screen);
+            Assert.Contains("#gridNetworkError (hidden)", screen);
+            Assert.Contains("lblDiffBFM_Start \" /-2.1\"", screen);
+            Assert.Contains("lblMissionToday \"0\"", screen);
+            host.Run("tap btnTimeLineDateTimeLeft");
+            Assert.Contains("lblMissionToday \"1\"", host.Screen("lblMissionToday \"1\""));
         }
 
         // Job 18: a crash is kept in the CSV log and sent by the next getView; ServerLog lines reach the log server.

@@ -1,4 +1,4 @@
-using RenvoVio.X.Base.Interface;
+using System.Linq;
 using Xunit;
 
 namespace RenvoVio.X.Tests.Jobs
@@ -6,15 +6,20 @@ namespace RenvoVio.X.Tests.Jobs
     [Collection(nameof(JobHost))]
     public class HostStartJobTests
     {
-        // Job 2: the main dashboard of the user's challenge type, filled from the server.
+        // Job 2: the main dashboard of the user's challenge type (premium here), filled from the server:
+        // its daily and weekly missions; a second showMainPage while it shows starts no second activity.
         [Fact]
         public void The_main_page_shows_the_premium_dashboard_from_the_server()
         {
             using var host = new JobHost();
             host.Run("setInterfaceUserInfo 1001 5002 102 \"\" M 34 01000000000 1");
-            var screen = host.Screen("dashboard_102.png");
-            Assert.Contains("MainPage", screen);
+            var screen = host.Screen("Weekly body composition");
+            Assert.Contains("MyActivity > MainPage", screen);
             Assert.Contains("dashboard_102.png", screen);
+            Assert.Contains("Breakfast photo", screen);
+            Assert.Contains("Workout photo", screen);
+            host.Run("showMainPage");
+            Assert.Single(HeadlessAndroid.Host.Activities.OfType<RenvoVio.X.Main.Droid.MyActivity>());
         }
     }
 }

@@ -24,6 +24,7 @@ namespace RenvoVio.X.Tests.Jobs
         {
             using var host = OnlineHost();
             host.Run("setChallengeLanding 5001 \"\" 101 CHALL_MS_TODAY \"\" \"\" \"\" \"\" \"\"");
+            host.Screen("MyMissionPage");   // the dashboard under it shows the missions too
             Assert.Contains("m_MyMissionTodayMissionView", host.Screen("Drink 8 glasses of water"));   // today's missions
             host.Run("tap btnTab2");
             Assert.Contains("30 minutes of walking", host.Screen("20 squats"));

@@ -38,15 +38,19 @@ namespace RenvoVio.X.Tests.Part010
         [InlineData("3", "07", false, "15:07", "3:07")]
         public void Time_page_turns_the_wheels_into_the_saved_time_code(string hour, string min, bool am, string code, string shown)
         {
-            var page = new EditMyMissionTimesPage_New();
-            page.InitData(null);
+            // on the UI thread, as the page runs, each step after what it queued
             List<ClsEditTime> saved = null;
+            var page = HeadlessAndroid.UiThread.Run(() => new EditMyMissionTimesPage_New());
+            HeadlessAndroid.UiThread.Run(() => page.InitData(null));
             page.evtSave += (s, list) => saved = list;
+            HeadlessAndroid.UiThread.WaitIdle();
 
-            page.FindByName<RenvoVio.X.Challenge.UI.Mission.TimePicker>("girdswitchTimer1").SelectedItem = new ObservableCollection<object> { hour, min, am ? AM : PM };
-            page.FindByName<Button>("btnHeaderLeft").SendClicked();
+            HeadlessAndroid.UiThread.Run(() => page.FindByName<RenvoVio.X.Challenge.UI.Mission.TimePicker>("girdswitchTimer1").SelectedItem = new ObservableCollection<object> { hour, min, am ? AM : PM });
+            HeadlessAndroid.UiThread.WaitIdle();
+            HeadlessAndroid.UiThread.Run(() => page.FindByName<Button>("btnHeaderLeft").SendClicked());
+            HeadlessAndroid.UiThread.WaitIdle();
 
-            Assert.Equal((am ? AM : PM) + " " + shown, page.FindByName<Label>("lblTimer1").Text);
+            Assert.Equal((am ? AM : PM) + " " + shown, HeadlessAndroid.UiThread.Run(() => page.FindByName<Label>("lblTimer1").Text));
             Assert.Contains(saved, t => t.TimeCode == code);
         }
 

@@ -19,7 +19,12 @@ namespace RenvoVio.X.Tests.Part011
     {
         const string Broadcast = "BROADCAST_ONLINEINBODYCHALLENGE";
         static readonly Android.App.Activity hostActivity = new Android.App.Activity();
-        static readonly MyClass host = UiThread.Run(() => new MyClass(hostActivity));
+        // Other tests may have started Forms already; the host's process has the Droid ILocalize by then.
+        static readonly MyClass host = UiThread.Run(() =>
+        {
+            Xamarin.Forms.DependencyService.Register<RenvoVio.X.Base.Resource.ILocalize, Localize>();
+            return new MyClass(hostActivity);
+        });
 
         static void Land(string challengeId, string code, string missionDate, string data) =>
             UiThread.Run(() => host.SetChallengeLanding("C1", "B2B", challengeId, code, "", missionDate, "", "", data));
