@@ -8,12 +8,14 @@ using System.Threading.Tasks;
 
 namespace RenvoVio.X.Tests.Part006
 {
-    /// <summary>An HTTP server on 127.0.0.1 that answers every request with Answer(path) and keeps what it got.</summary>
+    /// <summary>An HTTP server on 127.0.0.1 that answers every request with Answer(path) (after DelayMs, with
+    /// Status) and keeps what it got.</summary>
     sealed class LoopbackServer : IDisposable
     {
         readonly HttpListener listener = new HttpListener();
         public string Url { get; }
         public Func<string, byte[]> Answer = _ => Encoding.UTF8.GetBytes("{\"IsSuccess\":true}");
+        public int Status = 200, DelayMs;
         public readonly ConcurrentQueue<(string Path, string Body)> Requests = new ConcurrentQueue<(string, string)>();
 
         public LoopbackServer()
@@ -34,6 +36,8 @@ namespace RenvoVio.X.Tests.Part006
                         var body = new StreamReader(ctx.Request.InputStream).ReadToEnd();
                         Requests.Enqueue((ctx.Request.Url.AbsolutePath, WebUtility.UrlDecode(body)));
                         var bytes = Answer(ctx.Request.Url.AbsolutePath);
+                        await Task.Delay(DelayMs);
+                        ctx.Response.StatusCode = Status;
                         await ctx.Response.OutputStream.WriteAsync(bytes);
                         ctx.Response.Close();
                     }
