@@ -672,6 +672,20 @@ namespace RenvoVio.X.Main.Droid
         }
 
         /// <summary>
+        /// Starts the pre-survey flow of PreServey from the guide landing's JSON
+        /// (ChallengeGuideLandingData). Its pages open in MyActivity as MainView's pages do, and each
+        /// close shuts MyActivity as MainView's close does.
+        /// </summary>
+        [Java.Interop.Export("showPreServey")]
+        public void ShowPreServey(string strData)
+        {
+            PreServey preServey = new PreServey();
+            preServey.EvtShowPage += FormsView_EvtShowPage;
+            preServey.EvtClose += MainView_EvtClose_View;
+            preServey.InitData(strData);
+        }
+
+        /// <summary>
         /// Returns true while a content page is held in MyActivity's static field, that is, while a
         /// page activity is open or has been requested.
         /// </summary>
