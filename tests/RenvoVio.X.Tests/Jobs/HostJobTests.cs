@@ -64,6 +64,13 @@ namespace RenvoVio.X.Tests.Jobs
             Assert.Contains("lblMissionToday \"0\"", screen);
             host.Run("tap btnTimeLineDateTimeLeft");
             Assert.Contains("lblMissionToday \"1\"", host.Screen("lblMissionToday \"1\""));
+            host.Run("tap btnAddViewMission");   // the dashboard's mission button opens my missions
+            Assert.Contains("> MyMissionPage", host.Screen("> MyMissionPage"));
+            // the info page's close button leaves it for the dashboard
+            host.Run("tap btnHeaderLeft", "setChallengeLanding 5001 \"\" 101 CHALL_INFO \"\" \"\" \"\" \"\" \"\"");
+            host.Screen("> ChallengeInfoPage");
+            host.Run("tap BackButton");
+            Assert.StartsWith("screen: host showing MainView", host.Screen("screen: host showing MainView"));
         }
 
         // Job 18: a crash is kept in the CSV log and sent by the next getView; ServerLog lines reach the log server.

@@ -30,6 +30,7 @@ namespace RenvoVio.X.Tests.Jobs
             Assert.Contains("30 minutes of walking", host.Screen("20 squats"));
             host.Run("tap btnStopMission", "choose challenge_mission_mymission_11", "wait 1000");
             Assert.Contains("\"MissionStatus\":\"STOP\"", Done(host, "ML02", DateTime.Today));
+            Assert.DoesNotContain("btnStopMission", host.Screen());   // no stop on the stopped ones (ML05 seeded so) nor the essential one
             host.Run("tap btnRepeatWeeks");   // the alarm days of the first card: tomorrow off
             host.Screen("EditMyMissionWeekPage");
             var tomorrow = DateTime.Today.AddDays(1).DayOfWeek;

@@ -20,6 +20,7 @@ namespace RenvoVio.X.Tests.Jobs
             Assert.Contains("#lblGoalWT \"-1.9kg\"", host.Screen("-1.9kg"));
             var screen = host.Screen("#lblFramePromise \"Six-pack by summer\"");
             Assert.Contains("#lblNickName \"FitKim\"", screen);
+            Assert.Contains($"Image source={host.Api}/art/badge_B04_S.png", host.Screen("badge_B04_S.png"));   // the body fat badge
             host.Run("tap btnHeaderRight", "type txtlNickName \"\"", "tap btnHeaderRight");
             Assert.Contains("dialog \"challenge_main_entrychallengepage_25\" \"challenge_main_entrychallengepage_41\"", host.Screen());
             host.Run("choose 0", "type txtlNickName KimFit", "type editPromise \"Ten kilos down\"", "tap btnSelectJob");
@@ -82,9 +83,12 @@ namespace RenvoVio.X.Tests.Jobs
             host.Screen("btnStart");
             host.Run("tap btnStart");
             Assert.Contains("\"-1.5kg\"", host.Screen("Recommended for the 3 weeks left"));
-            host.Run("wait 300", "tap btnSave");
+            host.Run("wait 300", "tap btnGoalSMM");   // another goal type than the recommended one
+            host.Screen("\"-0.0kg\"");
+            host.Run("tap btnSave");
             Assert.Contains("#lblRecentWTText \"57.8kg\"", host.Screen("57.8kg"));
             Assert.Contains("\"IsSuccess\":true", host.Post("ChargedChallenge/GetChargedWelveTraChangeV2", ("CUID", "5006")));
+            Assert.Contains("\"GoalCode\":\"SMM\"", host.Post("ChargedChallenge/GetChallengeRecomendGoal", ("CUID", "5006"), ("GoalCode", "0")));
         }
     }
 }
