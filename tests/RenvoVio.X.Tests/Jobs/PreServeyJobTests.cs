@@ -20,11 +20,11 @@ namespace RenvoVio.X.Tests.Jobs
             host.Run("tap survey_q_4_a_1", "tap survey_q_5_a_1", "tap survey_q_1_1_a_1", "tap survey_q_1_2_a_1", "tap survey_q_1_3_a_1", "tap survey_q_2_a_1", "tap survey_q_3_a_1", "tap btnComplete");
             Assert.Contains("HybridWebView", host.Screen("> NutritionExerciseGuideExtPage"));
             Assert.Contains("\"QuestionNumber\":\"2\"", host.Post("DietGuide/GetGuideSurvey", ("UID", "1001")));
-            host.Run("tap btnHeaderLeft");
+            host.Run("tap BackButton");
             Assert.Contains("screen: host showing", host.Screen("screen: host showing"));
             host.Run("showPreServey '{\"ChallengeID\":102,\"CUID\":5002}'");
             Assert.Contains("> NutritionExerciseGuideExtPage", host.Screen("> NutritionExerciseGuideExtPage"));
-            host.Run("tap btnHeaderLeft", "showPreServey \"\"", "wait 500");
+            host.Run("tap BackButton", "showPreServey \"\"", "wait 500");
             Assert.Contains("screen: host showing", host.Screen());
         }
     }
