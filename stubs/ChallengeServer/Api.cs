@@ -64,7 +64,7 @@ namespace ChallengeServer
             H["WelveTraChallengeV1/GetMainData"] = GetOverseasMainData;
             On("GetOnlineWelveTraChallengeInfo", GetOnlineInfo);
             On("SetBodyContestApply", r => { var u = U(r); u.CandidateStatus = r.S("CandidateStatus") == "" ? "APPLY" : r.S("CandidateStatus").ToUpperInvariant(); return Ok(); });
-            On("SetAdvertisingCount", r => { var a = S.Ads.FirstOrDefault(x => x.AdvertisingID == r.S("AdvertisingID")); if (a == null) return Fail("No advertising " + r["AdvertisingID"]); a.Count++; return LogReq(r); });
+            On("SetAdvertisingCount", r => { if (r.S("Type") == "AD_ALL" && r.S("AdvertisingID") == "") return LogReq(r); var a = S.Ads.FirstOrDefault(x => x.AdvertisingID == r.S("AdvertisingID")); if (a == null) return Fail("No advertising " + r["AdvertisingID"]); a.Count++; return LogReq(r); });
             On("SetBodyContestPhoto", SetBodyContestPhoto);
             // diet guide
             H["DietGuide/GetGuideSurvey"] = GetGuideSurvey; H["DietGuide/SetGuideSurvey"] = SetGuideSurvey; H["DietGuide/GetGuideGoal"] = GetGuideGoal;
@@ -133,11 +133,12 @@ namespace ChallengeServer
 
         Res SetProfilePhoto(Req r)
         {
-            var u = U(r); var path = Program.SaveImage(r["FileBase64"]);
+            // an empty FileBase64 is the removed photo: it clears the photo
+            var u = U(r); var path = r.S("FileBase64") == "" ? "" : Program.SaveImage(r["FileBase64"]);
             if (path == null) return Fail("FileBase64 is not a Base64 image");
             // every user of the same person (UID) shows the same photo
             foreach (var x in S.ChallengeUsers.Where(x => x.UID == u.UID)) { x.Photo = path; x.PhotoDate = DateTime.Now.ToString("yyyyMMddHHmmss"); }
-            S.Award(u, "B05");
+            if (path != "") S.Award(u, "B05");
             return Ok();
         }
 
@@ -323,7 +324,7 @@ namespace ChallengeServer
             }
             b ??= m?.Body.OrderBy(x => x.Time).LastOrDefault();
             if (b == null) return Fail("EmptyData");
-            var d = GoalModel(m, b, c, r.S("CUID"), r.S("GoalCode") == "" ? "BFMSMM" : r.S("GoalCode"), c?.Weeks ?? Math.Max(1, Int(r["ChallengeWeek"])));
+            var d = GoalModel(m, b, c, r.S("CUID"), r.S("GoalCode") == "" ? "SMM_BFM" : r.S("GoalCode"), c?.Weeks ?? Math.Max(1, Int(r["ChallengeWeek"])));
             foreach (var k in r.F.Keys.Where(k => !d.ContainsKey(k) && r.J != null)) d[k] = r.F[k];
             return Ok(d);
         }
@@ -626,7 +627,7 @@ namespace ChallengeServer
 
         Res GetMissionLibrary(Req r)
         {
-            var u = S.User(r["CUID"]); var cid = u?.ChallengeID ?? Cid(r); var cat = r.S("MissionCategory"); int page = Math.Max(1, Int(r["PageNo"])); const int size = 10;
+            var u = S.User(r["CUID"]); var cid = u?.ChallengeID ?? Cid(r); var cat = r.S("MissionCategory"); int page = Math.Max(1, Int(r["PageNo"])); const int size = 5;
             var all = S.Missions.Where(l => (l.ChallengeID == "" || l.ChallengeID == cid) && (cat == "" || string.Equals(l.MissionCategory, cat, StringComparison.OrdinalIgnoreCase)))
                 .OrderByDescending(l => l.IsRecommendation).ThenBy(l => l.MissionLibraryID).ToList();
             bool next = all.Count > page * size;

@@ -1,8 +1,8 @@
 // Stand-in for the native Android host app that embeds the module: it creates MyClass as the host
 // does (new MyClass(context) with its own activity as the context) and calls its exported methods,
 // one command a line from stdin, on the UI thread; other commands play the user on the headless
-// screen. It prints every local broadcast the host receives, every dialog that opens, and every
-// intent or link handed to the host/system.
+// screen and the open web page's script. It prints every local broadcast the host receives, every
+// dialog that opens, and every intent or link handed to the host/system.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -29,6 +29,8 @@ namespace HostApp
   tap TARGET [N]            taps the N-th (from 0) visible element named TARGET, else showing TARGET as text,
                             else of the type TARGET (e.g. tap Button 2)
   type TARGET TEXT          types TEXT into the entry/editor named TARGET (or showing TARGET as placeholder/text)
+  pick TARGET COLUMN VALUE  picks VALUE in the wheel COLUMN (from 0) of the picker TARGET, as a swipe would (e.g. pick girdswitchTimer1 1 45)
+  callback NAME [DATA]      runs the callback NAME that the open page's web view registered, with DATA, as the page's script would
   back                      the back key
   choose BUTTON             chooses a button (text or index) of the open dialog
   photo PATH                the image file that the camera/gallery returns next ("" = the user cancels)
@@ -122,6 +124,14 @@ namespace HostApp
                     Need(args, 2, "type TARGET TEXT");
                     Console.WriteLine(Screen.Type(args[0], args[1]));
                     return;
+                case "pick":
+                    Need(args, 3, "pick TARGET COLUMN VALUE");
+                    Console.WriteLine(Screen.Pick(args[0], int.Parse(args[1]), args[2]));
+                    return;
+                case "callback":
+                    Need(args, 1, "callback NAME [DATA]");
+                    Console.WriteLine(Callback(args[0], args.Count > 1 ? args[1] : ""));
+                    return;
                 case "back":
                     Console.WriteLine(Screen.Back());
                     return;
@@ -143,6 +153,23 @@ namespace HostApp
                 throw new InvalidOperationException("unknown command " + command + " (help lists them)");
             Call(method, args);
         }
+
+        /// <summary>The page's script calling back into the app: the first web view on the screen that
+        /// has the callback (a FormsWebView's own, else its global one; a HybridWebView's registered action) runs it.</summary>
+        static string Callback(string name, string data) => UiThread.Run(() =>
+        {
+            foreach (var element in Screen.Elements())
+            {
+                if (element is RenvoVio.X.Base.UI.HybridWebView hybrid && hybrid.CallbackName == name)
+                {
+                    hybrid.InvokeAction(data);
+                    return "called back " + name + " of HybridWebView";
+                }
+                if (element is Xam.Plugin.WebView.Abstractions.FormsWebView forms && forms.InvokeCallback(name, data))
+                    return "called back " + name + " of FormsWebView";
+            }
+            throw new InvalidOperationException("no web view on the screen has the callback " + name);
+        });
 
         static void Need(List<string> args, int count, string usage)
         {

@@ -50,7 +50,7 @@ namespace HeadlessAndroid
         static readonly ConditionalWeakTable<Element, object> enabled = new ConditionalWeakTable<Element, object>();
 
         /// <summary>What a renderer does for each element it shows: the element and all it holds
-        /// (also later) get the platform, so that they measure and a page's alerts are shown.</summary>
+        /// (also later) get the platform, so that they measure and a page's alerts are shown; a web view loads its Source.</summary>
         internal static void Enable(Element root)
         {
             if (enabled.TryGetValue(root, out _))
@@ -67,6 +67,8 @@ namespace HeadlessAndroid
             {
                 visual.IsPlatformEnabled = true;
                 visual.EffectControlProvider = new EffectControlProvider(visual);
+                if (visual is WebView web)
+                    HeadlessWebView.Attach(web);
             }
             foreach (var child in ((IElementController)element).LogicalChildren)
                 EnableTree(child);

@@ -1,7 +1,7 @@
 // Stand-in for the phone's display and touch input: what the top activity's fragment (or, with no
 // activity of the module open, the Forms view the host embeds) shows, as a text dump of the Forms
 // element tree, plus the open dialogs (AlertDialog, DisplayAlert, DisplayActionSheet); and input:
-// tap a named element or a text, type into an entry, the back key, choose a dialog button.
+// tap a named element or a text, type into an entry, pick in a picker's wheel, the back key, choose a dialog button.
 // Every member runs on the UI thread and may be called from any thread.
 using System;
 using System.Collections.Generic;
@@ -285,6 +285,49 @@ namespace HeadlessAndroid
             UiThread.WaitIdle(5000);
             return result;
         }
+
+        /// <summary>Picks the value in the column-th (from 0) wheel (a Picker) of the picker whose x:Name,
+        /// text or type is the target, as a user's swipe would: the wheel's SelectedIndex moves to it.</summary>
+        public static string Pick(string target, int column, string value)
+        {
+            var result = UiThread.Run(() =>
+            {
+                RefuseUnderDialog();
+                var element = Find(target, 0, e => true);
+                var wheels = new List<Picker>();
+                Walk(element, 0, (e, depth, hidden) =>
+                {
+                    if (!hidden && e is Picker wheel) wheels.Add(wheel);
+                    return !hidden;
+                });
+                if (column < 0 || column >= wheels.Count)
+                    throw new InvalidOperationException(Name(element) + " has " + wheels.Count + " wheel(s), no column " + column);
+                var picker = wheels[column];
+                if (!picker.IsEnabled)
+                    throw new InvalidOperationException(Name(picker) + " is disabled");
+                int index = picker.Items.IndexOf(value);
+                if (index < 0)
+                    throw new InvalidOperationException("column " + column + " of " + Name(element) + " has no " + Quote(value));
+                picker.SelectedIndex = index;
+                return "picked " + Quote(value) + " in column " + column + " of " + Name(element);
+            });
+            UiThread.WaitIdle(5000);
+            return result;
+        }
+
+        /// <summary>The visible elements of the screen, depth first.</summary>
+        public static IReadOnlyList<Element> Elements() => UiThread.Run(() =>
+        {
+            var elements = new List<Element>();
+            var root = Root(out _);
+            if (root != null)
+                Walk(root, 0, (element, depth, hidden) =>
+                {
+                    if (!hidden) elements.Add(element);
+                    return !hidden;
+                });
+            return (IReadOnlyList<Element>)elements;
+        });
 
         static bool IsInput(Element element) => element is InputView || element is SearchBar
             || !(element is Label) && !(element is Button) && StringProperty(element, "Text")?.CanWrite == true;

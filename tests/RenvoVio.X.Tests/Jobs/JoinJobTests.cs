@@ -1,3 +1,4 @@
+using System.Net.Http;
 using RenvoVio.X.Base.Interface;
 using Xunit;
 
@@ -6,7 +7,7 @@ namespace RenvoVio.X.Tests.Jobs
     [Collection(nameof(JobHost))]
     public class JoinJobTests
     {
-        // Job 4: choose a challenge and join it (MainView host), a taken nickname refused on the way.
+        // Job 4: choose a challenge and join it (MainView host), a taken nickname refused on the way; then a B2B challenge.
         [Fact]
         public void A_new_user_joins_a_challenge_through_intro_and_entry_and_gets_its_dashboard()
         {
@@ -23,7 +24,9 @@ namespace RenvoVio.X.Tests.Jobs
             host.Run("tap btnNext"); // the terms are not agreed yet: the page refuses
             host.Screen("challenge_main_entrychallengepage_39");
             host.Run("choose common_string_1", "tap OnCheckBoxAllChanged", "tap btnNext");
-            Assert.Contains("90.3", host.Screen("Aim for")); // the first body data and the recommended goal
+            var goal = host.Screen("Aim for");
+            Assert.Contains("90.3", goal); // the first body data and the recommended goal, preselected
+            Assert.Matches("CheckBox checked.*\n *Button \"BFM \\+ SMM\"", goal);
             host.Run("tap btnNext");
             host.Screen("txtlNickName");
             host.Screen("#overlay (hidden)"); // the user info is loaded
@@ -36,6 +39,20 @@ namespace RenvoVio.X.Tests.Jobs
             Assert.Contains(host.Broadcasts(), b => b.StartsWith("CHALL_SELECT_COMPLETE:{\"ChallengeID\":\"101\""));
             var cuid = ClsInterfaceSettings.getInstance().CUID; // the CUID the join returned
             Assert.Contains("\"UID\":\"1003\",\"NickName\":\"NewBie\"", host.Post("challenge_v3/GetChallengeUserInfo", ("CUID", cuid)));
+            // B2B: with the company code "acme" entered (kept by the server), challenge 105 is listed; its code page
+            // loads and its script's SUCCESS enables the apply, which goes on to the join.
+            host.Post("challenge_v3/GetExtChallengeInputCode", ("UID", "1003"), ("B2BCode", "acme"));
+            host.Run("setInterfaceUserInfo 1003 \"\" 104 \"\" M 41 010 4", "setChallengeLanding \"\" \"\" \"\" CHALL_JOIN \"\" \"\" \"\" \"\" \"\"");
+            host.Screen("ACME Company Challenge");
+            host.Run("tap \"ACME Company Challenge\"");
+            host.Screen("IntroChallengePage");
+            var intro = host.Screen("#overlay (hidden)");
+            Assert.Contains("ChallengeApplyView?ChallengeID=105", intro);
+            Assert.Contains("Button \"ChallengeApply\" (disabled)", intro);
+            host.Run("callback WebViewAlertCallback SUCCESS", "choose 0", "tap ChallengeApply");
+            host.Screen("challenge_main_mainview_13");
+            host.Run("choose common_string_1");
+            Assert.Contains("EntryChallengeView1", host.Screen("EntryChallengeView1"));
         }
 
         // Job 5: the challenge info page, and the web landings acting on each view code (MainPage host).
@@ -45,6 +62,7 @@ namespace RenvoVio.X.Tests.Jobs
             using var host = new JobHost();
             host.Run("setInterfaceUserInfo 1001 5001 101 \"\" M 34 010 0", "setChallengeLanding 5001 \"\" 101 CHALL_INFO \"\" \"\" \"\" \"\" \"\"");
             Assert.Contains("ChallengeInfoView?CUID=5001&challengeID=101", host.Screen("ChallengeInfoPage"));
+            Assert.Contains("ContentView #overlay (hidden)", host.Screen("#overlay (hidden)")); // the page loaded
             host.Run("back", "setChallengeInfoWebview '{\"ViewCode\":5,\"WebViewUrl\":\"" + host.Api + "/challenge_v3/ChallengeInfoView\",\"WebViewData\":\"{\\\"ChallengeName\\\":\\\"Spring Info\\\"}\"}'");
             var screen = host.Screen("\"Spring Info\""); // view code 5: the page is shown in MainPage's web area
             Assert.Contains("HybridWebView", screen);
@@ -68,6 +86,9 @@ namespace RenvoVio.X.Tests.Jobs
             host.Screen("#lblAD_D_Day \"D-"); // the ads are loaded
             host.Run("tap btnViewAll");
             Assert.Contains("#layoutAD", host.Screen("OnlineWelveTraChallengeAdvertiseAllPage"));
+            host.Run("wait 300");   // the page's view is counted
+            using (var client = new HttpClient())
+                Assert.Contains("SetAdvertisingCount\tCUID=5005&ChallengeID=104&AdvertisingID=&UID=1002&Type=AD_ALL", client.GetStringAsync(host.Api + "/logs").Result);
             host.Run("tap btnHeaderLeft", "setInterfaceUserInfo 1005 \"\" 104 \"\" M 38 010 4", "getOnlineWelveTraChallengeView 0 0 1080 1920",
                 "setChallengeLanding \"\" \"\" 104 ONINCHALL_APPLY \"\" \"\" \"\" \"\" ON");
             host.Screen("OnlineWelveTraChallengeApply");

@@ -71,13 +71,18 @@ namespace RenvoVio.X.Tests.Jobs
             Assert.Contains("challenge_mission_mymission_21", host.Screen("challenge_mission_mymission_21"));
             host.Run("choose 0", "tap btnHeaderLeft", "tap btnRepeatTimes");
             host.Screen("EditMyMissionTimesPage_New");
+            host.Run("pick girdswitchTimer1 0 7", "pick girdswitchTimer1 1 45", "pick girdswitchTimer1 2 common_string_6");   // 7:45 AM
             host.Run("tap btnHeaderLeft", "tap btnHeaderRight", "wait 1000");
             var code = DateTime.Today.DayOfWeek.ToString().ToUpper().Substring(0, 2);
             var list = host.Post("challenge_v3/GetMissionUserList", ("CUID", "5001"), ("ChallengeID", "101"), ("MissionDate", DateTime.Today.ToString("yyyy-MM-dd")));
             Assert.Contains("\"MissionLibraryID\":\"ML04\"", list);
-            Assert.Contains($"\"MissionWeek\":\"{code}\",\"MissionTime\":\"22:30\"", list);
+            Assert.Contains($"\"MissionWeek\":\"{code}\",\"MissionTime\":\"07:45\"", list);
             host.Run("setChallengeLanding 5001 \"\" 101 CHALL_MS_LIBRARY \"\" \"\" \"\" \"\" \"\"");
             host.Screen("MissionLibraryPage_New");
+            host.Run("tap btnAddViewMissionLibrary");   // "more", page by page: 11 missions, each card once
+            host.Screen("Vegetables with every meal");
+            host.Run("tap btnAddViewMissionLibrary");
+            Assert.Equal(11, host.Screen("#pnlAddViewMission (hidden)").Split("#lblMissionName").Length - 1);
             host.Run("tap btnHeaderLeft");   // back to today's missions, the new one among them
             var todayList = host.Screen("m_MyMissionTodayMissionView");
             Assert.DoesNotContain("MissionLibraryPage_New", todayList);

@@ -8,7 +8,7 @@ namespace RenvoVio.X.Tests.Jobs
     public class ProfileJobTests
     {
         // Job 6: the profile shows the user, the body map's change and the challenges; the edit page refuses an
-        // empty nickname, then saves nickname, job, promise and a camera photo, read back on return.
+        // empty nickname, then saves nickname, job, promise and a camera photo, read back on return; the photo is removed.
         [Fact]
         public void The_profile_edit_saves_nickname_job_promise_and_photo()
         {
@@ -35,6 +35,9 @@ namespace RenvoVio.X.Tests.Jobs
             Assert.Contains("\"PhotoFilePath\":\"http", user);
             host.Run("tap btnHeaderRight");
             Assert.Contains("#lblJobName \"Student\"", host.Screen("EditProfilePage"));
+            host.Run("tap btnEditPhoto", "choose challenge_main_editprofile_10", "tap btnHeaderRight");   // the photo removed
+            host.Screen("ChallengerProfilePage_New");
+            Assert.Contains("\"PhotoFilePath\":\"\"", host.Post("challenge_v3/GetChallengeUserInfo", ("CUID", "5001")));
         }
 
         // Job 7: a new badge pops up over the profile once (the next check finds none), the badge list shows
