@@ -34,11 +34,11 @@ namespace RenvoVio.X.Base.Interface
         CONTEST = 8,
         /// <summary>
         /// The type whose screens the host shows through MainView (getOnlineWelveTraChallengeView);
-        /// every other type goes through MainPage. It is the Standard challenge: the mission pages
-        /// that MainView opens show today's missions for Standard only.
+        /// every other type goes through MainPage. It is the online WelveTra challenge (MyClass's
+        /// spelling of OnlineWelveTraChallenge), whose dashboard and apply page are MainView's.
         /// </summary>
         [Description("OnlineInBodyChallenge")]
-        ONLINEINBODY_CHALLENGE = Standard,
+        ONLINEINBODY_CHALLENGE = OnlineWelveTraChallenge,
     }
 
     /// <summary>

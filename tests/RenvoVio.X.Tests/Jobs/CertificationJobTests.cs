@@ -95,20 +95,26 @@ namespace RenvoVio.X.Tests.Jobs
         }
 
         // Job 15: the body contest on the online dashboard: the open week's photo goes to the host's camera (a week
-        // not open yet does nothing); the info page withdraws the candidacy on the server and the dashboard follows.
+        // not open yet does nothing) and the host's reload after the upload reaches the dashboard; the info page
+        // withdraws the candidacy on the server and the dashboard follows.
         [Fact]
         public void The_body_contest_hands_the_open_weeks_photo_to_the_host_and_the_info_page_withdraws()
         {
             using var host = new JobHost();
-            host.Run("setOnlineWelveTraChallengeID 104", "setInterfaceUserInfo 1002 5005 104 \"\" M 34 01000000000 3", "closeMyActivity",
+            host.Run("setOnlineWelveTraChallengeID 104", "setInterfaceUserInfo 1002 5005 104 \"\" M 34 01000000000 3",
                 "getOnlineWelveTraChallengeView 0 0 1080 1920");
             Assert.Contains("lblPeriod2 \"2주차", host.Screen("lblPeriod2 \"2주차"));
             host.Run("tap btnAddPhotoWeek2", "tap btnAddPhotoWeek1");
             var photo = Assert.Single(host.Broadcasts(), b => b.StartsWith("ONINCHALL_TAKEPHOTO:"));
             Assert.Contains("\"Week\":1", photo);
             Assert.Contains("\"CUID\":\"5005\"", photo);
+            Assert.Contains("\"ImageStatus\":\"OPEN\"", photo);
+            Assert.Contains("\"IsSuccess\":true", host.Post("OnlineWelveTraChallenge/SetBodyContestPhoto", ("CID", "104"), ("UID", "5005"), ("Week", "1"), ("ImgUrl", host.Api + "/art/week1.png")));
+            host.Run("reloadChallengeMainDash", "wait 1000", "tap btnAddPhotoWeek1");
+            Assert.Contains(host.Broadcasts(), b => b.StartsWith("ONINCHALL_TAKEPHOTO:") && b.Contains("\"ImageStatus\":\"REGIST\""));
             host.Run("tap BtnViewDetail");
             Assert.Contains("online_welvetra_challenge_12", host.Screen("BodyContestInfoPage"));
+            host.Screen("#overlay (hidden)");   // the page's own request for the status it opened with is answered
             host.Run("tap StackLayoutMainView");
             Assert.Contains("#chkCandidateStatus \"online_welvetra_challenge_11\"", host.Screen("online_welvetra_challenge_11"));
             Assert.Contains("\"CandidateStatus\":\"NONE\"", host.Post("OnlineWelveTraChallenge/GetOnlineWelveTraChallengeInfo", ("CUID", "5005"), ("ChallengeID", "104")));
@@ -117,7 +123,7 @@ namespace RenvoVio.X.Tests.Jobs
             Assert.Contains("#chkCandidateStatus \"online_welvetra_challenge_11\"", screen);
             Assert.Contains("#btnBodyContestResult (hidden)", screen);
             // a contest that has ended: its vote pops up, and the dashboard opens the result page
-            host.Run("setOnlineWelveTraChallengeID 106", "setInterfaceUserInfo 1002 5008 106 \"\" M 34 01000000000 3", "closeMyActivity",
+            host.Run("setOnlineWelveTraChallengeID 106", "setInterfaceUserInfo 1002 5008 106 \"\" M 34 01000000000 3",
                 "getOnlineWelveTraChallengeView 0 0 1080 1920");
             Assert.Contains("> BodyContestVotePage", host.Screen("> BodyContestVotePage"));
             host.Run("closeMyActivity", "tap btnBodyContestResult");

@@ -33,12 +33,13 @@ namespace RenvoVio.X.Tests.Jobs
             Assert.Equal(("", ""), (Settings.GeneralSettingsChallengeID, Settings.GeneralSettingsLanguage));
         }
 
-        // Job 3: the online challenge view the host embeds; a dead API address falls back to the cached dashboard.
+        // Job 3: the online challenge view the host embeds (type 3: no MainPage opens behind it, its landings reach
+        // MainView); a dead API address falls back to the cached dashboard.
         [Fact]
         public void The_online_view_shows_its_dashboard_and_the_cached_one_offline()
         {
             using var host = new JobHost();
-            host.Run("setOnlineWelveTraChallengeID 104", "setInterfaceUserInfo 1002 5005 104 \"\" F 29 010 3", "closeMyActivity",
+            host.Run("setOnlineWelveTraChallengeID 104", "setInterfaceUserInfo 1002 5005 104 \"\" F 29 010 3",
                 "getOnlineWelveTraChallengeView 0 0 1080 1920");
             host.Screen("lblAD_Page \"1 / 2\"");
             var screen = host.Screen("lblBFM_ChangeRatioText \"24.0%\"");
@@ -48,15 +49,20 @@ namespace RenvoVio.X.Tests.Jobs
             Assert.Contains("lblDiffSMMMent \"Muscle is going up\"", screen);
             Assert.Contains("lblAD_Page \"1 / 2\"", screen);
             Assert.DoesNotContain("#layoutChallenge (hidden)", screen);
+            host.Run("setChallengeLanding 5005 \"\" 104 CHALL_BC \"\" \"\" \"\" \"\" \"\"");
+            Assert.Contains("> ChallengeWelveTraPage", host.Screen("> ChallengeWelveTraPage"));
+            host.Run("tap btnHeaderLeft");
+            Assert.StartsWith("screen: host showing MainView", host.Screen("screen: host showing MainView"));
 
             host.Run($"setInterfaceSettings 1 1 en US http://127.0.0.1:1 0 1.0.0 {host.Api}", "getOnlineWelveTraChallengeView 0 0 1080 1920");
             screen = host.Screen("Grid #gridOfflineMode\n");
             Assert.Contains("Grid #gridOfflineMode\n", screen);
             Assert.Contains("lblBFM_ChangeRatioText \"24.0%\"", screen);
 
-            // type 4 (Standard): MainView's InChallengeView_New loads the dashboard of its timeline day; a day back loads that day
-            host.Run($"setInterfaceSettings 1 1 en US {host.Api} 0 1.0.0 {host.Api}", "setInterfaceUserInfo 1001 5001 101 \"\" M 34 010 4",
-                "getOnlineWelveTraChallengeView 0 0 1080 1920");
+            // type 0 (its MainPage closed): MainView's InChallengeView_New loads the dashboard of its timeline day; a day back
+            // loads that day; its mission button opens MyMissionPage
+            host.Run($"setInterfaceSettings 1 1 en US {host.Api} 0 1.0.0 {host.Api}", "setInterfaceUserInfo 1001 5001 101 \"\" M 34 010 0",
+                "closeMyActivity", "getOnlineWelveTraChallengeView 0 0 1080 1920");
             screen = host.Screen("Button \"Drink 8 glasses of water\"");
             Assert.Contains("InChallengeView_New #m_InChallengeView", screen);
             Assert.Contains("#gridNetworkError (hidden)", screen);
@@ -64,6 +70,8 @@ namespace RenvoVio.X.Tests.Jobs
             Assert.Contains("lblMissionToday \"0\"", screen);
             host.Run("tap btnTimeLineDateTimeLeft");
             Assert.Contains("lblMissionToday \"1\"", host.Screen("lblMissionToday \"1\""));
+            host.Run("tap AddMission");
+            Assert.Contains("ChallengeMissionSummaryView", host.Screen("> MyMissionPage"));
         }
 
         // Job 18: a crash is kept in the CSV log and sent by the next getView; ServerLog lines reach the log server.

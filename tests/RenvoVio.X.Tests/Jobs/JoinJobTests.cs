@@ -11,7 +11,7 @@ namespace RenvoVio.X.Tests.Jobs
         public void A_new_user_joins_a_challenge_through_intro_and_entry_and_gets_its_dashboard()
         {
             using var host = new JobHost();
-            host.Run("getOnlineWelveTraChallengeView 0 0 1080 1920", "setInterfaceUserInfo 1003 \"\" 104 \"\" M 41 010 4",
+            host.Run("getOnlineWelveTraChallengeView 0 0 1080 1920", "setInterfaceUserInfo 1003 \"\" 104 \"\" M 41 010 3",
                 "setChallengeLanding \"\" \"\" \"\" CHALL_JOIN \"\" \"\" \"\" \"\" \"\"");
             Assert.Contains("Global WelveTra Challenge", host.Screen("Spring Body Challenge"));
             host.Run("tap \"Spring Body Challenge\"");
@@ -64,11 +64,11 @@ namespace RenvoVio.X.Tests.Jobs
         public void The_online_challenge_shows_its_ads_and_takes_an_application()
         {
             using var host = new JobHost();
-            host.Run("setInterfaceUserInfo 1002 5005 104 \"\" F 29 010 3", "closeMyActivity", "getOnlineWelveTraChallengeView 0 0 1080 1920");
+            host.Run("setInterfaceUserInfo 1002 5005 104 \"\" F 29 010 3", "getOnlineWelveTraChallengeView 0 0 1080 1920");
             host.Screen("#lblAD_D_Day \"D-"); // the ads are loaded
             host.Run("tap btnViewAll");
             Assert.Contains("#layoutAD", host.Screen("OnlineWelveTraChallengeAdvertiseAllPage"));
-            host.Run("tap btnHeaderLeft", "setInterfaceUserInfo 1005 \"\" 104 \"\" M 38 010 4", "getOnlineWelveTraChallengeView 0 0 1080 1920",
+            host.Run("tap btnHeaderLeft", "setInterfaceUserInfo 1005 \"\" 104 \"\" M 38 010 3", "getOnlineWelveTraChallengeView 0 0 1080 1920",
                 "setChallengeLanding \"\" \"\" 104 ONINCHALL_APPLY \"\" \"\" \"\" \"\" ON");
             host.Screen("OnlineWelveTraChallengeApply");
             host.Run("tap btnApply");

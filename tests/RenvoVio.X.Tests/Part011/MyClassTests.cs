@@ -63,6 +63,7 @@ namespace RenvoVio.X.Tests.Part011
             {
                 host.SetInterfaceSettings("1", "1", "en", "US", server.Url, "0", "1.0", server.Url);
                 host.GetView(hostActivity, 0, 0, 1080, 1920, null);
+                ClsInterfaceSettings.getInstance().ChallengeTypeCode = CHALLENGE_TYPE.Premium;   // a MainPage type, whatever a job test left
                 host.ShowMainPage();
             });
             UiThread.WaitIdle();
