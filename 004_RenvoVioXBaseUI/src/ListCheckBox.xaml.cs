@@ -160,6 +160,7 @@ namespace RenvoVio.X.Base.UI
 			Device.BeginInvokeOnMainThread(() =>
 			{
 				this.IsSelected = !this.IsSelected;
+				this.SelectedChanged?.Invoke(this, this.IsSelected);
 				this.IsChecked = this.IsSelected;
 			});
 		}

@@ -34,13 +34,19 @@ namespace RenvoVio.X.Challenge.UI.Main
 
     /// <summary>
     /// Challenge info handed on as JSON (ChallengeID, ChallengeName, ChallengeIconImage, extra,
-    /// ChallengeTypeCode) when the challenge is switched.
+    /// ChallengeTypeCode) when the challenge is switched; the JSON carries ChallengeInfoModel's names.
     /// </summary>
+    [JsonObject(MemberSerialization.OptIn)]
     public class ChallengeInfoTuple<T1, T2, T3, T4, T5> : Tuple<T1, T2, T3, T4, T5>
     {
         public ChallengeInfoTuple(T1 item1, T2 item2, T3 item3, T4 item4, T5 item5) : base(item1, item2, item3, item4, item5)
         {
         }
+
+        [JsonProperty] public T1 ChallengeID => Item1;
+        [JsonProperty] public T2 ChallengeName => Item2;
+        [JsonProperty] public T3 ChallengeIconImage => Item3;
+        [JsonProperty] public T5 ChallengeTypeCode => Item5;
     }
 
     /// <summary>

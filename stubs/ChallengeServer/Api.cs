@@ -672,11 +672,11 @@ namespace ChallengeServer
             var x = CertOf(u, cm, d);
             return new
             {
-                cm.MissionType, cm.MissionCode, ChallengeID = Int(u.ChallengeID), CUID = Int(u.CUID), CardType = cm.MissionType, CertificateMissionCode = x == null ? 0 : 1,
+                cm.MissionType, cm.MissionCode, ChallengeID = Int(u.ChallengeID), CUID = Int(u.CUID), CardType = cm.MissionType, CertificateMissionCode = x == null ? 0 : 3,
                 CertificateMissionText = x == null ? (d < Today ? "Missed" : "Not yet") : "Certified", MissionTitle = cm.MissionName, cm.MissionName, RendingCode = "CHALL_MS_CARD",
                 RendingData = JsonSerializer.Serialize(new { MissionCode = Int(cm.MissionCode), MissionCategoryCode = cm.Category, CertificateMissionImageURL = Art(r, "certificate_" + cm.Category) }),
                 ImageRendingCode = "", ImageRendingData = "", CustomWatermark = "", WaterMarkList = new object[0], MissionImageThumbNailUrl = Url(r, x?.Thumb), MissionImageUrl = Url(r, x?.Image),
-                IsChecked = x != null, IsMissionImage = x != null && x.Image != "", IsPast = d < Today, MissionIconImage = Art(r, "mission_" + cm.Category),
+                IsChecked = x != null, IsMissionImage = false, IsPast = d < Today, MissionIconImage = Art(r, "mission_" + cm.Category),
                 CertificateMissionPoint = x == null ? 0f : 1f, CertificateMissionPointText = x == null ? "0" : "1", CertificateMissionFailReason = "",
                 CertificateMissionDate = x == null ? "" : Ymd(x.Date), MissionDate = Ymd(d), MissionIconImageURL = Art(r, "mission_" + cm.Category), MissionCategoryFullName = Categories[cm.Category],
                 ChallengeMissionCertificateTitle = "Check list", ChallengeMissionCertificateCheckboxList = new[] { new { ChallengeMissionCertificateCheckboxIDX = 1, ChallengeMissionCertificateCheckboxText = "Followed the guide", MissionCategoryCode = cm.Category, ViewCode = 0 } },

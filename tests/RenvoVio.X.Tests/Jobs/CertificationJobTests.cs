@@ -44,11 +44,26 @@ namespace RenvoVio.X.Tests.Jobs
             // the host certifies the photo with the mission code it got, then hands the photo back
             Assert.Contains("\"IsSuccess\":true", host.Post("ChargedChallenge/SetChargedMissionExecution", ("CUID", "5002"), ("ChallengeID", "102"), ("MissionCode", "2"), ("ImageData", PhotoBase64)));
             host.Run($"setCapturedImage TAKEPHOTO_MISSOIN {Photo()}", "wait 1500");
-            Assert.Contains("Certified", Card(host.Screen("Workout photo"), "Workout photo"));
+            screen = host.Screen("#btnTabBlank (hidden)"); // loaded: the tab blank no longer counts among the buttons
+            Assert.Contains("Certified", Card(screen, "Workout photo"));
+            // the certified card's action sheet: view its photo, then edit it
+            before = screen.Substring(0, screen.IndexOf("\"Workout photo\"")).Split('\n')
+                .Count(l => (l.Trim() == "Button" || l.Trim().StartsWith("Button ")) && !l.Contains("(hidden)"));
+            host.Run($"tap Button {before + 1}", "choose common_string_45");
+            Assert.Contains("#imgCertificateMission source=" + host.Api + "/img/", host.Screen("#imgCertificateMission source="));
+            host.Run("back", $"tap Button {before + 1}", "choose common_string_44");
+            var edit = host.Screen("#ImgCamera source=");
+            Assert.Contains("#ImgCamera source=", edit);
+            Assert.Contains("CertificateCheckboxListViewCell", edit);
+            host.Run("back");
             Assert.Contains("\"SuccessCount\":2", host.Post("ChargedChallenge/GetChargedMissionInfo", ("CUID", "5002"), ("MissionCategoryCode", "2")));
 
             host.Run("setChallengeLanding 5002 \"\" 102 CHALL_MS_CARD '{\"MissionCode\":3,\"MissionCategoryCode\":3}' \"\" \"\" \"\" \"\"");
             Assert.Contains("MissionWelveTraDetailListFeedItemView", host.Screen("MissionWelveTraDetailListFeedItemView"));
+            host.Run("tap btnSegmentedControl2_Blank");
+            Assert.Contains("MissionDetailListMyFeedWebView", host.Screen("MissionDetailListMyFeedWebView"));
+            host.Run("tap btnSegmentedControl3_Blank");
+            Assert.Contains("MissionDetailListTotalFeedWebView", host.Screen("MissionDetailListTotalFeedWebView"));
             host.Run("back", "wait 500", "setChallengeLanding 5002 \"\" 102 CHALL_MS_CERTIFICATERULE \"\" \"\" \"\" \"\" '{\"MissionCode\":2,\"MissionCategoryCode\":2,\"CertificateMissionImageURL\":\"" + host.Api + "/art/rule_2.png\"}'");
             Assert.Contains("rule_2.png", host.Screen("MissionCertificateRulePage"));
             host.Run("tap btnClose", "wait 500", "setChallengeLanding 5002 \"\" 102 CHALL_MSCHECKBOX_WEBVIEW \"\" \"\" \"\" \"\" '{\"ChallengeMissionCertificateCheckboxText\":\"Followed the guide\",\"WebViewUrl\":\"" + host.Api + "/ChargedChallenge/CheckListView\"}'");
@@ -116,6 +131,10 @@ namespace RenvoVio.X.Tests.Jobs
             var screen = host.Screen("screen: host showing MainView");
             Assert.Contains("#chkCandidateStatus \"online_welvetra_challenge_11\"", screen);
             Assert.Contains("#btnBodyContestResult (hidden)", screen);
+            // the dashboard's own box applies again
+            host.Run("tap StackLayoutMainView");
+            Assert.Contains("#chkCandidateStatus \"online_welvetra_challenge_12\"", host.Screen("online_welvetra_challenge_12"));
+            Assert.Contains("\"CandidateStatus\":\"APPLY\"", host.Post("OnlineWelveTraChallenge/GetOnlineWelveTraChallengeInfo", ("CUID", "5005"), ("ChallengeID", "104")));
             // a contest that has ended: its vote pops up, and the dashboard opens the result page
             host.Run("setOnlineWelveTraChallengeID 106", "setInterfaceUserInfo 1002 5008 106 \"\" M 34 01000000000 3", "closeMyActivity",
                 "getOnlineWelveTraChallengeView 0 0 1080 1920");

@@ -20,6 +20,11 @@ namespace RenvoVio.X.Tests.Jobs
             Assert.Contains("Workout photo", screen);
             host.Run("showMainPage");
             Assert.Single(HeadlessAndroid.Host.Activities.OfType<RenvoVio.X.Main.Droid.MyActivity>());
+            // the overseas dashboard shows the server's change texts
+            host.Run("setInterfaceUserInfo 1002 5004 103 \"\" M 34 01000000000 2");
+            screen = host.Screen("#lblBFM_ChangeRatioText \"30.0%\"");
+            Assert.Contains("#lblBFM_ChangeRatioText \"30.0%\"", screen);
+            Assert.Contains("#lblDiffSMMMent \"Muscle is going up\"", screen);
         }
     }
 }

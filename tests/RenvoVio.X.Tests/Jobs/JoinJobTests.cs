@@ -57,6 +57,10 @@ namespace RenvoVio.X.Tests.Jobs
             host.Screen("Global WelveTra Challenge"); // SelectChallengeNewPage: a challenge to apply to opens in the web area
             host.Run("tap Button 5");
             Assert.Contains("#lbltopTitle \"Global WelveTra Challenge\"", host.Screen("#lbltopTitle \"Global"));
+            host.Run("setChallengeLanding 5001 \"\" 101 CHALL_JOIN \"\" \"\" \"\" \"\" \"\"");
+            host.Screen("Winter Body Challenge");
+            host.Run("tap Button 9"); // another of my challenges
+            Assert.Contains(host.Broadcasts(), b => b.StartsWith("CHALL_SELECT_COMPLETE:{\"ChallengeID\":\"102\""));
         }
 
         // Job 16: the ads of the online challenge, then its application (a taken nickname refused on the way).

@@ -67,8 +67,13 @@ namespace RenvoVio.X.Tests.Jobs
             using var host = new JobHost();
             host.Run("setInterfaceUserInfo 1001 5001 101 \"\" M 34 01000000000 0", "setChallengeLanding 5001 \"\" 101 CHALL_BC \"\" \"\" \"\" \"\" \"\"");
             Assert.Contains("#lblRecentWTText \"80.6kg\"", host.Screen("80.6kg"));
+            var console = new StringWriter();
+            var stdout = Console.Out;
+            Console.SetOut(console);
             host.Run("tap btnTab2");
             Assert.Contains("#lblGoalWT \"-1.9kg\"", host.Screen("-1.9kg"));
+            Console.SetOut(stdout);
+            Assert.DoesNotContain("DrawWelveTraMap", console.ToString()); // the map draws its current-point marker
             host.Run("tap btnSelectDateTime");
             host.Screen("SelectWelveTraResultPage");
             host.Run("tap ViewCell 1", "tap btnHeaderLeft");
