@@ -85,7 +85,7 @@ namespace RenvoVio.X.Base.Network
                         AppVersion = ClsInterfaceSettings.getInstance().AppVersion,
                         OSType = strOSType,
                         OSVersion = ClsInterfaceSettings.getInstance().OSVersion,
-                        OSDatetimes = DateTime.Now.ToString("yyyy-MM-dd hh:mm:ss"),
+                        OSDatetimes = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"),
                         NowView = strNowView,
                         State = strState,
                         Url = strUrl,

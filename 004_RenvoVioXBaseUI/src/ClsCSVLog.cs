@@ -43,12 +43,11 @@ System.Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicati
                     strData = ClsInterfaceSettings.getInstance().PhoneModel;
                 }
 
-                // The time uses "hh", a 12-hour clock without an AM or PM marker, so 14:05 and
-                // 02:05 give the same text.
+                // The time uses "HH", a 24-hour clock, so 14:05 and 02:05 stay apart.
                 var users = new List<ServerWriteLogModel>
                 {
                     new ServerWriteLogModel{UID =ClsInterfaceSettings.getInstance().UID, AppName="WelveTra_X", AppVersion=  ClsInterfaceSettings.getInstance().AppVersion, OSType= strOS,OSVersion=  ClsInterfaceSettings.getInstance().OSVersion
-                , OSDatetimes = System.DateTime.Now.ToString("yyyy-MM-dd hh:mm:ss"), NowView = ClsInterfaceSettings.getInstance().CurrentPage,
+                , OSDatetimes = System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"), NowView = ClsInterfaceSettings.getInstance().CurrentPage,
                 State = strState, Url = ClsInterfaceSettings.getInstance().XamarinVersion, Data = strData,
                 ErrorMsg = strErrorMsg,  AppType = ClsInterfaceSettings.getInstance().AppType,
                 PhoneModel = ClsInterfaceSettings.getInstance().PhoneModel},

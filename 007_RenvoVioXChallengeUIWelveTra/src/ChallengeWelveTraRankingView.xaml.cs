@@ -52,8 +52,8 @@ namespace RenvoVio.X.Challenge.UI.WelveTra
         private ChallengerProfilePage_New m_ChallengerProfilePage = null;
 
         /// <summary>
-        /// The gender filter starts from the user's own setting. The age filter starts as empty, so
-        /// the first filter page opens with no age selection.
+        /// The gender filter starts from the user's own setting. InitData sets the age filter and
+        /// the own-age range from the user's age.
         /// </summary>
         private string m_strGenderType = ClsInterfaceSettings.getInstance().Gender;
         private string m_strAgeType = "";
@@ -84,6 +84,8 @@ namespace RenvoVio.X.Challenge.UI.WelveTra
         private void InitData()
         {
             SetEmptyRankingGraph();
+            InitMyAgeRange();
+            SetRankingFilter();
         }
 
         private async void ShareSNS_Clicked(object sender, EventArgs e)

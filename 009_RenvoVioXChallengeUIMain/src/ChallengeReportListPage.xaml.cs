@@ -37,9 +37,6 @@ namespace RenvoVio.X.Challenge.UI.Main
             this.EvtSave = evtSave;
 
             InitializeComponent();
-            // InitData runs here on a worker thread and again in OnAppearing. Each run rebuilds
-            // m_items and sets ItemsSource, so the last run wins.
-            Task.Run(InitData);
         }
 
         protected override void OnAppearing()

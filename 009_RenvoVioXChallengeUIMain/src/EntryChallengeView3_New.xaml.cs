@@ -563,9 +563,9 @@ namespace RenvoVio.X.Challenge.UI.Main
         {
             try
             {
-                // Passes empty job code and job name, so every resolution edit clears the job code
-                // and job name in challengeUserInfoModel before the hosting page is notified.
-                entryChallengeView3ViewModel.UpdateChallengeUserInfo("", "", editlResolution.Text);
+                // Passes the job code and job name that are set, so only the resolution changes.
+                var userInfo = entryChallengeView3ViewModel.challengeUserInfoModel;
+                entryChallengeView3ViewModel.UpdateChallengeUserInfo(userInfo.JobCode, userInfo.JobName, editlResolution.Text);
             }
             catch (Exception ex)
             {

@@ -25,8 +25,9 @@ namespace RenvoVio.X.Challenge.UI.Main
         #region System
         /// <summary>
         /// Lays out the view from the stored display width, resets every score, ranking and diff
-        /// label to its blank state, and then requests the dashboard. Any exception is logged and
-        /// the blank-tab overlay is hidden, so the screen never stays covered after a failure.
+        /// label to its blank state, and then checks for new badges and requests the dashboard. Any
+        /// exception is logged and the blank-tab overlay is hidden, so the screen never stays
+        /// covered after a failure.
         /// </summary>
         public void InitData()
         {
@@ -161,6 +162,8 @@ namespace RenvoVio.X.Challenge.UI.Main
 
                 lblMissionRankingTitle.Text = AppResources.challenge_main_mainview_New_5 + "(" + AppResources.challenge_main_inchallengepage_5 + ")";
                 
+                // New dashboard badges pop up over the view.
+                RequestCheckNewBadge();
                 GetDashboardData(false);
             }
             catch (Exception ex)

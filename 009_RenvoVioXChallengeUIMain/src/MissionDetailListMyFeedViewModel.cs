@@ -282,8 +282,8 @@ namespace RenvoVio.X.Challenge.UI.Main
                     if (ContextChargedMissionInfoAPIModel.CertificateInfo != null)
                     {
                         string url = ContextChargedMissionInfoAPIModel.CertificateInfo.LinkUrl;
-                        // The link is always cleared, whatever the server sent. The method text
-                        // read above is not used.
+                        // The link is always cleared, whatever the server sent. The link read
+                        // above is not used.
                         ContextChargedMissionInfoAPIModel.CertificateInfo.LinkUrl = "";
                     }
 

@@ -102,6 +102,8 @@ namespace RenvoVio.X.Challenge.UI.Main
             // Runs on every appearance, so returning from a modal page builds a fresh view model
             // and reloads the week list.
             this.InitData();
+            // New report badges pop up over the page.
+            RequestCheckNewBadge();
         }
 
         protected override void OnDisappearing()

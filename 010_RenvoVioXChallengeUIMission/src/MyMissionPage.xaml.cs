@@ -87,6 +87,8 @@ namespace RenvoVio.X.Challenge.UI.Mission
         protected override void OnAppearing()
         {
             base.OnAppearing();
+            // New mission badges pop up over the page.
+            RequestCheckNewBadge();
         }
 
         protected override void OnDisappearing()

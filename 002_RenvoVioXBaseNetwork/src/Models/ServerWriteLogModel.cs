@@ -16,7 +16,7 @@ namespace RenvoVio.X.Base.Network.Models
         public string OSVersion { get; set; } // OS버전
 
         /// <summary>
-        /// Device-local time, formatted as "yyyy-MM-dd hh:mm:ss" with a 12-hour hour.
+        /// Device-local time, formatted as "yyyy-MM-dd HH:mm:ss" with a 24-hour hour.
         /// </summary>
         public string OSDatetimes { get; set; } // 자신의 디바이스 현재시간
 

@@ -25,7 +25,7 @@ namespace RenvoVio.X.Main.Droid.Shared
             get
             {
                 NetworkInfo n = m_Manager.ActiveNetworkInfo;
-                // A null NetworkInfo makes IsConnected null, which falls through to Disconnected.
+                // A null NetworkInfo makes IsConnected null, which falls through to the null return.
                 if (n?.IsConnected != null && (bool)n?.IsConnected)
                 {
                     // Only Mobile and Wifi are told apart; every other connection type reports

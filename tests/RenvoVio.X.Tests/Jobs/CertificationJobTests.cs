@@ -62,12 +62,17 @@ namespace RenvoVio.X.Tests.Jobs
         {
             using var host = new JobHost();
             host.Run("setInterfaceUserInfo 1001 5002 102 \"\" M 34 01000000000 1", "wait 1500");
+            host.Post("challenge_v3/GetChallengeReportWeek", ("CUID", "5002"));   // a week has ended: the server gives the report badge
             host.Run("setChallengeLanding 5002 \"\" 102 CHALL_REPORT \"\" \"\" \"\" 9 \"\"");
+            Assert.Contains("#lblTitle \"첫 리포트\"", host.Screen("BadgeDetailPage"));   // the new report badge pops up once
+            host.Run("tap btnHeaderLeft");
+            host.Screen("#overlay (hidden)");   // the page loads its weeks again on appearing
             var screen = host.Screen("ReportWeek=1");
             Assert.Contains("ViewReportPage", screen);
             Assert.Contains("#lbltopTitle \"Week 1\"", screen);
             host.Run("tap btnSelectChallengeList");
             Assert.Contains("TextCell \"Week 2\"", host.Screen("TextCell \"Week 2\""));
+            Assert.Contains("#listSelectWelveTraResult items=2", host.Screen());   // each week once
             host.Run("tap \"Week 2\"", "tap btnHeaderLeft");
             screen = host.Screen("ReportWeek=2");
             Assert.Contains("#lbltopTitle \"Week 2\"", screen);

@@ -83,6 +83,9 @@ namespace RenvoVio.X.Tests.Jobs
             Assert.Contains("\"State\":\"Abnormal\"", logs);
             Assert.Contains("crash before the next start", logs);
             Assert.Contains("TabInfo is null.", logs);
+            // the device time of both records on the 24-hour clock: the hour the log server got them in
+            Assert.Matches("(?m)^(\\S+ \\d\\d):[^\\n]*\"OSDatetimes\":\"\\1:[^\\n]*\"State\":\"Abnormal\"", logs);
+            Assert.Matches("(?m)^(\\S+ \\d\\d):[^\\n]*\"OSDatetimes\":\"\\1:[^\\n]*TabInfo is null", logs);
         }
 
         // Job 19: the codes that only broadcast, a photo handed to the open page, back and the tabs closing to the host.

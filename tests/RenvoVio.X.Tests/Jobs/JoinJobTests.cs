@@ -35,7 +35,7 @@ namespace RenvoVio.X.Tests.Jobs
             Assert.Contains("InChallengeView_New", host.Screen("host showing MainView"));
             Assert.Contains(host.Broadcasts(), b => b.StartsWith("CHALL_SELECT_COMPLETE:{\"ChallengeID\":\"101\""));
             var cuid = ClsInterfaceSettings.getInstance().CUID; // the CUID the join returned
-            Assert.Contains("\"UID\":\"1003\",\"NickName\":\"NewBie\"", host.Post("challenge_v3/GetChallengeUserInfo", ("CUID", cuid)));
+            Assert.Contains("\"UID\":\"1003\",\"NickName\":\"NewBie\",\"JobCode\":\"J01\"", host.Post("challenge_v3/GetChallengeUserInfo", ("CUID", cuid)));
         }
 
         // Job 5: the challenge info page, and the web landings acting on each view code (MainPage host).

@@ -24,7 +24,9 @@ namespace RenvoVio.X.Tests.Jobs
         {
             using var host = OnlineHost();
             host.Run("setChallengeLanding 5001 \"\" 101 CHALL_MS_TODAY \"\" \"\" \"\" \"\" \"\"");
-            host.Screen("MyMissionPage");   // the dashboard under it shows the missions too
+            Assert.Contains("#lblTitle \"3일 연속\"", host.Screen("BadgeDetailPage"));   // the new mission badge pops up once
+            host.Run("tap btnHeaderLeft");
+            host.Screen("> MyMissionPage");   // the dashboard under it shows the missions too
             Assert.Contains("m_MyMissionTodayMissionView", host.Screen("Drink 8 glasses of water"));   // today's missions
             host.Run("tap btnTab2");
             Assert.Contains("30 minutes of walking", host.Screen("20 squats"));
@@ -77,8 +79,17 @@ namespace RenvoVio.X.Tests.Jobs
             Assert.Contains("\"MissionLibraryID\":\"ML04\"", list);
             Assert.Contains($"\"MissionWeek\":\"{code}\",\"MissionTime\":\"22:30\"", list);
             host.Run("setChallengeLanding 5001 \"\" 101 CHALL_MS_LIBRARY \"\" \"\" \"\" \"\" \"\"");
+            // the new mission badge pops up over MyMissionPage too, over or under the library (whichever loads first)
+            bool badgeOnTop = host.Screen("(modal 2)").Contains("> BadgeDetailPage");
+            if (badgeOnTop)
+                host.Run("tap btnHeaderLeft");
             host.Screen("MissionLibraryPage_New");
             host.Run("tap btnHeaderLeft");   // back to today's missions, the new one among them
+            if (!badgeOnTop)
+            {
+                host.Screen("> BadgeDetailPage");
+                host.Run("tap btnHeaderLeft");
+            }
             var todayList = host.Screen("m_MyMissionTodayMissionView");
             Assert.DoesNotContain("MissionLibraryPage_New", todayList);
             Assert.Contains("Sleep 7 hours", todayList);
@@ -105,7 +116,9 @@ namespace RenvoVio.X.Tests.Jobs
             host.Run(diary);
             Assert.Contains("Two glasses at lunch", host.Screen("/img/"));
             host.Run("tap btnHeaderLeft", "setChallengeLanding 5001 \"\" 101 CHALL_MS_TODAY \"\" \"\" \"\" \"\" \"\"");
-            host.Screen("MyMissionPage");
+            host.Screen("BadgeDetailPage");
+            host.Run("tap btnHeaderLeft");
+            host.Screen("> MyMissionPage");
             host.Run("tap btnTab2");
             host.Screen("20 squats");
             host.Run($"tap {DateTime.Today.Day}");

@@ -75,6 +75,7 @@ namespace RenvoVio.X.Tests.Jobs
             Assert.Contains("#lblGoalWT \"-1.1kg\"", host.Screen("-1.1kg"));
             host.Run("tap btnTab3");
             Assert.Contains("\"RunLee\"", host.Screen("RunLee"));
+            Assert.Contains("#lblFilter \"challenge_main_challengeinbodyranking_11 / challenge_main_challengeinbodyranking_20(30~40", host.Screen());   // the user's gender and age range
             host.Run("tap btnFilter", "tap challenge_main_challengeinbodyranking_10", "tap btnHeaderLeft");
             Assert.Contains("#lblFilter \"challenge_main_challengeinbodyranking_10 /", host.Screen("#lblFilter \""));
 
