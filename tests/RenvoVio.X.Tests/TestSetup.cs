@@ -10,9 +10,14 @@ namespace RenvoVio.X.Tests
 {
     static class TestSetup
     {
-        // The settings store of the whole test run is a fresh file, set before anything reads it.
+        // The settings store and the local data of the whole test run are fresh, set before anything reads them.
         [ModuleInitializer]
-        internal static void Init() =>
-            Environment.SetEnvironmentVariable("RENVOVIO_SETTINGS_FILE", Path.Combine(Path.GetTempPath(), "renvovio-tests-" + Guid.NewGuid().ToString("N"), "settings.json"));
+        internal static void Init()
+        {
+            var run = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "renvovio-tests-" + Guid.NewGuid().ToString("N"))).FullName;
+            Environment.SetEnvironmentVariable("RENVOVIO_SETTINGS_FILE", Path.Combine(run, "settings.json"));
+            // The app's local data (offline caches, crash log) of this run, not of an earlier one.
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", run);
+        }
     }
 }

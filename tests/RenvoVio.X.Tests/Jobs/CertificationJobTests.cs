@@ -77,12 +77,17 @@ namespace RenvoVio.X.Tests.Jobs
         {
             using var host = new JobHost();
             host.Run("setInterfaceUserInfo 1001 5002 102 \"\" M 34 01000000000 1", "wait 1500");
+            host.Post("challenge_v3/GetChallengeReportWeek", ("CUID", "5002"));   // a week has ended: the server gives the report badge
             host.Run("setChallengeLanding 5002 \"\" 102 CHALL_REPORT \"\" \"\" \"\" 9 \"\"");
+            Assert.Contains("#lblTitle \"첫 리포트\"", host.Screen("BadgeDetailPage"));   // the new report badge pops up once
+            host.Run("tap btnHeaderLeft", "wait 1000");   // the page loads its weeks again on appearing
+            host.Screen("#overlay (hidden)");
             var screen = host.Screen("ReportWeek=1");
             Assert.Contains("ViewReportPage", screen);
             Assert.Contains("#lbltopTitle \"Week 1\"", screen);
             host.Run("tap btnSelectChallengeList");
             Assert.Contains("TextCell \"Week 2\"", host.Screen("TextCell \"Week 2\""));
+            Assert.Contains("#listSelectWelveTraResult items=2", host.Screen());   // each week once
             host.Run("tap \"Week 2\"", "tap btnHeaderLeft");
             screen = host.Screen("ReportWeek=2");
             Assert.Contains("#lbltopTitle \"Week 2\"", screen);
@@ -145,7 +150,9 @@ namespace RenvoVio.X.Tests.Jobs
             host.Run("setOnlineWelveTraChallengeID 106", "setInterfaceUserInfo 1002 5008 106 \"\" M 34 01000000000 3",
                 "getOnlineWelveTraChallengeView 0 0 1080 1920");
             Assert.Contains("> BodyContestVotePage", host.Screen("> BodyContestVotePage"));
-            host.Run("closeMyActivity", "tap btnBodyContestResult");
+            host.Run("wait 1000", "closeMyActivity");   // the user info and the view each load the dashboard: the vote pops up from both
+            host.Screen("#btnBodyContestResult\n");   // shown once the ended contest's dashboard is set
+            host.Run("tap btnBodyContestResult");
             Assert.Contains("> BodyContestResultPage", host.Screen("> BodyContestResultPage"));
         }
     }

@@ -74,8 +74,10 @@ namespace RenvoVio.X.Tests.Jobs
             Assert.Contains("lblMissionToday \"0\"", screen);
             host.Run("tap btnTimeLineDateTimeLeft");
             Assert.Contains("lblMissionToday \"1\"", host.Screen("lblMissionToday \"1\""));
-            host.Run("tap btnAddViewMission");   // the dashboard's mission button opens my missions
-            Assert.Contains("ChallengeMissionSummaryView", host.Screen("> MyMissionPage"));
+            host.Run("tap btnAddViewMission");   // the dashboard's mission button opens my missions, the new mission badge over it
+            host.Screen("> BadgeDetailPage");
+            host.Run("tap btnHeaderLeft");
+            Assert.Contains("ChallengeMissionSummaryView", host.Screen("ChallengeMissionSummaryView"));
         }
 
         // Job 18: a crash is kept in the CSV log and sent by the next getView; ServerLog lines reach the log server.
@@ -95,6 +97,9 @@ namespace RenvoVio.X.Tests.Jobs
             Assert.Contains("\"State\":\"Abnormal\"", logs);
             Assert.Contains("crash before the next start", logs);
             Assert.Contains("TabInfo is null.", logs);
+            // the device time of both records on the 24-hour clock: the hour the log server got them in
+            Assert.Matches("(?m)^(\\S+ \\d\\d):[^\\n]*\"OSDatetimes\":\"\\1:[^\\n]*\"State\":\"Abnormal\"", logs);
+            Assert.Matches("(?m)^(\\S+ \\d\\d):[^\\n]*\"OSDatetimes\":\"\\1:[^\\n]*TabInfo is null", logs);
         }
 
         // Job 19: the codes that only broadcast, a photo handed to the open page, back and the tabs closing to the host.

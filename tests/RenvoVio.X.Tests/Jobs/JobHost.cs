@@ -46,6 +46,8 @@ namespace RenvoVio.X.Tests.Jobs
                     lock (ServerLog) ServerLog.AppendLine(line);
             }) { IsBackground = true }.Start();
 
+            // each job starts on a phone with no cached answers (the offline caches of the jobs before it)
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "renvovio-job-" + Guid.NewGuid().ToString("N"))).FullName);
             Host.ClearBroadcasts();
             UiThread.ClearErrors();
             // The part tests may have put an English ILocalize in; getView registers the Droid one by type only,
@@ -95,6 +97,8 @@ namespace RenvoVio.X.Tests.Jobs
         public void Dispose()
         {
             try { Run("closeMyActivity"); } catch (Exception) { }
+            UiThread.WaitIdle();
+            Thread.Sleep(500);   // the requests still in flight are answered before the server goes (no error dialog in the next job)
             UiThread.WaitIdle();
             server.Kill(true);
             server.Dispose();

@@ -38,7 +38,7 @@ namespace RenvoVio.X.Tests.Jobs
             Assert.Contains("InChallengeView_New", host.Screen("host showing MainView"));
             Assert.Contains(host.Broadcasts(), b => b.StartsWith("CHALL_SELECT_COMPLETE:{\"ChallengeID\":\"101\""));
             var cuid = ClsInterfaceSettings.getInstance().CUID; // the CUID the join returned
-            Assert.Contains("\"UID\":\"1003\",\"NickName\":\"NewBie\"", host.Post("challenge_v3/GetChallengeUserInfo", ("CUID", cuid)));
+            Assert.Contains("\"UID\":\"1003\",\"NickName\":\"NewBie\",\"JobCode\":\"J01\"", host.Post("challenge_v3/GetChallengeUserInfo", ("CUID", cuid)));
             // B2B: with the company code "acme" entered (kept by the server), challenge 105 is listed; its code page
             // loads and its script's SUCCESS enables the apply, which goes on to the join.
             host.Post("challenge_v3/GetExtChallengeInputCode", ("UID", "1003"), ("B2BCode", "acme"));

@@ -7,13 +7,16 @@ namespace RenvoVio.X.Tests.Jobs
     public class MissionJobTests
     {
         // A Standard (4) user: setInterfaceUserInfo opens MainPage, whose dashboard's mission button opens MyMissionPage
-        // on today's missions.
+        // on today's missions, with the new mission badge popping up over it once.
         static JobHost StandardHost()
         {
             var host = new JobHost();
             host.Run("setInterfaceUserInfo 1001 5001 101 \"\" M 34 010 4");
             host.Screen("Weekly body composition");
             host.Run("tap btnTotalMissionChange");
+            Assert.Contains("#lblTitle \"3일 연속\"", host.Screen("BadgeDetailPage"));
+            host.Run("tap btnHeaderLeft");
+            host.Screen("> MyMissionPage");
             return host;
         }
 
