@@ -24,6 +24,10 @@ namespace RenvoVio.X.Tests.Jobs
             return screen.Substring(screen.LastIndexOf("InChallengePremiumListViewCell", end), end - screen.LastIndexOf("InChallengePremiumListViewCell", end));
         }
 
+        // the visible buttons above the card's title (as `tap Button N` counts them)
+        static int ButtonsBefore(string screen, string title) => screen.Substring(0, screen.IndexOf('"' + title + '"')).Split('\n')
+            .Count(l => (l.Trim() == "Button" || l.Trim().StartsWith("Button ")) && !l.Contains("(hidden)"));
+
         // Job 12: a paid mission's photo button hands the camera to the host (Android); the host certifies and
         // returns the photo; the mission detail list, the certificate rule page and the checkbox web view open.
         [Fact]
@@ -34,8 +38,7 @@ namespace RenvoVio.X.Tests.Jobs
             var screen = host.Screen("Workout photo");
             Assert.Contains("Not yet", Card(screen, "Workout photo"));
             // the card's photo button: the second button of the card (buttons are counted as `tap Button N` does)
-            int before = screen.Substring(0, screen.IndexOf("\"Workout photo\"")).Split('\n')
-                .Count(l => (l.Trim() == "Button" || l.Trim().StartsWith("Button ")) && !l.Contains("(hidden)"));
+            int before = ButtonsBefore(screen, "Workout photo");
             host.Run($"tap Button {before + 1}");
             Assert.Contains(host.Broadcasts(), b => b.StartsWith("CHALL_TAKEPHOTO:") && b.Contains("\"MissionCode\":2") && b.Contains("TAKEPHOTO_MISSOIN"));
             // the user leaves the host's camera without a photo: nothing is certified
@@ -47,8 +50,7 @@ namespace RenvoVio.X.Tests.Jobs
             screen = host.Screen("#btnTabBlank (hidden)"); // loaded: the tab blank no longer counts among the buttons
             Assert.Contains("Certified", Card(screen, "Workout photo"));
             // the certified card's action sheet: view its photo, then edit it
-            before = screen.Substring(0, screen.IndexOf("\"Workout photo\"")).Split('\n')
-                .Count(l => (l.Trim() == "Button" || l.Trim().StartsWith("Button ")) && !l.Contains("(hidden)"));
+            before = ButtonsBefore(screen, "Workout photo");
             host.Run($"tap Button {before + 1}", "choose common_string_45");
             Assert.Contains("#imgCertificateMission source=" + host.Api + "/img/", host.Screen("#imgCertificateMission source="));
             host.Run("back", $"tap Button {before + 1}", "choose common_string_44");
