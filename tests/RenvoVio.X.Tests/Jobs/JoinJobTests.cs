@@ -30,7 +30,7 @@ namespace RenvoVio.X.Tests.Jobs
             host.Run("tap btnNext");
             host.Screen("txtlNickName");
             host.Screen("#overlay (hidden)"); // the user info is loaded
-            host.Run("type txtlNickName FitKim", "type editlResolution \"Lose 3 kg\"", "tap btnNext");
+            host.Run("tap 주부", "type txtlNickName FitKim", "type editlResolution \"Lose 3 kg\"", "tap btnNext"); // a job other than the first (J03)
             host.Screen("challenge_main_entrychallengepage_26");
             host.Run("choose common_string_1", "type txtlNickName NewBie", "tap btnNext");
             host.Screen("challenge_main_entrychallengepage_29");
@@ -38,7 +38,7 @@ namespace RenvoVio.X.Tests.Jobs
             Assert.Contains("InChallengeView_New", host.Screen("host showing MainView"));
             Assert.Contains(host.Broadcasts(), b => b.StartsWith("CHALL_SELECT_COMPLETE:{\"ChallengeID\":\"101\""));
             var cuid = ClsInterfaceSettings.getInstance().CUID; // the CUID the join returned
-            Assert.Contains("\"UID\":\"1003\",\"NickName\":\"NewBie\",\"JobCode\":\"J01\"", host.Post("challenge_v3/GetChallengeUserInfo", ("CUID", cuid)));
+            Assert.Contains("\"UID\":\"1003\",\"NickName\":\"NewBie\",\"JobCode\":\"J03\"", host.Post("challenge_v3/GetChallengeUserInfo", ("CUID", cuid)));
             // B2B: with the company code "acme" entered (kept by the server), challenge 105 is listed; its code page
             // loads and its script's SUCCESS enables the apply, which goes on to the join.
             host.Post("challenge_v3/GetExtChallengeInputCode", ("UID", "1003"), ("B2BCode", "acme"));
