@@ -42,7 +42,8 @@ namespace RenvoVio.X.Tests.Jobs
         }
 
         // Job 7: a new badge pops up over the profile once (the next check finds none), the badge list shows
-        // every badge, a badge not gained shows without sharing, and the badge landing loads its badge.
+        // every badge (a badge gained with its _M image, one not gained with its _GM image), a badge not gained
+        // shows without sharing, and the badge landing loads its badge.
         [Fact]
         public void Badges_pop_up_once_list_all_and_open_from_the_landing()
         {
@@ -52,9 +53,12 @@ namespace RenvoVio.X.Tests.Jobs
             host.Run("tap btnHeaderLeft", "wait 500");
             Assert.Contains("> ChallengerProfilePage_New", host.Screen());
             host.Run("tap btnAddViewBadge");
-            Assert.Contains("\"첫 리포트\"", host.Screen("첫 리포트"));
+            var screen = host.Screen("첫 리포트");
+            Assert.Contains("\"첫 리포트\"", screen);
+            Assert.Contains($"Image source={host.Api}/art/badge_B03_M.png", screen);
+            Assert.Contains($"Image source={host.Api}/art/badge_B02_GM.png", screen);
             host.Run("tap BadgeListItemView 1");
-            var screen = host.Screen("BadgeDetailPage");
+            screen = host.Screen("BadgeDetailPage");
             Assert.Contains("#lblTitle \"3일 연속\"", screen);
             Assert.Contains("Button #btnShareSNS (hidden)", screen);
             host.Run("setChallengeLanding 5004 \"\" 103 CHALL_BADGE_POPUP \"\" \"\" B04 \"\" \"\"");
