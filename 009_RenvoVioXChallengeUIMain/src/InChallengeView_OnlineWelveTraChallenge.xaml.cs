@@ -2062,16 +2062,15 @@ namespace RenvoVio.X.Challenge.UI.Main
                 EvtShowOfflineMessage(this, null);
                 return;
             }
-            // This inverts the box's own state on every change before any guard runs. Code that
-            // sets IsChecked expects this handler to fire again, which is why
-            // m_bCandidateNotUpdate is raised around those assignments.
+            // Only a tap raises SelectedChanged, before the box copies its flipped IsSelected (e) to
+            // IsChecked: this inversion brings IsChecked to the tapped value first, so the apply
+            // answer below reads the new state. IsChecked set from code does not run this handler.
             if (chkCandidateStatus != null)
             {
                 chkCandidateStatus.IsChecked = !chkCandidateStatus.IsChecked;
             }
-            // Set when the checkbox is changed from code, such as after a server result or a
-            // rebind, so that change sends no apply request. The flag is cleared on the first
-            // skipped call.
+            // Raised only around IsChecked set from code (a server result, a rebind) and lowered
+            // right after it; as that does not run this handler, a tap finds it lowered.
             if (m_bCandidateNotUpdate)
             {
                 m_bCandidateNotUpdate = false;

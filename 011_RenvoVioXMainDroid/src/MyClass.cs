@@ -498,7 +498,8 @@ namespace RenvoVio.X.Main.Droid
         }
 
         /// <summary>
-        /// Both branches do the same thing. The close runs only when one of the two targets exists.
+        /// The back key of MyActivity. With mainPage it runs mainPage's close; without it, a page opened
+        /// from mainView closes as its close button does. Nothing runs when neither exists.
         /// </summary>
         private void MyActivity_EvtClosePage(object sender, EventArgs e)
         {
@@ -511,7 +512,7 @@ namespace RenvoVio.X.Main.Droid
                 }
                 else if (mainView != null)
                 {
-                    FormsView_EvtClose(sender, null);
+                    MainView_EvtClose_View(sender, null);
                 }
             }
             catch (Exception ex)
@@ -592,6 +593,10 @@ namespace RenvoVio.X.Main.Droid
             // This static event lets MyActivity report its own close back to the host as a
             // CHALLENGE_CLOSE broadcast.
             MyActivity.EvtCloseView += MyActivity_EvtCloseView;
+            // The back key on MainView's pages (a MainPage's close unhooks it): unhooked first, so a
+            // second call does not add it twice.
+            MyActivity.EvtClosePage -= MyActivity_EvtClosePage;
+            MyActivity.EvtClosePage += MyActivity_EvtClosePage;
 
             return renderer.View;
         }
@@ -626,7 +631,8 @@ namespace RenvoVio.X.Main.Droid
         /// Creates mainPage once and wires its events. It starts MyActivity only when no content
         /// page is held and the current page name differs. Calling it again while the page is open
         /// does nothing. The lambda handler and the MyActivity.EvtClosePage subscription are added
-        /// only on creation, so a reused page never gets them twice.
+        /// only on creation, so a reused page never gets them twice; the subscription is unhooked
+        /// first, as getOnlineWelveTraChallengeView may have added it already.
         /// </summary>
         [Java.Interop.Export("showMainPage")]
         public void ShowMainPage()
@@ -648,6 +654,7 @@ namespace RenvoVio.X.Main.Droid
                 mainPage.evtCameraActionSheet += MainView_EvtCameraActionSheet;
                 mainPage.EvtDeletePhotoActionSheet += MainView_EvtDeletePhotoActionSheet;
                 mainPage.EvtTabClick += MainPage_EvtTabClick;
+                MyActivity.EvtClosePage -= MyActivity_EvtClosePage;
                 MyActivity.EvtClosePage += MyActivity_EvtClosePage;
                 System.Console.WriteLine("WELVETRA Xamarin - ShowMainPage() : New");
             }

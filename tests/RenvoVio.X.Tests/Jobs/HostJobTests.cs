@@ -130,6 +130,25 @@ namespace RenvoVio.X.Tests.Jobs
             foreach (var expected in new[] { "HEALTHREPORT:2026-12-13", "CHALL_NOTI:n1", "CHALL_TAKEPHOTO:TAKEPHOTO_PROFILE", "CHALL_CLOSE:", "CHALL_CLOSE:0" })
                 Assert.Contains(expected, sent);
             Assert.StartsWith("screen: host", host.Screen("screen: host"));
+            // back on a page opened from MainView closes it as its close button does: type 3, then type 0 once its MainPage
+            // (one close per back over MainView) is closed and MainView shown again
+            host.Run("setOnlineWelveTraChallengeID 104", "setInterfaceUserInfo 1002 5005 104 \"\" F 29 010 3", "getOnlineWelveTraChallengeView 0 0 1080 1920",
+                "setChallengeLanding 5005 \"\" 104 CHALL_INFO \"\" \"\" \"\" \"\" \"\"");
+            host.Screen("> ChallengeInfoPage");
+            host.Run("back");
+            Assert.StartsWith("screen: host showing MainView", host.Screen("screen: host showing MainView"));
+            host.Run("setInterfaceUserInfo 1001 5001 101 \"\" M 34 010 0", "getOnlineWelveTraChallengeView 0 0 1080 1920");
+            host.Screen("> MainPage");
+            Host.ClearBroadcasts();
+            host.Run("back", "closeMyActivity", "getOnlineWelveTraChallengeView 0 0 1080 1920");
+            Assert.Single(host.Broadcasts(), b => b == "CHALL_CLOSE:");
+            host.Screen("Button \"Drink 8 glasses of water\"");
+            host.Run("tap btnAddViewMission");
+            host.Screen("> BadgeDetailPage");
+            host.Run("tap btnHeaderLeft");
+            host.Screen("> MyMissionPage");
+            host.Run("back");
+            Assert.StartsWith("screen: host showing MainView", host.Screen("screen: host showing MainView"));
         }
 
         // Job 19 (F9): back in a contest challenge closes the activity and tells the host.
