@@ -961,7 +961,9 @@ namespace ChallengeServer
 
         Res GetOnlineInfo(Req r)
         {
-            var u = U(r); var c = S.Chal(u.ChallengeID); var rec = S.RecentBody(u); var a = S.Achieve(u); var d = (dynamic)DashV2(u); var list = AchieveList(c.ChallengeID);
+            // a user not yet in the challenge (no CUID): the challenge's parts as for a user with no goal, photo or ranking entry,
+            // ChallengeStatus JOIN and the challenge's D-day (its ads'), which the app shows its join layout for while it is above 0
+            var u = r.S("CUID") == "" ? new CUser { ChallengeID = Cid(r) } : U(r); var c = S.Chal(u.ChallengeID); var rec = S.RecentBody(u); var a = S.Achieve(u); var d = (dynamic)DashV2(u); var list = AchieveList(c.ChallengeID);
             var photos = Enumerable.Range(1, 8).Select(w => // the app shows eight week slots and reads them by index
             {
                 DateTime ws = c.S.AddDays(7 * (w - 1)); u.ContestPhotos.TryGetValue(w.ToString(), out var p);
@@ -969,7 +971,7 @@ namespace ChallengeServer
             });
             return Ok(new
             {
-                ChallengeStartDate = Ymd(c.S), ChallengeEndDate = Ymd(c.E), DDAY = (c.S - Today).Days.ToString(), HasWelvetraGoal = S.HasGoal(u), ChallengeStatus = Today < c.S ? "READY" : Today > c.E ? "END" : "START",
+                ChallengeStartDate = Ymd(c.S), ChallengeEndDate = Ymd(c.E), DDAY = u.CUID == null ? DDay(c) : (c.S - Today).Days.ToString(), HasWelvetraGoal = S.HasGoal(u), ChallengeStatus = u.CUID == null ? "JOIN" : Today < c.S ? "READY" : Today > c.E ? "END" : "START",
                 AdvertisingList = S.Ads.Where(x => x.ChallengeID == c.ChallengeID).Select((x, i) => new
                 {
                     x.AdvertisingID, Sort = (i + 1).ToString(), DDay = DDay(c), ImageURL = Art(r, "ad_" + x.AdvertisingID), WebURL = r.Base + "/OnlineWelveTraChallenge/AdView?AdvertisingID=" + x.AdvertisingID,

@@ -86,6 +86,7 @@ namespace RenvoVio.X.Tests.Jobs
         {
             using var host = new JobHost();
             var csv = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "crashlog.csv");
+            var hourBefore = DateTime.Now.ToString("HH");
             Xamarin.Forms.Device.BeginInvokeOnMainThread(() => throw new InvalidOperationException("crash before the next start"));
             UiThread.WaitIdle();
             Assert.True(File.Exists(csv));
@@ -97,9 +98,10 @@ namespace RenvoVio.X.Tests.Jobs
             Assert.Contains("\"State\":\"Abnormal\"", logs);
             Assert.Contains("crash before the next start", logs);
             Assert.Contains("TabInfo is null.", logs);
-            // the device time of both records on the 24-hour clock: the hour the log server got them in
-            Assert.Matches("(?m)^(\\S+ \\d\\d):[^\\n]*\"OSDatetimes\":\"\\1:[^\\n]*\"State\":\"Abnormal\"", logs);
-            Assert.Matches("(?m)^(\\S+ \\d\\d):[^\\n]*\"OSDatetimes\":\"\\1:[^\\n]*TabInfo is null", logs);
+            // the device time of both records on the 24-hour clock: an hour of the clock read before and after them
+            var hours = "\"OSDatetimes\":\"\\S+ (" + hourBefore + "|" + DateTime.Now.ToString("HH") + "):[^\\n]*";
+            Assert.Matches(hours + "\"State\":\"Abnormal\"", logs);
+            Assert.Matches(hours + "TabInfo is null", logs);
         }
 
         // Job 19: the codes that only broadcast, a photo handed to the open page, back and the tabs closing to the host.

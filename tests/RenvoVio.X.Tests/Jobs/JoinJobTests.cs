@@ -93,8 +93,14 @@ namespace RenvoVio.X.Tests.Jobs
             host.Run("wait 300");   // the page's view is counted
             using (var client = new HttpClient())
                 Assert.Contains("SetAdvertisingCount\tCUID=5005&ChallengeID=104&AdvertisingID=&UID=1002&Type=AD_ALL", client.GetStringAsync(host.Api + "/logs").Result);
-            host.Run("tap btnHeaderLeft", "setInterfaceUserInfo 1005 \"\" 104 \"\" M 38 010 3", "getOnlineWelveTraChallengeView 0 0 1080 1920",
-                "setChallengeLanding \"\" \"\" 104 ONINCHALL_APPLY \"\" \"\" \"\" \"\" ON");
+            host.Run("tap btnHeaderLeft", "setOnlineWelveTraChallengeID 104", "setInterfaceUserInfo 1005 \"\" 104 \"\" M 38 010 3", "getOnlineWelveTraChallengeView 0 0 1080 1920");
+            // not yet in it: the challenge's start, D-day (to its end, as its ads') and ads, and the join layout
+            var screen = host.Screen("#lblDDay \"D-22\"");
+            Assert.Contains("#lblChallengeStartDate \"" + System.DateTime.Today.AddDays(-5).ToString("yyyy.MM.dd"), screen);
+            Assert.Contains("#lblAD_D_Day \"D-22\"", screen);
+            Assert.Contains("#gridNetworkError (hidden)", screen);
+            Assert.Contains("StackLayout #layoutJoin\n", screen);
+            host.Run("setChallengeLanding \"\" \"\" 104 ONINCHALL_APPLY \"\" \"\" \"\" \"\" ON");
             host.Screen("OnlineWelveTraChallengeApply");
             host.Run("tap btnApply");
             host.Screen("EntryChallengeView1");
