@@ -367,11 +367,14 @@ namespace RenvoVio.X.Base.UI
                                 await SetFindBindingImage(kid, vTargetView, bindingContext, bindingPath);
                             }
                         }
-                        else
+                        else if (vThisView is Layout)
                         {
-                            foreach (var kid in ((Grid)vThisView).Children)
+                            foreach (var kid in ((Layout)vThisView).Children)
                             {
-                                await SetFindBindingImage(kid, vTargetView, bindingContext, bindingPath);
+                                if (kid is View)
+                                {
+                                    await SetFindBindingImage((View)kid, vTargetView, bindingContext, bindingPath);
+                                }
                             }
                         }
 
