@@ -84,12 +84,8 @@ namespace RenvoVio.X.Base.UI
 		{
 			try
 			{
-				// Children are only cleared when the new sequence is null or empty, so a non-empty
-				// rebuild adds tiles alongside any already present.
-				if (tiles == null || tiles.Count() == 0)
-				{
-					this.Children?.Clear();
-				}
+				// Children are always cleared, so a rebuild replaces any tiles already present.
+				this.Children?.Clear();
 
 				this.RowDefinitions?.Clear();
 
