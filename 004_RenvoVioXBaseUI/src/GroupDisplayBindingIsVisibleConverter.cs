@@ -15,7 +15,7 @@ namespace RenvoVio.X.Base.UI
                 return false;
             }
 
-            return ((string)value).Equals("");
+            return !((string)value).Equals("");
         }
 
         /// <summary>
