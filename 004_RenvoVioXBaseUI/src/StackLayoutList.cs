@@ -102,10 +102,14 @@ namespace RenvoVio.X.Base.UI
                         {
                             for (int nCnt = 0; nCnt < m_LoadItemsSource.Count(); nCnt++)
                             {
-                                // If the new source is shorter, the extra loaded slots keep their
-                                // old items.
+                                // If the new source is shorter, the extra loaded slots are
+                                // dropped below.
                                 if (nCnt < m_ItemsSource.Count())
                                     m_LoadItemsSource[nCnt] = m_ItemsSource.ToArray()[nCnt];
+                            }
+                            if (m_LoadItemsSource.Count > m_ItemsSource.Count())
+                            {
+                                m_LoadItemsSource.RemoveRange(m_ItemsSource.Count(), m_LoadItemsSource.Count - m_ItemsSource.Count());
                             }
                             m_LoadItemsSourceObserver = m_LoadItemsSource;
                             SetListView();
@@ -309,7 +313,11 @@ namespace RenvoVio.X.Base.UI
         {
             m_bIsUpdate = true;
 
-            // Expects a source at least as long as the loaded list, or indexing throws.
+            // Loaded items beyond the end of the source are dropped first.
+            if (m_LoadItemsSource.Count > m_ItemsSource.Count())
+            {
+                m_LoadItemsSource.RemoveRange(m_ItemsSource.Count(), m_LoadItemsSource.Count - m_ItemsSource.Count());
+            }
             for (int nCnt = 0; nCnt < m_LoadItemsSource.Count(); nCnt++)
             {
                 m_LoadItemsSource[nCnt] = m_ItemsSource.ToArray()[nCnt];
@@ -342,8 +350,12 @@ namespace RenvoVio.X.Base.UI
             if (IsGroupingEnabled && m_GroupHeaderTemplate != null)
             {
                 // With group headers each item sits behind its header, so item n is at child 2n+1,
-                // e.g. item 2 is at child 5; this ignores a header template.
+                // e.g. item 2 is at child 5; a header template shifts this by one.
                 nUpdateIndex = nIndex * 2 + 1;
+            }
+            if (m_HeaderTemplate != null)
+            {
+                nUpdateIndex++;
             }
             this.Children[nUpdateIndex] = itemView;
 
@@ -545,11 +557,10 @@ namespace RenvoVio.X.Base.UI
             }
 
             double headerHeight = 0;
-            for (int nCnt = 0; nCnt < this.Children.Count; nCnt++)
+            for (int nCnt = 0; nCnt < nIndex; nCnt++)
             {
-                // This adds the height of the child at nIndex once for each child, not the heights
-                // of the children before it.
-                headerHeight += this.Children[nIndex].HeightRequest;
+                // This adds the heights of the children before the one at nIndex.
+                headerHeight += this.Children[nCnt].HeightRequest;
             }
 
             return new Point(this.Children[nIndex].X, headerHeight);
@@ -557,8 +568,8 @@ namespace RenvoVio.X.Base.UI
 
         public void AddItem(object context)
         {
-            // AddItem and RemoveItem work on fresh views, so RemoveItem never finds its view among
-            // the children and removes nothing.
+            // AddItem works on a fresh view; RemoveItem looks up the shown child bound to the
+            // context.
             object itemContent = m_ItemTemplate.CreateContent();
             View itemView = itemContent is View ? itemContent as View : ((ViewCell)itemContent).View;
             itemView.BindingContext = context;
@@ -571,11 +582,9 @@ namespace RenvoVio.X.Base.UI
 
         public void RemoveItem(object context)
         {
-            object itemContent = m_ItemTemplate.CreateContent();
-            View itemView = itemContent is View ? itemContent as View : ((ViewCell)itemContent).View;
-            itemView.BindingContext = context;
+            View itemView = this.Children.LastOrDefault(child => object.Equals(child.BindingContext, context));
 
-            if (this.Children.Contains(itemView))
+            if (itemView != null && this.Children.Contains(itemView))
             {
                 this.Children.Remove(itemView);
             }
