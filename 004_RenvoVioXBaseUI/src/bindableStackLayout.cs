@@ -20,6 +20,9 @@ namespace RenvoVio.X.Base.UI
             {
                 return;
             }
+            ((b as BindableStackLayout) as Xamarin.Forms.StackLayout).Children.Clear();
+            foreach (var existing in items)
+                ((b as BindableStackLayout) as Xamarin.Forms.StackLayout).Children.Add(existing);
             items.CollectionChanged +=
                 (object coll, System.Collections.Specialized.NotifyCollectionChangedEventArgs arg) => {
                     switch (arg.Action)
