@@ -93,8 +93,8 @@ namespace RenvoVio.X.Challenge.UI.Base
         public List<WaterMarkModel> WaterMarkList { get; set; }
 
         /// <summary>
-        /// Only the URL is stored; the notification names MissionImageThumbNail so bindings refresh
-        /// the image.
+        /// A valid absolute URL also sets MissionImageThumbNail; the notification names
+        /// MissionImageThumbNail so bindings refresh the image.
         /// </summary>
         string missionImageThumbNailUrl = null;
         public string MissionImageThumbNailUrl
@@ -105,6 +105,17 @@ namespace RenvoVio.X.Challenge.UI.Base
                 if (missionImageThumbNailUrl != value)
                 {
                     missionImageThumbNailUrl = value;
+
+                    try
+                    {
+                        MissionImageThumbNail = new UriImageSource
+                        {
+                            Uri = new Uri(missionImageThumbNailUrl)
+                        };
+                    }
+                    catch (Exception ex)
+                    {
+                    }
 
                     if (PropertyChanged != null)
                     {
