@@ -54,11 +54,10 @@ namespace RenvoVio.X.Challenge.UI.Base
                         // in again from the resource template.
                         TotalChangeRatioText = AppResources.challenge_welvetra_summaryview_2;
                     }
-                    else if (string.IsNullOrEmpty(TotalChangeRatioText))
+                    else
                     {
-                        // A text that is already set is kept. After its placeholders are replaced
-                        // once, later assignments cannot change the numbers, because "#DAY#" and
-                        // "#RATIO#" are no longer present.
+                        // The template is loaded again on every assignment, so "#DAY#" and
+                        // "#RATIO#" are always present to be filled with the current values.
                         TotalChangeRatioText = AppResources.challenge_welvetra_summaryview_3;
                     }
                     // ElapsedDay uses format "0", so 12 becomes "12".
