@@ -626,6 +626,7 @@ namespace RenvoVio.X.Challenge.UI.Base
                 if (PropertyChanged != null)
                 {
                     PropertyChanged(this, new PropertyChangedEventArgs(nameof(RemainDay)));
+                    PropertyChanged(this, new PropertyChangedEventArgs(nameof(RemainDayText)));
                     PropertyChanged(this, new PropertyChangedEventArgs(nameof(ChallengeWeekText)));
                 }
             }
@@ -872,9 +873,9 @@ namespace RenvoVio.X.Challenge.UI.Base
 
                 else
                 {
-                    // When the difference is null, the result ends with empty parentheses, for
-                    // example "70U()".
-                    return RecentWTText + "(" + DiffWTText + ")";
+                    // When the difference is null, the recent value is shown alone, for example
+                    // "70U".
+                    return RecentWTText + DiffWTText;
                 }
             }
         }
@@ -888,7 +889,7 @@ namespace RenvoVio.X.Challenge.UI.Base
                     return "-";
                 }
                 // Same rule as RecentWTDiff. A missing recent muscle value gives "-".
-                return RecentSMMText + "(" + DiffSMMText + ")";
+                return RecentSMMText + DiffSMMText;
             }
         }
 
@@ -901,7 +902,7 @@ namespace RenvoVio.X.Challenge.UI.Base
                     return "-";
                 }
                 // Same rule as RecentWTDiff, for body fat mass.
-                return RecentBFMText + "(" + DiffBFMText + ")";
+                return RecentBFMText + DiffBFMText;
             }
         }
 
@@ -914,7 +915,7 @@ namespace RenvoVio.X.Challenge.UI.Base
                     return "-";
                 }
                 // Same rule as RecentWTDiff. The percent sign comes from the two formatted texts.
-                return RecentPBFText + "(" + DiffPBFText + ")";
+                return RecentPBFText + DiffPBFText;
 
             }
         }
