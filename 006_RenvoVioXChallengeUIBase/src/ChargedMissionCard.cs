@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using RenvoVio.X.Base.Interface;
@@ -89,7 +90,7 @@ namespace RenvoVio.X.Challenge.UI.Base
         public List<WaterMarkModel> WaterMarkList { get; set; }
 
         /// <summary>
-        /// Only the URL is stored here; no image is built from it. The notification names
+        /// A valid absolute URL also sets MissionImageThumbNail. The notification names
         /// MissionImageThumbNail, so bindings re-read the thumbnail image rather than the URL.
         /// </summary>
         string missionImageThumbNailUrl = null;
@@ -101,6 +102,17 @@ namespace RenvoVio.X.Challenge.UI.Base
                 if (missionImageThumbNailUrl != value)
                 {
                     missionImageThumbNailUrl = value;
+
+                    try
+                    {
+                        MissionImageThumbNail = new UriImageSource
+                        {
+                            Uri = new Uri(missionImageThumbNailUrl)
+                        };
+                    }
+                    catch (Exception ex)
+                    {
+                    }
 
                     if (PropertyChanged != null)
                     {
@@ -407,8 +419,8 @@ namespace RenvoVio.X.Challenge.UI.Base
 
         /// <summary>
         /// This works the same way as MissionImageDateTimeString, but fills
-        /// MissionImageDateTimeUTC. The parse does not convert time zones, so the string must
-        /// already be in UTC.
+        /// MissionImageDateTimeUTC. A string without a zone is read as UTC, and one with a zone
+        /// designator or offset is adjusted to UTC.
         /// </summary>
         string missionImageDateTimeUTCString = null;
         public string MissionImageDateTimeUTCString
@@ -421,7 +433,7 @@ namespace RenvoVio.X.Challenge.UI.Base
                     try
                     {
                         DateTime _selectDate = DateTime.Now;
-                        if (DateTime.TryParse(value, out _selectDate))
+                        if (DateTime.TryParse(value, CultureInfo.CurrentCulture, DateTimeStyles.AdjustToUniversal | DateTimeStyles.AssumeUniversal, out _selectDate))
                         {
                             MissionImageDateTimeUTC = _selectDate;
                         }
