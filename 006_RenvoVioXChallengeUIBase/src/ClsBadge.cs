@@ -101,8 +101,8 @@ namespace RenvoVio.X.Challenge.UI.Base
             DrawBadge(sender, args);
         }
         /// <summary>
-        /// Everything after the white background is drawn only when m_bShare is set, so the
-        /// on-screen view shows a blank white canvas.
+        /// Draws the white background, then the date, image, count, name and explanation, on both
+        /// the share bitmap and the on-screen canvas view.
         /// </summary>
         private void DrawBadge(object sender, SKPaintSurfaceEventArgs args)
         {
@@ -147,7 +147,7 @@ namespace RenvoVio.X.Challenge.UI.Base
             float heightDrawPosision = m_nSize / 9f;
             string drawText = "";
 
-            if (m_bShare)
+            if (canvas != null)
             {
 
                 //HEADER DATE
