@@ -5,8 +5,8 @@ using System.ComponentModel;
 namespace RenvoVio.X.Challenge.UI.Base
 {
     /// <summary>
-    /// Selectable time item. Its properties are plain auto-properties and raise no change events,
-    /// so a view bound to IsTimeChecked won't see updates.
+    /// Selectable time item. IsTimeChecked raises a change event so a bound view sees updates;
+    /// the other properties are plain auto-properties.
     /// </summary>
     public class ClsEditTime : INotifyPropertyChanged
     {
@@ -14,7 +14,17 @@ namespace RenvoVio.X.Challenge.UI.Base
         public string TimeCode { get; set; }           //TIME CODE
         public string TimeName { get; set; }
 
-        public bool IsTimeChecked { get; set; }               //선택유무
+        private bool isTimeChecked;
+        public bool IsTimeChecked                             //선택유무
+        {
+            get { return isTimeChecked; }
+            set
+            {
+                if (isTimeChecked == value) return;
+                isTimeChecked = value;
+                NotifyPropertyChanged();
+            }
+        }
 
         public ClsEditTime()
         {
