@@ -362,7 +362,7 @@ namespace RenvoVio.X.Challenge.UI.Base
                 /*------------------
                 * 근육, 단백질, 체지방 표시 
                 ------------------*/
-                if (m_bAchieveGraph)
+                if (m_bAchieveGraph && !string.IsNullOrEmpty(m_strImageSMM))
                 {
                     using (Stream stream = typeof(RenvoVio.X.Base.Resource.ImageFileExtension).GetTypeInfo().Assembly.GetManifestResourceStream(m_strImageSMM))
                     {
@@ -371,7 +371,7 @@ namespace RenvoVio.X.Challenge.UI.Base
                         // Convert.ToInt16 limits sizes to 32767, which is ample for these icons.
                         // The first and third icons are square.
                         SKImageInfo skSize = new SKImageInfo(Convert.ToInt16(nSMMIMAGESizeWidth), Convert.ToInt16(nSMMIMAGESizeWidth));
-                        bitmap = bitmap.Resize(skSize, SKBitmapResizeMethod.Triangle);
+                        bitmap = bitmap?.Resize(skSize, SKBitmapResizeMethod.Triangle);
                         if (bitmap != null)
                         {
                             // The three columns are centred at 1/6, 1/2 and 5/6 of the width. The
@@ -403,7 +403,7 @@ namespace RenvoVio.X.Challenge.UI.Base
                     canvas.DrawText(strText, nTextX, nY + 5 , FontTitle2);
                 }
 
-                if (m_bAchieveGraph2)
+                if (m_bAchieveGraph2 && !string.IsNullOrEmpty(m_strImageTotal))
                 {
                     using (Stream stream = typeof(RenvoVio.X.Base.Resource.ImageFileExtension).GetTypeInfo().Assembly.GetManifestResourceStream(m_strImageTotal))
                     {
@@ -411,7 +411,7 @@ namespace RenvoVio.X.Challenge.UI.Base
                         bitmap = SKBitmap.Decode(stream);
                         // The middle icon is drawn wider than it is tall, at a 1.58 ratio.
                         SKImageInfo skSize = new SKImageInfo(Convert.ToInt16(nSMMIMAGESizeHeight), Convert.ToInt16(nSMMIMAGESizeHeight / 1.58f));
-                        bitmap = bitmap.Resize(skSize, SKBitmapResizeMethod.Triangle);
+                        bitmap = bitmap?.Resize(skSize, SKBitmapResizeMethod.Triangle);
                         if (bitmap != null)
                         {
                             canvas.DrawBitmap(bitmap, new SKPoint(m_nSize / 2 - bitmap.Width / 2, nY - 185));
@@ -438,14 +438,14 @@ namespace RenvoVio.X.Challenge.UI.Base
                     canvas.DrawText(strText, nTextX, nY + 5, FontTitle2);
                 }
 
-                if (m_bAchieveGraph3)
+                if (m_bAchieveGraph3 && !string.IsNullOrEmpty(m_strImageBFM))
                 {
                     using (Stream stream = typeof(RenvoVio.X.Base.Resource.ImageFileExtension).GetTypeInfo().Assembly.GetManifestResourceStream(m_strImageBFM))
                     {
                         SKBitmap bitmap = new SKBitmap();
                         bitmap = SKBitmap.Decode(stream);
                         SKImageInfo skSize = new SKImageInfo(Convert.ToInt16(nSMMIMAGESizeWidth), Convert.ToInt16(nSMMIMAGESizeWidth));
-                        bitmap = bitmap.Resize(skSize, SKBitmapResizeMethod.Triangle);
+                        bitmap = bitmap?.Resize(skSize, SKBitmapResizeMethod.Triangle);
                         if (bitmap != null)
                         {
                             canvas.DrawBitmap(bitmap, new SKPoint(m_nSize / 6 * 5 - bitmap.Width / 2, nY - 110));
