@@ -76,6 +76,7 @@ namespace RenvoVio.X.Challenge.UI.Base
             set
             {
                 unread = value;
+                OnPropertyChanged("BadgeCount");
 
                 if (unread != null && unread.Length > 0)
                 {
