@@ -135,7 +135,7 @@ namespace RenvoVio.X.Challenge.UI.Base
 
                 using (var stream = new MemoryStream(m_CameraViewModel.PhotoImageData))
                 {
-                    SKBitmap bitmap = SKBitmap.Decode(stream);
+                    using (SKBitmap bitmap = SKBitmap.Decode(stream))
                     if (bitmap.Height < bitmap.Width)
                     {
                         using (SKBitmap rotatedBitmap = new SKBitmap(bitmap.Height, bitmap.Width))
@@ -208,7 +208,7 @@ namespace RenvoVio.X.Challenge.UI.Base
 
             using (var stream = new MemoryStream(m_CameraViewModel.PhotoImageData))
             {
-                SKBitmap bitmap = SKBitmap.Decode(stream);
+                using (SKBitmap bitmap = SKBitmap.Decode(stream))
                 // iOS stretches the photo to fill the whole canvas, ignoring its aspect ratio.
                 if (Device.RuntimePlatform == Device.iOS)
                 {
@@ -609,7 +609,8 @@ namespace RenvoVio.X.Challenge.UI.Base
                 var format = SKEncodedImageFormat.Jpeg;
                 var quality = THUMB_SIZE;
 
-                using (SKBitmap tempImageBitmap = SKBitmap.Decode(stream).Resize(imageInfo, SKBitmapResizeMethod.Lanczos3))
+                using (SKBitmap decodedBitmap = SKBitmap.Decode(stream))
+                using (SKBitmap tempImageBitmap = decodedBitmap.Resize(imageInfo, SKBitmapResizeMethod.Lanczos3))
                 using (SKImage image = SKImage.FromPixels(tempImageBitmap.PeekPixels()))
                 using (SKData data = image.Encode(format, quality))
                 {
