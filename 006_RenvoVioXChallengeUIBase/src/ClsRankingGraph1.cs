@@ -111,7 +111,8 @@ namespace RenvoVio.X.Challenge.UI.Base
 
             // In share mode the image is rendered at once, inside the constructor, so every
             // constructor argument has to be supplied here; changing fields afterwards does not
-            // redraw it. No view is created, so the control shows nothing.
+            // redraw it, except through SetSelectedColor. No view is created, so the control
+            // shows nothing.
             if (m_bShare)
             {
                 this.ShareBitmap = new SkiaSharp.SKBitmap(nSize, nSize, false);
@@ -979,6 +980,10 @@ namespace RenvoVio.X.Challenge.UI.Base
         public void SetSelectedColor(Color color)
         {
             m_colorSelected = color;
+            if (m_bShare && this.ShareBitmap != null)
+            {
+                this.DrawRank(null, null);
+            }
         }
 
 
