@@ -81,6 +81,12 @@ namespace RenvoVio.X.Challenge.UI.Base
                 return false;
             }
 
+            if (ShareBitmap != null)
+            {
+                ShareBitmap.Dispose();
+                ShareBitmap = null;
+            }
+
             ImageSource img = await ConverturiImageSource(clsSharingCurriculumModel.ImageURL) as ImageSource;
             if (img != null)
             {
@@ -192,7 +198,7 @@ namespace RenvoVio.X.Challenge.UI.Base
                     }
                 }
             }
-            return true;
+            return ShareBitmap != null;
         }
 
         /// <summary>
