@@ -319,7 +319,7 @@ namespace RenvoVio.X.Challenge.UI.Base
                                             {
                                                 m_CommonWebVewSubPage = null;
                                             }
-                                            CommonWebVewModel wModel = m_CommonWebVewModel;
+                                            CommonWebVewModel wModel = (CommonWebVewModel)JsonConvert.DeserializeObject(JsonConvert.SerializeObject(m_CommonWebVewModel), typeof(CommonWebVewModel));
                                                 wModel.HeaderTitle = rInfo.Title;
                                                 wModel.WebViewData = rInfo.WebViewData;
                                                 wModel.PageURL = rInfo.WebViewUrl;
