@@ -93,7 +93,7 @@ namespace RenvoVio.X.Challenge.UI.Base
         public List<WaterMarkModel> WaterMarkList { get; set; }
 
         /// <summary>
-        /// Only the URL is stored; bindings are told to re-read MissionImageThumbNail.
+        /// A valid absolute URL sets MissionImageThumbNail; bindings are told to re-read MissionImageThumbNail.
         /// </summary>
         string missionImageThumbNailUrl = null;
         public string MissionImageThumbNailUrl
@@ -104,6 +104,17 @@ namespace RenvoVio.X.Challenge.UI.Base
                 if (missionImageThumbNailUrl != value)
                 {
                     missionImageThumbNailUrl = value;
+
+                    try
+                    {
+                        MissionImageThumbNail = new UriImageSource
+                        {
+                            Uri = new Uri(missionImageThumbNailUrl)
+                        };
+                    }
+                    catch (Exception ex)
+                    {
+                    }
 
                     if (PropertyChanged != null)
                     {
