@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using RenvoVio.X.Base.Resource.Resx;
 using RenvoVio.X.Base.Interface;
 using RenvoVio.X.Base.UI;
@@ -312,9 +313,9 @@ namespace RenvoVio.X.Challenge.UI.Base
                         // date. For example, 5 days into a 10-day span with an inner width of 300
                         // gives 150.
                         float dRate = (x2 - minOffset * 2) / totalData * calDate;
-                        // float.Parse uses the current culture, so a value like "70.5" fails where
-                        // the decimal separator is a comma.
-                        float dVal = float.Parse(m_listGoalData[i].Value);
+                        // Goal values are parsed with the invariant culture, so a value like
+                        // "70.5" reads the same whatever the device's decimal separator is.
+                        float dVal = float.Parse(m_listGoalData[i].Value, CultureInfo.InvariantCulture);
                         // Canvas y grows downward, so a larger value is subtracted from the inner
                         // height to place it higher.
                         float dHeight = (y2 - minOffset * 2) - (y2 - minOffset * 2) / rangeValue * ((dVal - min) + offsetVal);
@@ -330,7 +331,7 @@ namespace RenvoVio.X.Challenge.UI.Base
                     long calDate = maxDate.Ticks - minDate.Ticks;
 
                     float dRate = (x2 - minOffset * 2) / totalData * calDate;
-                    float dVal = float.Parse(m_listHistoryData[i].Value);
+                    float dVal = float.Parse(m_listHistoryData[i].Value, CultureInfo.InvariantCulture);
                     float dHeight = (y2 - minOffset * 2) - (y2 - minOffset * 2) / rangeValue * ((dVal - min) + offsetVal);
 
                     historyData[i] = new Point(x1 + minOffset + dRate, y1 + minOffset + dHeight);
@@ -342,7 +343,7 @@ namespace RenvoVio.X.Challenge.UI.Base
                     long calDate = maxDate.Ticks - minDate.Ticks;
 
                     float dRate = (x2 - minOffset * 2) / totalData * calDate;
-                    float dVal = float.Parse(m_listPredictionData[i].Value);
+                    float dVal = float.Parse(m_listPredictionData[i].Value, CultureInfo.InvariantCulture);
                     float dHeight = (y2 - minOffset * 2) - (y2 - minOffset * 2) / rangeValue * ((dVal - min) + offsetVal);
 
                     // A prediction value of 0 means "no prediction". Y 99999 marks the point so
@@ -725,9 +726,9 @@ namespace RenvoVio.X.Challenge.UI.Base
                 {
                     if (m_listHistoryData.Count > 1)
                     {
-                        // double.Parse is culture sensitive, like the float.Parse calls above. A
+                        // double.Parse uses the invariant culture, like the float.Parse calls above. A
                         // parse failure only skips this delta text.
-                        double goaldiffSum = double.Parse(m_listHistoryData[m_listHistoryData.Count - 1].Value) - double.Parse(m_listHistoryData[0].Value);
+                        double goaldiffSum = double.Parse(m_listHistoryData[m_listHistoryData.Count - 1].Value, CultureInfo.InvariantCulture) - double.Parse(m_listHistoryData[0].Value, CultureInfo.InvariantCulture);
                         string goaldifstr = goaldiffSum.ToString("0.0");
                         if (goaldiffSum > 0)
                         {
@@ -786,7 +787,7 @@ namespace RenvoVio.X.Challenge.UI.Base
                     // The goal delta is taken from the first to the last goal value, with the same
                     // zero-sign rule as above. With no goal data this throws, and the text is
                     // skipped.
-                    double goaldiffSum = double.Parse(m_listGoalData[m_listGoalData.Count - 1].Value) - double.Parse(m_listGoalData[0].Value);
+                    double goaldiffSum = double.Parse(m_listGoalData[m_listGoalData.Count - 1].Value, CultureInfo.InvariantCulture) - double.Parse(m_listGoalData[0].Value, CultureInfo.InvariantCulture);
                     string goaldifstr = goaldiffSum.ToString("0.0");
                     if (goaldiffSum > 0)
                     {
