@@ -54,17 +54,19 @@ namespace RenvoVio.X.Challenge.UI.Base
                 }
                 else
                 {
-                    // This blocks on the download, up to the 15-second client timeout. The bytes
+                    // The download runs in the background, up to the 15-second client timeout. The bytes
                     // are only stored for next time; this call still returns a UriImageSource.
-                    Task<Task<byte[]>> getImageTask = Task.Factory.StartNew(() => DownloadImageAsync(strVar));
-
-                    if (getImageTask?.Result != null && getImageTask.Result.Result != null)
+                    Task.Run(async () =>
                     {
-                        Device.BeginInvokeOnMainThread(async () =>
+                        byte[] downloadedBytes = await DownloadImageAsync(strVar);
+                        if (downloadedBytes != null)
                         {
-                            await DependencyService.Get<IPhotoLibrary>().SavePhotoLocalPathAsync(getImageTask.Result.Result, "WelveTraEtcCache", strFileName);
-                        });
-                    }
+                            Device.BeginInvokeOnMainThread(async () =>
+                            {
+                                await DependencyService.Get<IPhotoLibrary>().SavePhotoLocalPathAsync(downloadedBytes, "WelveTraEtcCache", strFileName);
+                            });
+                        }
+                    });
                 }
             }
 
