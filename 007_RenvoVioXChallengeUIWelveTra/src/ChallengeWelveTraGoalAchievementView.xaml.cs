@@ -8,6 +8,7 @@ using RenvoVio.X.Challenge.UI.Base;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Net.Http;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -189,15 +190,15 @@ namespace RenvoVio.X.Challenge.UI.WelveTra
                 // and the share is aborted.
                 if ("-" != targetSMMChange)
                 {
-                    float smm = float.Parse(targetSMMChange);
+                    float smm = float.Parse(targetSMMChange, CultureInfo.InvariantCulture);
                 }
                 if ("-" != targetTotalChange)
                 {
-                    float total = float.Parse(targetTotalChange);
+                    float total = float.Parse(targetTotalChange, CultureInfo.InvariantCulture);
                 }
                 if ("-" != targetFATChange)
                 {
-                    float fat = float.Parse(targetFATChange);
+                    float fat = float.Parse(targetFATChange, CultureInfo.InvariantCulture);
                 }
                 bool isSMMHide = ("-" == targetSMMChange);
                 bool isTotalHide = ("-" == targetTotalChange);
@@ -472,8 +473,9 @@ namespace RenvoVio.X.Challenge.UI.WelveTra
                 int.TryParse(strSMM_Color, out nSMMColor);
                 int.TryParse(strBFM_Color, out nBFMColor);
 
-                // A new chart is added without removing the placeholder from SetEmptyAchieveGraph.
-                // The field now refers only to the new one, so both stay in the grid.
+                // The placeholder from SetEmptyAchieveGraph is removed before the new chart is added.
+                // The field then refers only to the new one, which is the only chart in the grid.
+                gridAchieveGraph.Children.Remove(m_challengeWelveTraGoalAchieveGraphView);
                 m_challengeWelveTraGoalAchieveGraphView = new ChallengeWelveTraGoalAchieveGraphView(width, height, strTotalGrade, strTotalChangeRatio, strSMM_ChangeRatio, strBFM_ChangeRatio, nTotalColor, nSMMColor, nBFMColor);
 
                 gridAchieveGraph.Children.Add(m_challengeWelveTraGoalAchieveGraphView);
@@ -653,7 +655,7 @@ namespace RenvoVio.X.Challenge.UI.WelveTra
                     // passed to the graph unchanged.
                     for (int i = 0; i < values.Count; i++)
                     {
-                        float nData = float.Parse(values[i]);
+                        float nData = float.Parse(values[i], CultureInfo.InvariantCulture);
                         if (nData != 0)
                         {
                             if (nSMMMaxValue < nData) nSMMMaxValue = nData;
@@ -706,7 +708,7 @@ namespace RenvoVio.X.Challenge.UI.WelveTra
 
                     for (int i = 0; i < values.Count; i++)
                     {
-                        float nData = float.Parse(values[i]);
+                        float nData = float.Parse(values[i], CultureInfo.InvariantCulture);
                         if (nData != 0)
                         {
                             if (nFATMaxValue < nData) nFATMaxValue = nData;
