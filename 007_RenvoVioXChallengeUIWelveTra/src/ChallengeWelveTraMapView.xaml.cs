@@ -2,6 +2,7 @@
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Net.Http;
 using System.Threading.Tasks;
@@ -152,7 +153,7 @@ namespace RenvoVio.X.Challenge.UI.WelveTra
 
         #region 메소드
         /* URL_GET_WELVETRA_MAP_DATA */
-        public void GetWelveTraMapData()
+        public async void GetWelveTraMapData()
         {
             /* Dictionary 타입 키벨류에 담기 */
             var dic = new List<KeyValuePair<string, string>>()
@@ -171,7 +172,15 @@ namespace RenvoVio.X.Challenge.UI.WelveTra
             var httpContent = new FormUrlEncodedContent(dic);
 
             /* 네트워크 객체 호출 */
-            GetWelveTraMapData(httpContent);
+            try
+            {
+                await GetWelveTraMapData(httpContent);
+            }
+            catch (Exception ex)
+            {
+                EvtIsLoading?.Invoke(null, false);
+                await page.DisplayAlert("", ex.Message, AppResources.common_string_1);
+            }
         }
 
         /// <summary>
@@ -365,10 +374,9 @@ namespace RenvoVio.X.Challenge.UI.WelveTra
                 for (int i = 0; i < clsWelveTraMapData.BCD.Length; i++) // "1개 idx" 아닌 "배열 전체"를 담음
                 {
                     clsWelveTraMapData.BCD[i] = new BeforeChallengeData();
-                    // float.Parse uses the current culture, so the decimal separator of the server
-                    // strings must match it.
-                    clsWelveTraMapData.BCD[i].PSMM = float.Parse(clsChallengeWelveTraDatas[i].PSMM);
-                    clsWelveTraMapData.BCD[i].PBFM = float.Parse(clsChallengeWelveTraDatas[i].PFATNEW);
+                    // float.Parse reads the server strings with the invariant culture.
+                    clsWelveTraMapData.BCD[i].PSMM = float.Parse(clsChallengeWelveTraDatas[i].PSMM, CultureInfo.InvariantCulture);
+                    clsWelveTraMapData.BCD[i].PBFM = float.Parse(clsChallengeWelveTraDatas[i].PFATNEW, CultureInfo.InvariantCulture);
                     clsWelveTraMapData.BCD[i].Datetimes = clsChallengeWelveTraDatas[i].Datetimes;
                 }
 
@@ -378,8 +386,8 @@ namespace RenvoVio.X.Challenge.UI.WelveTra
                 for (int i = 0; i < clsWelveTraMapData.CD.Length; i++)
                 {
                     clsWelveTraMapData.CD[i] = new ChallengeData();
-                    clsWelveTraMapData.CD[i].PSMM = float.Parse(clsChallengeWelveTraDatas[m_nChallengeStartDatetimesIdx + i].PSMM);
-                    clsWelveTraMapData.CD[i].PBFM = float.Parse(clsChallengeWelveTraDatas[m_nChallengeStartDatetimesIdx + i].PFATNEW);
+                    clsWelveTraMapData.CD[i].PSMM = float.Parse(clsChallengeWelveTraDatas[m_nChallengeStartDatetimesIdx + i].PSMM, CultureInfo.InvariantCulture);
+                    clsWelveTraMapData.CD[i].PBFM = float.Parse(clsChallengeWelveTraDatas[m_nChallengeStartDatetimesIdx + i].PFATNEW, CultureInfo.InvariantCulture);
                     clsWelveTraMapData.CD[i].Datetimes = clsChallengeWelveTraDatas[m_nChallengeStartDatetimesIdx + i].Datetimes;
                     clsWelveTraMapData.CD[i].MARK = false;
                     // On first build the mark goes on the last challenge measurement, which
@@ -394,8 +402,8 @@ namespace RenvoVio.X.Challenge.UI.WelveTra
                 clsWelveTraMapData.GD = new GoalData();
                 // The goal point comes from the entry after the last challenge measurement, so the
                 // list must reach index last + 1.
-                clsWelveTraMapData.GD.PSMM = float.Parse(clsChallengeWelveTraDatas[m_nChallengeLastDatetimesIdx + 1].PSMM);
-                clsWelveTraMapData.GD.PBFM = float.Parse(clsChallengeWelveTraDatas[m_nChallengeLastDatetimesIdx + 1].PFATNEW);
+                clsWelveTraMapData.GD.PSMM = float.Parse(clsChallengeWelveTraDatas[m_nChallengeLastDatetimesIdx + 1].PSMM, CultureInfo.InvariantCulture);
+                clsWelveTraMapData.GD.PBFM = float.Parse(clsChallengeWelveTraDatas[m_nChallengeLastDatetimesIdx + 1].PFATNEW, CultureInfo.InvariantCulture);
             }
             else // 날짜 필터를 통해 데이터가 변경된 경우
             {
@@ -562,33 +570,33 @@ namespace RenvoVio.X.Challenge.UI.WelveTra
                 isMetric = false;
             }
 
-            float firstWT = float.Parse(firstData.WT);
-            float prevWT = float.Parse(changedData.WT);
-            float finalWT = float.Parse(finalData.WT);
-            float firstWTP = float.Parse(firstData.PWT);
-            float prevWTP = float.Parse(changedData.PWT);
-            float finalWTP = float.Parse(finalData.PWT);
+            float firstWT = float.Parse(firstData.WT, CultureInfo.InvariantCulture);
+            float prevWT = float.Parse(changedData.WT, CultureInfo.InvariantCulture);
+            float finalWT = float.Parse(finalData.WT, CultureInfo.InvariantCulture);
+            float firstWTP = float.Parse(firstData.PWT, CultureInfo.InvariantCulture);
+            float prevWTP = float.Parse(changedData.PWT, CultureInfo.InvariantCulture);
+            float finalWTP = float.Parse(finalData.PWT, CultureInfo.InvariantCulture);
             m_barGraphWT = new BarGraphProjection(firstWT, prevWT, finalWT, firstWTP, prevWTP, finalWTP, BarGraphProjection.WelveTraItem.WT, isMetric, "M");
 
-            float firstSMM = float.Parse(firstData.SMM);
-            float prevSMM = float.Parse(changedData.SMM);
-            float finalSMM = float.Parse(finalData.SMM);
-            float firstSMMP = float.Parse(firstData.PSMM);
-            float prevSMMP = float.Parse(changedData.PSMM);
-            float finalSMMP = float.Parse(finalData.PSMM);
+            float firstSMM = float.Parse(firstData.SMM, CultureInfo.InvariantCulture);
+            float prevSMM = float.Parse(changedData.SMM, CultureInfo.InvariantCulture);
+            float finalSMM = float.Parse(finalData.SMM, CultureInfo.InvariantCulture);
+            float firstSMMP = float.Parse(firstData.PSMM, CultureInfo.InvariantCulture);
+            float prevSMMP = float.Parse(changedData.PSMM, CultureInfo.InvariantCulture);
+            float finalSMMP = float.Parse(finalData.PSMM, CultureInfo.InvariantCulture);
             m_barGraphSMM = new BarGraphProjection(firstSMM, prevSMM, finalSMM, firstSMMP, prevSMMP, finalSMMP, BarGraphProjection.WelveTraItem.SMM, isMetric, "M");
 
-            float firstBFM = float.Parse(firstData.BFM);
-            float prevBFM = float.Parse(changedData.BFM);
-            float finalBFM = float.Parse(finalData.BFM);
-            float firstBFMP = float.Parse(firstData.PFATNEW);
-            float prevBFMP = float.Parse(changedData.PFATNEW);
-            float finalBFMP = float.Parse(finalData.PFATNEW);
+            float firstBFM = float.Parse(firstData.BFM, CultureInfo.InvariantCulture);
+            float prevBFM = float.Parse(changedData.BFM, CultureInfo.InvariantCulture);
+            float finalBFM = float.Parse(finalData.BFM, CultureInfo.InvariantCulture);
+            float firstBFMP = float.Parse(firstData.PFATNEW, CultureInfo.InvariantCulture);
+            float prevBFMP = float.Parse(changedData.PFATNEW, CultureInfo.InvariantCulture);
+            float finalBFMP = float.Parse(finalData.PFATNEW, CultureInfo.InvariantCulture);
             m_barGraphBFM = new BarGraphProjection(firstBFM, prevBFM, finalBFM, firstBFMP, prevBFMP, finalBFMP, BarGraphProjection.WelveTraItem.BFM, isMetric, "M");
 
-            float firstPBF = float.Parse(firstData.PBF);
-            float prevPBF = float.Parse(changedData.PBF);
-            float finalPBF = float.Parse(finalData.PBF);
+            float firstPBF = float.Parse(firstData.PBF, CultureInfo.InvariantCulture);
+            float prevPBF = float.Parse(changedData.PBF, CultureInfo.InvariantCulture);
+            float finalPBF = float.Parse(finalData.PBF, CultureInfo.InvariantCulture);
             // Body fat percentage is passed as both the value and the percent, because it is
             // already a percentage.
             m_barGraphPBF = new BarGraphProjection(firstPBF, prevPBF, finalPBF, firstPBF, prevPBF, finalPBF, BarGraphProjection.WelveTraItem.PBF, isMetric, ClsInterfaceSettings.getInstance().Gender);
@@ -603,16 +611,16 @@ namespace RenvoVio.X.Challenge.UI.WelveTra
         {
             ClsChallengeWelveTraDataModel firstData = clsChallengeWelveTraDatas[m_nChallengeStartDatetimesIdx];
             ClsChallengeWelveTraDataModel changedData = clsChallengeWelveTraDatas[m_nWelveTraDatetimesIdx];
-            // The final comparison reads the entry two past the last index, one further than the
-            // map and the bar graphs read, so the list must reach index last + 2.
-            ClsChallengeWelveTraDataModel finalData = clsChallengeWelveTraDatas[m_nChallengeLastDatetimesIdx + 2];
+            // The final comparison reads the goal entry after the last index, the same one the
+            // map and the bar graphs read, so the list must reach index last + 1.
+            ClsChallengeWelveTraDataModel finalData = clsChallengeWelveTraDatas[m_nChallengeLastDatetimesIdx + 1];
 
             // The changes are the selected measurement minus the start one. Example: 70.0 at the
             // start and 68.5 selected give -1.5.
-            float committedCompareWT = float.Parse(changedData.WT) - float.Parse(firstData.WT);
-            float committedCompareSMM = float.Parse(changedData.SMM) - float.Parse(firstData.SMM);
-            float committedCompareBFM = float.Parse(changedData.BFM) - float.Parse(firstData.BFM);
-            float committedCompareBF = float.Parse(changedData.PBF) - float.Parse(firstData.PBF);
+            float committedCompareWT = float.Parse(changedData.WT, CultureInfo.InvariantCulture) - float.Parse(firstData.WT, CultureInfo.InvariantCulture);
+            float committedCompareSMM = float.Parse(changedData.SMM, CultureInfo.InvariantCulture) - float.Parse(firstData.SMM, CultureInfo.InvariantCulture);
+            float committedCompareBFM = float.Parse(changedData.BFM, CultureInfo.InvariantCulture) - float.Parse(firstData.BFM, CultureInfo.InvariantCulture);
+            float committedCompareBF = float.Parse(changedData.PBF, CultureInfo.InvariantCulture) - float.Parse(firstData.PBF, CultureInfo.InvariantCulture);
 
             string strCommittedCompareWT = committedCompareWT.ToString("0.0");
             string strCommittedCompareSMM = committedCompareSMM.ToString("0.0");
@@ -646,10 +654,10 @@ namespace RenvoVio.X.Challenge.UI.WelveTra
 
             // These labels show the final entry's own values with a sign, not a difference from
             // the start.
-            float commitmentCompareWT = float.Parse(finalData.WT);
-            float commitmentCompareSMM = float.Parse(finalData.SMM);
-            float commitmentCompareBFM = float.Parse(finalData.BFM);
-            float commitmentCompareBF = float.Parse(finalData.PBF);
+            float commitmentCompareWT = float.Parse(finalData.WT, CultureInfo.InvariantCulture);
+            float commitmentCompareSMM = float.Parse(finalData.SMM, CultureInfo.InvariantCulture);
+            float commitmentCompareBFM = float.Parse(finalData.BFM, CultureInfo.InvariantCulture);
+            float commitmentCompareBF = float.Parse(finalData.PBF, CultureInfo.InvariantCulture);
 
             string strCommitmentCompareWT = commitmentCompareWT.ToString("0.0");
             string strCommitmentCompareSMM = commitmentCompareSMM.ToString("0.0");
