@@ -183,9 +183,10 @@ namespace RenvoVio.X.Challenge.UI.WelveTra
         {
             try
             {
-                // The overlay goes up before any view is built. Each child view reports through
+                // On the first run the overlay goes up before any view is built. Each child view reports through
                 // EvtIsLoading, which is expected to turn it off once loading has finished.
-                SetIsLoading(true);
+                if (m_ChallengeWelveTraNotGoalView == null)
+                    SetIsLoading(true);
 
                 // Header
                 if (ClsInterfaceSettings.getInstance().ChallengeTypeCode != CHALLENGE_TYPE.SLEEP)
