@@ -116,7 +116,7 @@ namespace RenvoVio.X.Challenge.UI.WelveTra
                     AppResources.challenge_main_challengeinbodyrankinggraph_2,
                     true,
                     720,
-                    m_MyProfile.NickName + AppResources.challenge_main_challengeinbodyranking_26,
+                    m_MyProfile?.NickName + AppResources.challenge_main_challengeinbodyranking_26,
                     "",
                     strChallengeWelvetraLevelPer,
                     m_strAchieveRateAVG,
@@ -750,9 +750,9 @@ namespace RenvoVio.X.Challenge.UI.WelveTra
 
                 m_nRankingPage++;
 
-                // ItemsSource is set only once. Later pages are added to the same observable
-                // collection.
-                if (listRanking.ItemsSource == null)
+                // ItemsSource is set whenever a new collection is built. Later pages are added to
+                // the same observable collection.
+                if (listRanking.ItemsSource != m_ViewListitems)
                 {
                     listRanking.ItemsSource = m_ViewListitems;
                 }
@@ -827,6 +827,8 @@ namespace RenvoVio.X.Challenge.UI.WelveTra
                 // The flag is set first, so repeated calls, including the one from the finalizer,
                 // do nothing.
                 disposedValue = true;
+                if (!disposing)
+                    return;
 
                 if (m_rankingGraph != null)
                 {
