@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Globalization;
 using System.Net.Http;
 using System.Runtime.CompilerServices;
 using Newtonsoft.Json;
@@ -249,10 +250,10 @@ namespace RenvoVio.X.Challenge.UI.WelveTra
 
                     for (int i = 0; i < GraphDataList.Count; i++)
                     {
-                        // float.Parse uses the current culture. A value it cannot parse throws
+                        // float.Parse uses the invariant culture. A value it cannot parse throws
                         // into the inner catch, which skips the remaining range work and leaves
                         // UnitCount at 0.
-                        float DiffFloat = float.Parse(GraphDataList[i]);
+                        float DiffFloat = float.Parse(GraphDataList[i], CultureInfo.InvariantCulture);
                         // Zero values are left out of the min/max range but stay in the plotted
                         // lists. This keeps a 0 reading from stretching the scale down to zero.
                         if (DiffFloat != 0.0f)
@@ -314,7 +315,7 @@ namespace RenvoVio.X.Challenge.UI.WelveTra
 
                     for (int i = 0; i < GraphDataList.Count; i++)
                     {
-                        float DiffFloat = float.Parse(GraphDataList[i]);
+                        float DiffFloat = float.Parse(GraphDataList[i], CultureInfo.InvariantCulture);
                         if (DiffFloat != 0.0f)
                         {
                             if (BfmMaxData < DiffFloat)
