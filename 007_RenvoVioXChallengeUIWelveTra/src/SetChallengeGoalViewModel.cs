@@ -8,6 +8,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
+using System.Globalization;
 using System.Net.Http;
 using System.Text;
 using System.Windows.Input;
@@ -596,10 +597,10 @@ namespace RenvoVio.X.Challenge.UI.WelveTra
                      ReloadRadioButton();
                 }
 
-                float diffWt = float.Parse(challengeGoalModel.DiffWT);
-                float diffSMM = float.Parse(challengeGoalModel.DiffSMM);
-                float diffBFM = float.Parse(challengeGoalModel.DiffBFM);
-                float diffPBF = float.Parse(challengeGoalModel.DiffPBF);
+                float diffWt = float.Parse(challengeGoalModel.DiffWT, CultureInfo.InvariantCulture);
+                float diffSMM = float.Parse(challengeGoalModel.DiffSMM, CultureInfo.InvariantCulture);
+                float diffBFM = float.Parse(challengeGoalModel.DiffBFM, CultureInfo.InvariantCulture);
+                float diffPBF = float.Parse(challengeGoalModel.DiffPBF, CultureInfo.InvariantCulture);
 
                 string sWt = string.Format("{0:0.0}", diffWt);
                 string sSMM = string.Format("{0:0.0}", diffSMM);
@@ -661,29 +662,29 @@ namespace RenvoVio.X.Challenge.UI.WelveTra
                 }
 
                 // 위에서 넘어 온 키 값은 결과 기준
-                float WT = float.Parse(challengeGoalModel.WT);
-                float gWT = float.Parse(challengeGoalModel.WT_Goal);
+                float WT = float.Parse(challengeGoalModel.WT, CultureInfo.InvariantCulture);
+                float gWT = float.Parse(challengeGoalModel.WT_Goal, CultureInfo.InvariantCulture);
 
-                float PWT = float.Parse(challengeGoalModel.PWT);
-                float PgWT = float.Parse(challengeGoalModel.PWT_Goal);
+                float PWT = float.Parse(challengeGoalModel.PWT, CultureInfo.InvariantCulture);
+                float PgWT = float.Parse(challengeGoalModel.PWT_Goal, CultureInfo.InvariantCulture);
 
-                float SMM = float.Parse(challengeGoalModel.SMM);
-                float gSMM = float.Parse(challengeGoalModel.SMM_Goal);
+                float SMM = float.Parse(challengeGoalModel.SMM, CultureInfo.InvariantCulture);
+                float gSMM = float.Parse(challengeGoalModel.SMM_Goal, CultureInfo.InvariantCulture);
 
-                float PSMM = float.Parse(challengeGoalModel.PSMM);
-                float PgSMM = float.Parse(challengeGoalModel.PSMM_Goal);
+                float PSMM = float.Parse(challengeGoalModel.PSMM, CultureInfo.InvariantCulture);
+                float PgSMM = float.Parse(challengeGoalModel.PSMM_Goal, CultureInfo.InvariantCulture);
 
-                float BFM = float.Parse(challengeGoalModel.BFM);
-                float gBFM = float.Parse(challengeGoalModel.BFM_Goal);
+                float BFM = float.Parse(challengeGoalModel.BFM, CultureInfo.InvariantCulture);
+                float gBFM = float.Parse(challengeGoalModel.BFM_Goal, CultureInfo.InvariantCulture);
 
-                float PFat = float.Parse(challengeGoalModel.PFATNEW);            // 체지방량 백분율
-                float PgFat = float.Parse(challengeGoalModel.PFATNEW_Goal);
+                float PFat = float.Parse(challengeGoalModel.PFATNEW, CultureInfo.InvariantCulture);            // 체지방량 백분율
+                float PgFat = float.Parse(challengeGoalModel.PFATNEW_Goal, CultureInfo.InvariantCulture);
 
-                float BMI = float.Parse(challengeGoalModel.BMI);
-                float gBMI = float.Parse(challengeGoalModel.BMI_Goal);
+                float BMI = float.Parse(challengeGoalModel.BMI, CultureInfo.InvariantCulture);
+                float gBMI = float.Parse(challengeGoalModel.BMI_Goal, CultureInfo.InvariantCulture);
 
-                float PBF = float.Parse(challengeGoalModel.PBF);                 // 체지방률
-                float PgBF = float.Parse(challengeGoalModel.PBF_Goal);
+                float PBF = float.Parse(challengeGoalModel.PBF, CultureInfo.InvariantCulture);                 // 체지방률
+                float PgBF = float.Parse(challengeGoalModel.PBF_Goal, CultureInfo.InvariantCulture);
 
 
                 // The weight scale option passed to every graph is turned off only when the
