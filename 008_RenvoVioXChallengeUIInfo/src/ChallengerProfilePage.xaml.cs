@@ -10,6 +10,7 @@ using System.Threading.Tasks;
 using System.Net.Http;
 using RenvoVio.X.Base.UI;
 using System.ComponentModel;
+using System.Globalization;
 using Newtonsoft.Json;
 using RenvoVio.X.Base.Network;
 using RenvoVio.X.Base.Network.Models;
@@ -632,10 +633,10 @@ namespace RenvoVio.X.Challenge.UI.Info
                 for (int i = 0; i < clsWelveTraMapData.BCD.Length; i++)
                 {
                     clsWelveTraMapData.BCD[i] = new BeforeChallengeData();
-                    // float.Parse uses the current culture, so the server's decimal format has to
-                    // match the device locale. A null or malformed value throws here.
-                    clsWelveTraMapData.BCD[i].PSMM = float.Parse(clsChallengeWelveTraDatas[i].PSMM);
-                    clsWelveTraMapData.BCD[i].PBFM = float.Parse(clsChallengeWelveTraDatas[i].PFATNEW);
+                    // float.Parse reads the server values with the invariant culture. A null or
+                    // malformed value throws here.
+                    clsWelveTraMapData.BCD[i].PSMM = float.Parse(clsChallengeWelveTraDatas[i].PSMM, CultureInfo.InvariantCulture);
+                    clsWelveTraMapData.BCD[i].PBFM = float.Parse(clsChallengeWelveTraDatas[i].PFATNEW, CultureInfo.InvariantCulture);
                     clsWelveTraMapData.BCD[i].Datetimes = clsChallengeWelveTraDatas[i].Datetimes;
                 }
 
@@ -646,8 +647,8 @@ namespace RenvoVio.X.Challenge.UI.Info
                 for (int i = 0; i < clsWelveTraMapData.CD.Length; i++)
                 {
                     clsWelveTraMapData.CD[i] = new ChallengeData();
-                    clsWelveTraMapData.CD[i].PSMM = float.Parse(clsChallengeWelveTraDatas[nStartIndex1 + i].PSMM);
-                    clsWelveTraMapData.CD[i].PBFM = float.Parse(clsChallengeWelveTraDatas[nStartIndex1 + i].PFATNEW);
+                    clsWelveTraMapData.CD[i].PSMM = float.Parse(clsChallengeWelveTraDatas[nStartIndex1 + i].PSMM, CultureInfo.InvariantCulture);
+                    clsWelveTraMapData.CD[i].PBFM = float.Parse(clsChallengeWelveTraDatas[nStartIndex1 + i].PFATNEW, CultureInfo.InvariantCulture);
                     clsWelveTraMapData.CD[i].Datetimes = clsChallengeWelveTraDatas[nStartIndex1 + i].Datetimes;
                     clsWelveTraMapData.CD[i].MARK = false;
                     // Only the last challenge record, the one just before the goal row, gets MARK
@@ -660,8 +661,8 @@ namespace RenvoVio.X.Challenge.UI.Info
                 clsWelveTraMapData.GD = new GoalData();
                 // Index nStartIndex2 + 1 is the "cGOAL" row. If no goal row exists, this reads
                 // index 0.
-                clsWelveTraMapData.GD.PSMM = float.Parse(clsChallengeWelveTraDatas[nStartIndex2 + 1].PSMM);
-                clsWelveTraMapData.GD.PBFM = float.Parse(clsChallengeWelveTraDatas[nStartIndex2 + 1].PFATNEW);
+                clsWelveTraMapData.GD.PSMM = float.Parse(clsChallengeWelveTraDatas[nStartIndex2 + 1].PSMM, CultureInfo.InvariantCulture);
+                clsWelveTraMapData.GD.PBFM = float.Parse(clsChallengeWelveTraDatas[nStartIndex2 + 1].PFATNEW, CultureInfo.InvariantCulture);
                 //===================================================================//
             }
         }
@@ -696,10 +697,10 @@ namespace RenvoVio.X.Challenge.UI.Info
             // hold at least one row past the goal, or this throws.
             var clsGoalData = clsChallengeWelveTraDatas[nStartIndex2 + 2];
 
-            float WTResuit = (float.Parse(clsGSaveData.WT) - float.Parse(clsPSaveData.WT));
-            float SMMResuit = (float.Parse(clsGSaveData.SMM) - float.Parse(clsPSaveData.SMM));
-            float BFMResuit = (float.Parse(clsGSaveData.BFM) - float.Parse(clsPSaveData.BFM));
-            float PBFResuit = (float.Parse(clsGSaveData.PBF) - float.Parse(clsPSaveData.PBF));
+            float WTResuit = (float.Parse(clsGSaveData.WT, CultureInfo.InvariantCulture) - float.Parse(clsPSaveData.WT, CultureInfo.InvariantCulture));
+            float SMMResuit = (float.Parse(clsGSaveData.SMM, CultureInfo.InvariantCulture) - float.Parse(clsPSaveData.SMM, CultureInfo.InvariantCulture));
+            float BFMResuit = (float.Parse(clsGSaveData.BFM, CultureInfo.InvariantCulture) - float.Parse(clsPSaveData.BFM, CultureInfo.InvariantCulture));
+            float PBFResuit = (float.Parse(clsGSaveData.PBF, CultureInfo.InvariantCulture) - float.Parse(clsPSaveData.PBF, CultureInfo.InvariantCulture));
 
             var WT = WTResuit.ToString("0.0");
             var SMM = SMMResuit.ToString("0.0");
@@ -732,10 +733,10 @@ namespace RenvoVio.X.Challenge.UI.Info
             lblGoalBFM.Text = BFM;
             lblGoalPBF.Text = PBF;
 
-            var sGoalWTResuit = (float.Parse(clsGoalData.WT));
-            var sGoalSMMResuit = (float.Parse(clsGoalData.SMM));
-            var sGoalBFMResuit = (float.Parse(clsGoalData.BFM));
-            var sGoalPBFResuit = (float.Parse(clsGoalData.PBF));
+            var sGoalWTResuit = (float.Parse(clsGoalData.WT, CultureInfo.InvariantCulture));
+            var sGoalSMMResuit = (float.Parse(clsGoalData.SMM, CultureInfo.InvariantCulture));
+            var sGoalBFMResuit = (float.Parse(clsGoalData.BFM, CultureInfo.InvariantCulture));
+            var sGoalPBFResuit = (float.Parse(clsGoalData.PBF, CultureInfo.InvariantCulture));
 
             var sGoalWT = sGoalWTResuit.ToString("0.0");
             var sGoalSMM = sGoalSMMResuit.ToString("0.0");
