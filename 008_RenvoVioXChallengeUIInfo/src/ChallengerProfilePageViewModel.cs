@@ -79,7 +79,7 @@ namespace RenvoVio.X.Challenge.UI.Info
         {
             // Reset on every call, so reloading the screen starts a fresh countdown. A handler
             // still pending from an earlier call would decrement the new count.
-            m_nWebServiceCount = 3;
+            m_nWebServiceCount = 2;
 
             // The flag is only ever set here and never cleared, so once a visit has been loaded
             // the profile keeps the other-challenger layout for the life of this instance.
@@ -89,7 +89,7 @@ namespace RenvoVio.X.Challenge.UI.Info
             }
 
             // When either the signed-in CUID or the target UID is empty, no request is sent and
-            // the counter stays at 3, so evtIsActivity is not raised.
+            // the counter stays at 2, so evtIsActivity is not raised.
             if (string.IsNullOrEmpty(ClsInterfaceSettings.getInstance().CUID) || string.IsNullOrEmpty(strUID))
             {
                 return;
