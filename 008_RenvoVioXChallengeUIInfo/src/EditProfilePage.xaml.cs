@@ -344,10 +344,10 @@ namespace RenvoVio.X.Challenge.UI.Info
                     {
                     }
                 }
-                // The flag is set even when no photo was picked or the picker was cancelled, so a
-                // later save still uploads the current bytes, which may be empty after removing
-                // the photo.
-                m_bChangedProfileImage = true;
+                // The flag is set when a photo was taken, picked or removed, so a later save
+                // uploads the current bytes, which may be empty after removing the photo.
+                if (file != null || action == AppResources.challenge_main_editprofile_10)
+                    m_bChangedProfileImage = true;
 
                 // A null file means removal, cancellation, an Android hand-off or a swallowed
                 // picker error; none of these has bytes to read here.
@@ -478,6 +478,7 @@ namespace RenvoVio.X.Challenge.UI.Info
             }
             catch(Exception ex)
             {
+                SetIsLoading(false);
                 ServerLog.ServerWriteLog("Exception", "", ex.ToString(), "", "", "appdebug");
             }
         }
