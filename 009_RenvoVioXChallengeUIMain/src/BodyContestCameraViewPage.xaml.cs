@@ -457,6 +457,8 @@ namespace RenvoVio.X.Challenge.UI.Main
                     }
                     else
                     {
+                        IsRequestMissionExecution = false;
+                        SetIsLoading(false);
                         return false;
                     }
                 }
