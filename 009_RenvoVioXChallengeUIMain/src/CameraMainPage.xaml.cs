@@ -430,7 +430,7 @@ namespace RenvoVio.X.Challenge.UI.Main
             {
                 if (m_CameraViewPage != null)
                 {
-                    m_CameraViewPage.IsRequestMissionExecution = false;
+                    m_CameraViewPage.IsRequestMissionExecution = bVal;
                 }
             }
             catch (Exception ex)
@@ -642,7 +642,7 @@ namespace RenvoVio.X.Challenge.UI.Main
 
             using (var surface = new SKCanvas(rotated))
             {
-                surface.Translate(rotated.Height, 0);
+                surface.Translate(rotated.Width, 0);
                 surface.RotateDegrees(90);
                 surface.DrawBitmap(bitmap, 0, 0);
             }
@@ -666,7 +666,7 @@ namespace RenvoVio.X.Challenge.UI.Main
             var rotated = new SKBitmap(bitmap.Height, bitmap.Width);
             using (var surface = new SKCanvas(rotated))
             {
-                surface.Translate(rotated.Height, 0);
+                surface.Translate(rotated.Width, 0);
                 surface.RotateDegrees(90);
                 surface.DrawBitmap(bitmap, 0, 0);
             }
