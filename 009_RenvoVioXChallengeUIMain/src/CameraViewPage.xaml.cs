@@ -71,6 +71,7 @@ namespace RenvoVio.X.Challenge.UI.Main
         private int m_nIsSavedBlobThumbnailImageCount = -1; //- CheckIsSavedBlob - 이미지 페이지 URL 파라미터 페이지 변수 (썸네일 이미지)
         private bool m_bIsSavedBlobImage = false; //- 일반 이미지가 Blob에 제대로 저장되었는지 판단 여부 (브라우저에서 배포된 이미지 파일 URL에 접근 하여 지정된 시도 횟수 만큼 200 ok 결과를 받으면 true 아니면 false)
         private bool m_bIsSavedBlobThumbnailImage = false; //- 썸네일 이미지  Blob에 제대로 저장되었는지 판단 여부 (브라우저에서 배포된 이미지 파일 URL에 접근 하여 지정된 시도 횟수 만큼 200 ok 결과를 받으면 true 아니면 false)
+        private bool m_bIsSentOldAPI = false;
         private string m_strMissionImageSize = ""; //- 미션 이미지 사이즈 로깅 (이미지 서버 로깅용)
 
         //- 이미지 서버 로깅용 시간, 초 계산 로직
@@ -625,6 +626,7 @@ namespace RenvoVio.X.Challenge.UI.Main
                 m_bIsSavedBlobThumbnailImage = false;
                 m_nIsSavedBlobImageCount = 0;
                 m_nIsSavedBlobThumbnailImageCount = 0;
+                m_bIsSentOldAPI = false;
 
                 //- 일반 이미지 업로드
                 Device.BeginInvokeOnMainThread(async () =>
@@ -671,9 +673,10 @@ namespace RenvoVio.X.Challenge.UI.Main
                             // occurred. Above the maximum means every retry failed, for example a
                             // count of 4 after four failed attempts. A count of 0 means that
                             // upload has not reported yet, so nothing is sent from here.
-                            if (m_nIsSavedBlobImageCount < 0 || m_nIsSavedBlobImageCount > BLOBIMAGE_SAVE_MAXCOUNT || //- BLOB 이미지 업로드 체크 전에 실패할 경우 혹은 시도 횟수가 BLOBIMAGE_SAVE_MAXCOUNT 벗어날 경우
-                                m_nIsSavedBlobThumbnailImageCount < 0 || m_nIsSavedBlobThumbnailImageCount > BLOBIMAGE_SAVE_MAXCOUNT)
+                            if (!m_bIsSentOldAPI && (m_nIsSavedBlobImageCount < 0 || m_nIsSavedBlobImageCount > BLOBIMAGE_SAVE_MAXCOUNT || //- BLOB 이미지 업로드 체크 전에 실패할 경우 혹은 시도 횟수가 BLOBIMAGE_SAVE_MAXCOUNT 벗어날 경우
+                                m_nIsSavedBlobThumbnailImageCount < 0 || m_nIsSavedBlobThumbnailImageCount > BLOBIMAGE_SAVE_MAXCOUNT))
                             {
+                                m_bIsSentOldAPI = true;
                                 ServerLog.ServerWriteLog("request", "Send old API! Image : " + m_CameraViewModel.ImageSize + "x" + m_CameraViewModel.ImageSize, strErrorMsg, "ChallengeMissionUpload", "requestSetChargedMissionExecution", "appdebug");//- Old API로 전송 했을 경우
                                 SetChargedMissionExecutionAPI();
                             }
@@ -708,13 +711,18 @@ namespace RenvoVio.X.Challenge.UI.Main
                         {
                             // This is the same decision as in the full-image callback, so the
                             // outcome does not depend on which upload finishes last.
-                            if (m_nIsSavedBlobImageCount < 0 || m_nIsSavedBlobImageCount > BLOBIMAGE_SAVE_MAXCOUNT || //- BLOB 이미지 업로드 체크 전에 실패할 경우 혹은 시도 횟수가 BLOBIMAGE_SAVE_MAXCOUNT 벗어날 경우
-                                m_nIsSavedBlobThumbnailImageCount < 0 || m_nIsSavedBlobThumbnailImageCount > BLOBIMAGE_SAVE_MAXCOUNT)
+                            if (!m_bIsSentOldAPI && (m_nIsSavedBlobImageCount < 0 || m_nIsSavedBlobImageCount > BLOBIMAGE_SAVE_MAXCOUNT || //- BLOB 이미지 업로드 체크 전에 실패할 경우 혹은 시도 횟수가 BLOBIMAGE_SAVE_MAXCOUNT 벗어날 경우
+                                m_nIsSavedBlobThumbnailImageCount < 0 || m_nIsSavedBlobThumbnailImageCount > BLOBIMAGE_SAVE_MAXCOUNT))
                             {
+                                m_bIsSentOldAPI = true;
                                 ServerLog.ServerWriteLog("request", "Send old API! Image : " + m_CameraViewModel.ThumbImageSize + "x" + m_CameraViewModel.ThumbImageSize, strErrorMsg, "ChallengeMissionUpload", "AzureStorage", "appdebug");//- Old API로 전송 했을 경우
                                 SetChargedMissionExecutionAPI();
                             }
                         }
+                    }
+                    else
+                    {
+                        m_nIsSavedBlobThumbnailImageCount = -1;
                     }
                 });
                 #endregion
