@@ -841,9 +841,9 @@ namespace RenvoVio.X.Challenge.UI.Main
                         listViewCertificateCheck.ItemSize = originalHeight;
                     }
 
-                    // Rows are Count / 2 rounded down, so an odd count such as 3 gets only 1 row
-                    // of height even though the grid shows 2.
-                    int nRowCount = m_ChargedMissionCard.ChallengeMissionCertificateCheckboxList.Count / 2;
+                    // Rows are Count / 2 rounded up, so an odd count such as 3 gets 2 rows of
+                    // height, as the grid shows 2.
+                    int nRowCount = (m_ChargedMissionCard.ChallengeMissionCertificateCheckboxList.Count + 1) / 2;
                     if (nRowCount < 1)
                     {
                         nRowCount = 1;
