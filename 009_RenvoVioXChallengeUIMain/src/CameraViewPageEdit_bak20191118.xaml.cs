@@ -132,7 +132,7 @@ namespace RenvoVio.X.Challenge.UI.Main
 
                 // An existing comment switches straight to the editor view so the participant
                 // edits text in place instead of the placeholder label.
-                if (!string.IsNullOrEmpty(m_ChargedMissionCard.Comment))
+                if (m_ChargedMissionCard != null && !string.IsNullOrEmpty(m_ChargedMissionCard.Comment))
                 {
                     // Always true once IsNullOrEmpty is false; the visibility switch and the text
                     // copy both depend only on the outer test.
@@ -146,14 +146,23 @@ namespace RenvoVio.X.Challenge.UI.Main
 
 
                 }
-                // StartNew with an async delegate yields a Task<Task<Object>>; Wait only waits for
-                // the outer task, and Result.Result then blocks the UI thread until the image
-                // conversion finishes.
-                var task = Task<Task<Object>>.Factory.StartNew(() => { return new CommonUtils().ConverturiImageSource((String)(m_ChargedMissionCard.MissionImageUrl)); });
-                task.Wait();
-                if (task != null && task.Result != null && task.Result.Result != null)
+                // The mission image is converted off the UI thread and applied to the view model
+                // when it arrives, so the constructor does not wait for the download.
+                Device.BeginInvokeOnMainThread(async () =>
                 {
-                    m_CameraViewModel.PhotoImage = (Xamarin.Forms.ImageSource)task.Result.Result;
+                Object photo = null;
+                try
+                {
+                    if (m_ChargedMissionCard != null)
+                        photo = await Task.Run(() => new CommonUtils().ConverturiImageSource((String)(m_ChargedMissionCard.MissionImageUrl)));
+                }
+                catch (Exception imgEx)
+                {
+                    ServerLog.ServerWriteLog("Exception", "", imgEx.ToString(), "", "", "appdebug");
+                }
+                if (photo != null)
+                {
+                    m_CameraViewModel.PhotoImage = (Xamarin.Forms.ImageSource)photo;
 
 
                     #region 이미지 setHeight
@@ -201,10 +210,11 @@ namespace RenvoVio.X.Challenge.UI.Main
                     catch { }
                     #endregion
                 }
+                });
 
 
-                // Bound only after PhotoImage and the checklist flags are set, so the first layout
-                // already shows them.
+                // Bound only after the checklist flags are set, so the first layout already shows
+                // them; PhotoImage is filled in when the image arrives.
                 Container.BindingContext = m_CameraViewModel;
 
                 // Needs m_ChargedMissionCard from above; it returns early when no card was given.
