@@ -75,6 +75,8 @@ namespace RenvoVio.X.Challenge.UI.Main
         public bool IsRequestMissionExecution { get; set; } = false;
         private int m_nIsSavedBlobImageCount = -1;
         private int m_nIsSavedBlobThumbnailImageCount = -1;
+        /// <summary> Inline-image API already requested for this submit </summary>
+        private bool m_bIsFallbackRequested = false;
 
         /// <summary>
         /// 미션 수행 시간 측정 Timer 객체
@@ -453,6 +455,7 @@ namespace RenvoVio.X.Challenge.UI.Main
                 m_bIsSavedBlobThumbnailImage = false;
                 m_nIsSavedBlobImageCount = 0;
                 m_nIsSavedBlobThumbnailImageCount = 0;
+                m_bIsFallbackRequested = false;
 
                 // The main image and the thumbnail upload run as two separate main-thread
                 // callbacks. Each one checks both success flags when it finishes. Only the
@@ -501,8 +504,9 @@ namespace RenvoVio.X.Challenge.UI.Main
                             ServerLog.ServerWriteLog("request", strComment, strErrorMsg, @"ChallengeMissionUpload", @"AzureStorage", "appdebug");
                             SetChargedMissionExecutionAPI_BLOB();
                         }
-                        else if(m_nIsSavedBlobImageCount < 0 || m_nIsSavedBlobImageCount > BLOBIMAGE_SAVE_MAXCOUNT || m_nIsSavedBlobThumbnailImageCount < 0 || m_nIsSavedBlobThumbnailImageCount > BLOBIMAGE_SAVE_MAXCOUNT)
+                        else if(!m_bIsFallbackRequested && (m_CameraViewModel.PhotoImageThumbData == null || m_nIsSavedBlobImageCount < 0 || m_nIsSavedBlobImageCount > BLOBIMAGE_SAVE_MAXCOUNT || m_nIsSavedBlobThumbnailImageCount < 0 || m_nIsSavedBlobThumbnailImageCount > BLOBIMAGE_SAVE_MAXCOUNT))
                         {
+                            m_bIsFallbackRequested = true;
                             ServerLog.ServerWriteLog("request", "Send old API! Image : " + m_CameraViewModel.ImageSize + "x" + m_CameraViewModel.ImageSize, strErrorMsg, @"ChallengeMissionUpload", @"requestSetChargedMissionExecution", "appdebug");
                             SetChargedMissionExecutionAPI();
                         }
@@ -544,8 +548,9 @@ namespace RenvoVio.X.Challenge.UI.Main
                             ServerLog.ServerWriteLog("request", strComment, strErrorMsg, @"ChallengeMissionUpload", @"AzureStorage", "appdebug");
                             SetChargedMissionExecutionAPI_BLOB();
                         }
-                        else if (m_nIsSavedBlobImageCount < 0 || m_nIsSavedBlobImageCount > BLOBIMAGE_SAVE_MAXCOUNT || m_nIsSavedBlobThumbnailImageCount < 0 || m_nIsSavedBlobThumbnailImageCount > BLOBIMAGE_SAVE_MAXCOUNT)
+                        else if (!m_bIsFallbackRequested && (m_nIsSavedBlobImageCount < 0 || m_nIsSavedBlobImageCount > BLOBIMAGE_SAVE_MAXCOUNT || m_nIsSavedBlobThumbnailImageCount < 0 || m_nIsSavedBlobThumbnailImageCount > BLOBIMAGE_SAVE_MAXCOUNT))
                         {
+                            m_bIsFallbackRequested = true;
                             ServerLog.ServerWriteLog("request", "Send old API! Image : " + m_CameraViewModel.ThumbImageSize + "x" + m_CameraViewModel.ThumbImageSize, strErrorMsg, @"ChallengeMissionUpload", @"AzureStorage", "appdebug");
                             SetChargedMissionExecutionAPI();
                         }
