@@ -242,6 +242,9 @@ namespace RenvoVio.X.Challenge.UI.Main
             catch (Exception err)
             {
                 ServerLog.ServerWriteLog("Exception", "", err.ToString());
+                this.xmalIsBusy = false;
+                this.IsNoData = this.ChallengeListView == null || this.ChallengeListView.Count == 0;
+                OnPropertyChanged("");
                 evtLoading?.Invoke(null, false);
             }
             return 0;
