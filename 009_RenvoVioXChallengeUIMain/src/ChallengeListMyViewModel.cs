@@ -5,6 +5,7 @@ using Xamarin.Forms;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Collections.Generic;
+using System.Globalization;
 using Newtonsoft.Json;
 using RenvoVio.X.Base.Network;
 using RenvoVio.X.Base.Resource.Resx;
@@ -203,13 +204,11 @@ namespace RenvoVio.X.Challenge.UI.Main
                                 {
                                     isSelected = false;
                                 }
-                                // ParseExact throws on any other format; one bad date ends the
-                                // whole loop, leaving the items added so far with busy and loading
-                                // not reset.
-                                var startDate = DateTime.ParseExact(ChallengeList[i].ChallengeStartDate, "yyyy-MM-dd", null);
-                                var endDate = DateTime.ParseExact(ChallengeList[i].ChallengeEndDate, "yyyy-MM-dd", null);
-                                var startDateString = startDate.ToString("yy.MM.dd");
-                                var endDateString = endDate.ToString("yy.MM.dd");
+                                // A date that is missing or in any other format is shown as
+                                // received.
+                                DateTime startDate, endDate;
+                                var startDateString = DateTime.TryParseExact(ChallengeList[i].ChallengeStartDate, "yyyy-MM-dd", null, DateTimeStyles.None, out startDate) ? startDate.ToString("yy.MM.dd") : ChallengeList[i].ChallengeStartDate;
+                                var endDateString = DateTime.TryParseExact(ChallengeList[i].ChallengeEndDate, "yyyy-MM-dd", null, DateTimeStyles.None, out endDate) ? endDate.ToString("yy.MM.dd") : ChallengeList[i].ChallengeEndDate;
                                 // When D_Day fails to parse, nDDay becomes 0 and shows as "D-0".
                                 // Positive means days remaining, e.g. 5 gives "D-5", and -3 gives
                                 // "D+3".
