@@ -116,7 +116,7 @@ namespace RenvoVio.X.Challenge.UI.Main
                             m_nSizeHeight = rotatedBitmap.Height;
                         }
                     }
-
+                    picture.Dispose();
                 }
                 // The constructor's bitmap is replaced here, so on Android the canvas always
                 // matches the upright photo size.
@@ -201,6 +201,7 @@ namespace RenvoVio.X.Challenge.UI.Main
                     }
 
                 }
+                picture.Dispose();
             }
             // Challenge "33" uses a centred layout. Every other challenge uses a bottom-left text
             // layout with the logo at the top.
@@ -433,7 +434,8 @@ namespace RenvoVio.X.Challenge.UI.Main
                 SKEncodedImageFormat imageFormat = SKEncodedImageFormat.Jpeg;
                 int quality = THUMB_SIZE;
 
-                using (var bitmap = SKBitmap.Decode(stream).Resize(scaledSize, SKBitmapResizeMethod.Lanczos3))
+                using (var original = SKBitmap.Decode(stream))
+                using (var bitmap = original.Resize(scaledSize, SKBitmapResizeMethod.Lanczos3))
                 {
                     using (var image = SKImage.FromPixels(bitmap.PeekPixels()))
                     using (var data2 = image.Encode(imageFormat, quality))
