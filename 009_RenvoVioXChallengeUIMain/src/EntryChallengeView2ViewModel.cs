@@ -8,6 +8,7 @@ using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Globalization;
 using System.ComponentModel;
 using System.Net.Http;
 using System.Text;
@@ -383,10 +384,10 @@ namespace RenvoVio.X.Challenge.UI.Main
 
             // ==================================
 
-            float diffWT = float.Parse(challengeGoalModel.DiffWT);
-            float diffSMM = float.Parse(challengeGoalModel.DiffSMM);
-            float diffBFM = float.Parse(challengeGoalModel.DiffBFM);
-            float diffPBF = float.Parse(challengeGoalModel.DiffPBF);
+            float diffWT = float.Parse(challengeGoalModel.DiffWT, CultureInfo.InvariantCulture);
+            float diffSMM = float.Parse(challengeGoalModel.DiffSMM, CultureInfo.InvariantCulture);
+            float diffBFM = float.Parse(challengeGoalModel.DiffBFM, CultureInfo.InvariantCulture);
+            float diffPBF = float.Parse(challengeGoalModel.DiffPBF, CultureInfo.InvariantCulture);
 
             String tempStrWT = String.Format("{0:0.0}", diffWT);
             String tempStrSMM = String.Format("{0:0.0}", diffSMM);
