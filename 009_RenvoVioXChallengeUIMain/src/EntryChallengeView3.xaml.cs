@@ -272,6 +272,10 @@ namespace RenvoVio.X.Challenge.UI.Main
 
                 challengeInfoModel = null;
                 challengeGoalModel = null;
+                if (entryChallengeView3ViewModel != null)
+                {
+                    entryChallengeView3ViewModel.PropertyChanged -= EntryChallengeView3ViewModel_PropertyChanged;
+                }
                 entryChallengeView3ViewModel = null;
             }
         }
@@ -446,7 +450,7 @@ namespace RenvoVio.X.Challenge.UI.Main
 
                     // With no saved job code the first job in the list becomes the selection, so
                     // the host always receives a job code.
-                    if (string.IsNullOrEmpty(m_strSelectedJobCode)){
+                    if (string.IsNullOrEmpty(m_strSelectedJobCode) && ChallengeJobList.Count > 0){
                         m_strSelectedJobCode = ChallengeJobList[0].JobCode;
                         challengeUserInfoModel.JobCode = m_strSelectedJobCode;
                     } else
@@ -462,7 +466,7 @@ namespace RenvoVio.X.Challenge.UI.Main
                         // A saved job code that no longer appears in the server list also falls
                         // back to the first job, e.g. saved "J9" against codes {"J1","J2"} selects
                         // "J1".
-                        if (! isContinue)
+                        if (! isContinue && ChallengeJobList.Count > 0)
                         {
                             m_strSelectedJobCode = ChallengeJobList[0].JobCode;
                             challengeUserInfoModel.JobCode = m_strSelectedJobCode;
