@@ -451,7 +451,7 @@ namespace RenvoVio.X.Challenge.UI.Main
         /// </summary>
         protected override void OnPropertyChanged([CallerMemberName] string propertyName = null)
         {
-            if (propertyName.Equals("BindingContext"))
+            if (propertyName.Equals("BindingContext") && this.BindingContext != null)
             {
                 var vType = this.BindingContext.GetType();
                 // Types are matched by their simple name. Only BehaviorMissionCard and
