@@ -278,7 +278,7 @@ namespace RenvoVio.X.Challenge.UI.Main
 			// BindingContext is matched by type name before the cast, so other models skip the
 			// strike-through. The line-through is applied here, on each context change, because it
 			// is set through the effect rather than bound.
-			if (propertyName.Equals ("BindingContext") && BindingContext.GetType ().Name.Equals ("CurriculumMissionCard")) {
+			if (propertyName.Equals ("BindingContext") && BindingContext != null && BindingContext.GetType ().Name.Equals ("CurriculumMissionCard")) {
 
 				var model = (CurriculumMissionCard)BindingContext;
 				LineThroughEffect.SetCancelline (lblContentTitle, model.IsChecked);
