@@ -77,7 +77,7 @@ namespace RenvoVio.X.Challenge.UI.Main
 			var cdMissionTitle = new ColumnDefinition();
 			// The column width and the badge width below use the same converter on
 			// CertificateMissionText, so the grey pill and its column stay the same size.
-			cdMissionTitle.SetBinding(WidthProperty, new Binding("CertificateMissionText", BindingMode.OneWay, new CertificateMissionCategoryWidthConverter()));
+			cdMissionTitle.SetBinding(ColumnDefinition.WidthProperty, new Binding("CertificateMissionText", BindingMode.OneWay, new CertificateMissionCategoryWidthConverter()));
 
 			var grdMissionTitle = new Grid
 			{
