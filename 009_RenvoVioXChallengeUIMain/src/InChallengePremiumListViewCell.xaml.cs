@@ -466,7 +466,7 @@ namespace RenvoVio.X.Challenge.UI.Main
             // when BindingContext itself is null, GetType() would throw. The type is matched by
             // simple name only, so any class called ChargedMissionCard passes this test before the
             // cast below.
-            if (propertyName.Equals("BindingContext") && BindingContext.GetType().Name.Equals("ChargedMissionCard"))
+            if (propertyName.Equals("BindingContext") && BindingContext != null && BindingContext.GetType().Name.Equals("ChargedMissionCard"))
             {
                 var cr = (ChargedMissionCard)BindingContext;
                 // The strike-through on the mission title is applied once per BindingContext
