@@ -190,7 +190,7 @@ namespace RenvoVio.X.Challenge.UI.Main
                 HorizontalOptions = LayoutOptions.Fill,
                 VerticalOptions = LayoutOptions.Fill,
                 BackgroundColor = Color.Transparent,                
-                IsEnabled = false
+                IsEnabled = true
             };
             contentButton.Clicked += ContentButton_Clicked;
             contentButton.SetBinding(IsVisibleProperty, "IsDetailView");
@@ -249,7 +249,7 @@ namespace RenvoVio.X.Challenge.UI.Main
 
         void ContentButton_Clicked(object sender, EventArgs e)
         {
-            evtContentButton_Clicked(sender, e);
+            evtContentButton_Clicked?.Invoke(sender, e);
         }
         void RightButton_Clicked(object sender, System.EventArgs e)
         {
