@@ -145,7 +145,7 @@ namespace RenvoVio.X.Challenge.UI.Main
             }
                 
             SetIsLoading(true);
-            using (var httpContent = new FormUrlEncodedContent(new List<KeyValuePair<string, string>>()
+            var httpContent = new FormUrlEncodedContent(new List<KeyValuePair<string, string>>()
             {
                 new KeyValuePair<string, string>("CUID", RenvoVio.X.Base.Interface.ClsInterfaceSettings.getInstance().CUID),
                 new KeyValuePair<string, string>("ChallengeID", RenvoVio.X.Base.Interface.ClsInterfaceSettings.getInstance().ChallengeID),
@@ -155,12 +155,10 @@ namespace RenvoVio.X.Challenge.UI.Main
                 new KeyValuePair<string, string>("AppVersion",RenvoVio.X.Base.Interface.ClsInterfaceSettings.getInstance().AppVersion),
                 new KeyValuePair<string, string>("OSVersion", RenvoVio.X.Base.Interface.ClsInterfaceSettings.getInstance().OSVersion),
                 new KeyValuePair<string, string>("PhoneModel", RenvoVio.X.Base.Interface.ClsInterfaceSettings.getInstance().PhoneModel)
-            }))
-            {
-                // The request body is built from the shared settings on each call, so language and
-                // app details always reflect the current values.
-                GetDashboardData(httpContent);
-            }
+            });
+            // The request body is built from the shared settings on each call, so language and
+            // app details always reflect the current values.
+            GetDashboardData(httpContent);
         }
 
         public async void GetDashboardData(HttpContent httpContent)
