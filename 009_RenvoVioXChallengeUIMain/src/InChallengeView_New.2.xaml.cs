@@ -107,6 +107,11 @@ namespace RenvoVio.X.Challenge.UI.Main
 								} else {
 									m_IsTimeLineAllData = true;
 								}
+							} else {
+								m_nTestScrolledEventCount2++;
+								if(m_nTestScrolledEventCount1 == m_nTestScrolledEventCount2) {
+									m_dScRolledY = 0;
+								}
 							}
 						});
 					}
