@@ -596,8 +596,8 @@ namespace RenvoVio.X.Challenge.UI.Main
                             DefaultCamera = CameraDevice.Rear
                         });
                         // The loading bar is turned on only after the camera returns, so a
-                        // cancelled capture still reaches the null return with loading switched
-                        // on.
+                        // cancelled capture reaches the null return, which switches loading
+                        // off again.
                         SetIsLoading(true);
                     }
                     catch (Exception e) // 카메라권한 거부
@@ -641,6 +641,7 @@ namespace RenvoVio.X.Challenge.UI.Main
                 // A null file means the user cancelled or the capture failed, and nothing is sent.
                 if (file == null)
                 {
+                    SetIsLoading(false);
                     return;
                 }
 
