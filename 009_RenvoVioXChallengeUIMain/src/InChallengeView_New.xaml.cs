@@ -469,10 +469,9 @@ namespace RenvoVio.X.Challenge.UI.Main
                 dicValues.Add(new KeyValuePair<string, string>("PhoneModel", ClsInterfaceSettings.getInstance().PhoneModel));
 
                 var httpContent = new FormUrlEncodedContent(dicValues);
-                // This is async void and returns at its first await, so the content is disposed on
-                // the next line while the request may still be using it.
+                // This is async void and returns at its first await, so the content is disposed
+                // inside the call once the request has completed.
                 GetMissionLibraryInfo(httpContent);
-                httpContent.Dispose();
             }
             catch (Exception ex)
             {
@@ -493,6 +492,7 @@ namespace RenvoVio.X.Challenge.UI.Main
                 var requestUri = URL_GET_MISSION_LIBRARY_INFO;
 
                 ResponseCode rc = await nw.HttpRequestAPI(requestUri, httpContent, "challenge_v3");
+                httpContent.Dispose();
 
                 if (rc.IsSuccess)
                 {
@@ -558,9 +558,8 @@ namespace RenvoVio.X.Challenge.UI.Main
 
                 var httpContent = new FormUrlEncodedContent(dicValues);
                 // As in GetMissionLibraryDetail, the call is async void, so the content is
-                // disposed here while the upload may still be in flight.
+                // disposed inside the call once the upload has completed.
                 AddMissionLibraryInfo(httpContent);
-                httpContent.Dispose();
             }
             catch (Exception ex)
             {
@@ -581,6 +580,7 @@ namespace RenvoVio.X.Challenge.UI.Main
                 var requestUri = URL_Set_MISSION_MISSIONCREAT;
 
                 ResponseCode rc = await nw.HttpRequestAPI(requestUri, httpContent, "challenge_v3");
+                httpContent.Dispose();
 
                 if (rc.IsSuccess)
                 {
@@ -629,14 +629,14 @@ namespace RenvoVio.X.Challenge.UI.Main
 
         /// <summary>
         /// This differs from the diary post: MissionDate is today's date from InitData in
-        /// yyyy-MM-dd, not m_strMissionDate. The device and app fields are also not sent. Culture
-        /// formatting is used, so the digits depend on the current culture's calendar.
+        /// yyyy-MM-dd, not m_strMissionDate. The device and app fields are also not sent. Invariant
+        /// formatting is used, so the digits always follow the Gregorian calendar.
         /// </summary>
         void RequestSetMissionDiaryPhoto(string data, string strFileBase64)
         {
             var varSettings = ClsInterfaceSettings.getInstance();
 
-            var strMoveCurrentDay = dtCurrentDay.ToString("yyyy-MM-dd", System.Globalization.CultureInfo.CurrentCulture);
+            var strMoveCurrentDay = dtCurrentDay.ToString("yyyy-MM-dd", System.Globalization.CultureInfo.InvariantCulture);
             var dicValues = new KeyValuePair<string, string>[]{
                     new KeyValuePair<string, string>("ChallengeID", varSettings.ChallengeID),
                     new KeyValuePair<string, string>("CUID", varSettings.CUID),
