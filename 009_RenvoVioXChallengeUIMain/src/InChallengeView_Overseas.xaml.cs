@@ -327,14 +327,10 @@ namespace RenvoVio.X.Challenge.UI.Main
                 // means to its handler.
                 EvtWeeksToday?.Invoke(this, "");
 
-                // The content is handed to an async void method that may still be sending when
-                // this block disposes it.
-                using (var content = new FormUrlEncodedContent(collection))
-                {
-                    GetDashboardData(content);
-
-                    content.Dispose();
-                }
+                // The content is handed to an async void method that may still be sending after
+                // this block ends, so it is not disposed here.
+                var content = new FormUrlEncodedContent(collection);
+                GetDashboardData(content);
             }
             catch (Exception ex)
             {
@@ -650,18 +646,28 @@ namespace RenvoVio.X.Challenge.UI.Main
 
         public async void SetBannerViewClose(HttpContent httpContent)
         {
-            Network network = new Network();
-            string strURL = URL_SET_BANNER_CLOSE;
-            var response = await network.HttpRequestAPI(strURL, httpContent, URL_GET_BANNER_PATH);
-            //챌린지 듀얼 처리 - 2022. 12. 27
-            if (response.IsSuccess)
+            try
             {
-                // Only a confirmed close hides the banner. The loading indicator is cleared either
-                // way.
-                m_SelectedBanner.IsVisibleContent = false;
-            }
+                Network network = new Network();
+                string strURL = URL_SET_BANNER_CLOSE;
+                var response = await network.HttpRequestAPI(strURL, httpContent, URL_GET_BANNER_PATH);
+                //챌린지 듀얼 처리 - 2022. 12. 27
+                if (response != null && response.IsSuccess && m_SelectedBanner != null)
+                {
+                    // Only a confirmed close hides the banner. The loading indicator is cleared either
+                    // way.
+                    m_SelectedBanner.IsVisibleContent = false;
+                }
 
-            SetIsLoading(false);
+                SetIsLoading(false);
+            }
+            catch (Exception ex)
+            {
+                EvtSetVisibleTabBlank?.Invoke(this, false);
+                ServerLog.ServerWriteLog("Exception", "", ex.ToString());
+
+                SetIsLoading(false);
+            }
         }
         
         private void StackLayoutBannerView_EvtComplete(object sender, EventArgs e)
