@@ -327,10 +327,10 @@ namespace RenvoVio.X.Challenge.UI.Main
                         string[] strTemments = strTemp.Split('\n');
                         if (strTemments != null && strTemments.Length > 0)
                         {
-                            // The row count starts at the number of line breaks. Each line that
+                            // The row count starts at the number of lines. Each line that
                             // wraps onto n rows then adds n - 1. For example, three lines where
-                            // one wraps to 2 rows gives 2 + 1 = 3 rows.
-                            nHeigh = strTemments.Length - 1;
+                            // one wraps to 2 rows gives 3 + 1 = 4 rows.
+                            nHeigh = strTemments.Length;
 
                             foreach (var strEach in strTemments)
                             {
@@ -770,9 +770,11 @@ namespace RenvoVio.X.Challenge.UI.Main
                 byte[] byteImag = await BindImageAsync(file, checkimage);
 
                 string base64 = Convert.ToBase64String(byteImag);
+                SetIsLoading(false);
             }
             catch (Exception ex)
             {
+                SetIsLoading(false);
                 this.EvtSetVisibleTabBlank?.Invoke(this, false);
                 ServerLog.ServerWriteLog("Exception", "", ex.ToString());
             }
