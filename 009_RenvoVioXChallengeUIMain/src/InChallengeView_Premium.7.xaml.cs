@@ -546,9 +546,16 @@ namespace RenvoVio.X.Challenge.UI.Main
 
                                 Device.BeginInvokeOnMainThread(async () =>
                                 {
-                                    await cSharingCurriculum.DrawSharingImage(challengeLandingModel.strData);
-                                    byte[] result = cSharingCurriculum.CreateBitmap();
-                                    shareEvent.Show("", "", result);
+                                    try
+                                    {
+                                        await cSharingCurriculum.DrawSharingImage(challengeLandingModel.strData);
+                                        byte[] result = cSharingCurriculum.CreateBitmap();
+                                        shareEvent.Show("", "", result);
+                                    }
+                                    catch (Exception ex)
+                                    {
+                                        ServerLog.ServerWriteLog("Exception", "", ex.ToString(), "", "", "appdebug");
+                                    }
                                 });
                             }
                             else
@@ -694,7 +701,8 @@ namespace RenvoVio.X.Challenge.UI.Main
                         });
                         // Loading is turned on only after a successful capture. A cancelled or
                         // failed capture leaves the file null and returns.
-                        SetIsLoading(true);
+                        if (file != null)
+                            SetIsLoading(true);
                     }
                     catch (Exception)
                     {
@@ -704,7 +712,14 @@ namespace RenvoVio.X.Challenge.UI.Main
                         return;
                     else
                     {
-                        string imgBase64 = Convert.ToBase64String(await BindImageAsync(file, checkimage));
+                        try
+                        {
+                            string imgBase64 = Convert.ToBase64String(await BindImageAsync(file, checkimage));
+                        }
+                        finally
+                        {
+                            SetIsLoading(false);
+                        }
                     }
                 }
                 else
