@@ -52,6 +52,16 @@ namespace RenvoVio.X.Challenge.UI.Main
                     return;
                 }
 
+                // Padding days left from an earlier call (Index 999) are taken out before the
+                // real days are numbered again.
+                for (int iPad = m_clsChargedMainAPIModel.Calendar.Count - 1; iPad >= 0; iPad--)
+                {
+                    if (m_clsChargedMainAPIModel.Calendar[iPad].Index == 999)
+                    {
+                        m_clsChargedMainAPIModel.Calendar.RemoveAt(iPad);
+                    }
+                }
+
                 float fWidth = ClsInterfaceSettings.getInstance().DisplayWidth;
 
                 // Seven cells fill the usable width after the calendar margins and a fixed 36 are
@@ -195,8 +205,8 @@ namespace RenvoVio.X.Challenge.UI.Main
                     iSelectCellIndex = m_clsChargedMainAPIModel.Calendar.Count - 1;
                 }
 
-                // Padding is appended to the same Calendar list that came from the model. Each
-                // call after a short week therefore adds more trailing days to it.
+                // Padding is appended to the same Calendar list that came from the model. Earlier
+                // padding was removed above, so each call adds it only once.
                 int uncompletedWeek = m_clsChargedMainAPIModel.Calendar.Count;
                 if (uncompletedWeek % 7 != 0)
                 {
