@@ -99,11 +99,8 @@ namespace RenvoVio.X.Challenge.UI.Main
 
                 // The form-encoded body is handed to the async overload, which is not awaited.
                 // This method returns before the response arrives.
-                using (HttpContent httpContent = new FormUrlEncodedContent(APIJsonData))
-                {
-                    GetDashboardData(httpContent);
-                    httpContent.Dispose();
-                }
+                HttpContent httpContent = new FormUrlEncodedContent(APIJsonData);
+                GetDashboardData(httpContent);
 
                 if (!string.IsNullOrEmpty(ClsInterfaceSettings.getInstance().CUID) &&
                     ClsInterfaceSettings.getInstance().CUID.Equals("1006869"))
