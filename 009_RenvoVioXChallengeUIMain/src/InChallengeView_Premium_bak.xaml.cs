@@ -207,23 +207,15 @@ namespace RenvoVio.X.Challenge.UI.Main
                 if (!string.IsNullOrEmpty(strTime))
                 {
                     keyValues.Add(new KeyValuePair<string, string>("Time", strTime));
-                    // The target method is async void and returns at its first await, so this
-                    // using block disposes the content while the request may still be running.
-                    using (var http = new FormUrlEncodedContent(keyValues))
-                    {
-                        GetSeveralDashboardData(http);
-
-                        http.Dispose();
-                    }
+                    // The target method is async void and returns at its first await, so the
+                    // content is not disposed here while the request may still be running.
+                    var http = new FormUrlEncodedContent(keyValues);
+                    GetSeveralDashboardData(http);
                 }
                 else
                 {
-                    using (var http = new FormUrlEncodedContent(keyValues))
-                    {
-                        GetDashboardData(http);
-
-                        http.Dispose();
-                    }
+                    var http = new FormUrlEncodedContent(keyValues);
+                    GetDashboardData(http);
                 }
             }
             catch (Exception ex)
@@ -311,9 +303,9 @@ namespace RenvoVio.X.Challenge.UI.Main
                                     {
                                         string strJonText = item.RendingData;
                                         // The landing data here is parsed but never read. A
-                                        // malformed RendingData string still throws, and the outer
-                                        // catch then aborts the whole dashboard refresh.
-                                        MissionDetailLandingData missionDetailLandingData = (MissionDetailLandingData)JsonConvert.DeserializeObject(strJonText, typeof(MissionDetailLandingData));
+                                        // missing or malformed RendingData string is ignored.
+                                        MissionDetailLandingData missionDetailLandingData = null;
+                                        try { missionDetailLandingData = (MissionDetailLandingData)JsonConvert.DeserializeObject(strJonText, typeof(MissionDetailLandingData)); } catch { }
                                     }
                                 }
                             }
@@ -325,7 +317,8 @@ namespace RenvoVio.X.Challenge.UI.Main
                                     if (item != null)
                                     {
                                         string strJonText = item.RendingData;
-                                        MissionDetailLandingData missionDetailLandingData = (MissionDetailLandingData)JsonConvert.DeserializeObject(strJonText, typeof(MissionDetailLandingData));
+                                        MissionDetailLandingData missionDetailLandingData = null;
+                                        try { missionDetailLandingData = (MissionDetailLandingData)JsonConvert.DeserializeObject(strJonText, typeof(MissionDetailLandingData)); } catch { }
 
                                         // A weekly mission shows an image slot when it already has
                                         // a thumbnail, either a local ImageSource or a URL, or
