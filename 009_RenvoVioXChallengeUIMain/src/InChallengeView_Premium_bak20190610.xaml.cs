@@ -2177,9 +2177,9 @@ namespace RenvoVio.X.Challenge.UI.Main
                     String[] strValues = strValue.Split('\n');
                     if (strValues != null && strValues.Length > 0)
                     {
-                        // The estimate starts at the number of newline-separated parts minus one.
+                        // The estimate starts at the number of newline-separated parts.
                         // Each part that wraps adds its extra lines on top.
-                        nIndexCount = strValues.Length - 1;
+                        nIndexCount = strValues.Length;
                         foreach (String strTempValue in strValues)
                         {
                             if (!String.IsNullOrEmpty(strTempValue))
