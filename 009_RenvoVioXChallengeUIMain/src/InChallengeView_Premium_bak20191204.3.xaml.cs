@@ -379,9 +379,9 @@ namespace RenvoVio.X.Challenge.UI.Main
                 // await it, and exceptions are handled inside.
                 ResponseCode responseCode = await network.HttpRequestAPI(strURL, httpContent, URL_GET_CHARGEDCHALLEGE_PATH, 10000);
 
-                // On a null response this method returns without clearing the loading flag. The
-                // banner version below does clear it in the same case.
-                if (responseCode == null) { return; }
+                // On a null response this method clears the loading flag and returns, like the
+                // banner version below.
+                if (responseCode == null) { SetIsLoading(false); return; }
 
                 if (!responseCode.IsSuccess)
                 {
