@@ -588,6 +588,11 @@ namespace RenvoVio.X.Challenge.UI.Main
             // are attached only to the new instance.
             if (this.m_MyMissionPage != null)
             {
+                MyMissionPage oldPage = this.m_MyMissionPage;
+                oldPage.evtClose -= View_EvtClose;
+                oldPage.EvtUpdate -= M_MyMissionPage_EvtUpdate;
+                oldPage.EvtTakePhoto -= M_MyMissionPage_EvtTakePhoto;
+                View_EvtClose(oldPage, EventArgs.Empty);
                 this.m_MyMissionPage = null;
             }
 
