@@ -1232,6 +1232,7 @@ namespace RenvoVio.X.Challenge.UI.Main
                 {
                     m_SelectChallengePage.Dispose();
                     Navigation.PopModalAsync(false);
+                    m_SelectChallengePage = null;
                 }
             }
             catch (Exception ex)
@@ -1588,11 +1589,11 @@ namespace RenvoVio.X.Challenge.UI.Main
                             }
                         }
                         break;
-                    // Unknown type codes do nothing on refresh, unlike the other handlers, which
-                    // fall back to the standard view.
+                    // Unknown type codes only lower the blocker on refresh, unlike the other
+                    // handlers, which fall back to the standard view.
                     default:
                         {
-
+                            EvtSetVisibleTabBlank(this, false);
                         }
                         break;
                 }
@@ -1622,6 +1623,7 @@ namespace RenvoVio.X.Challenge.UI.Main
                     {
                         m_SelectChallengePage.Dispose();
                         Navigation.PopModalAsync(false);
+                        m_SelectChallengePage = null;
                     }
                     Device.StartTimer(TimeSpan.FromSeconds(0.1), () =>
                     {
@@ -2438,7 +2440,7 @@ namespace RenvoVio.X.Challenge.UI.Main
 
         /// <summary>
         /// Only one modal is closed per call, in this order of priority, and its field is cleared.
-        /// The selection page field is not cleared here.
+        /// The selection page is disposed before its field is cleared.
         /// </summary>
         private void MainView_EvtClose(object sender, EventArgs e)
         {
@@ -2463,6 +2465,7 @@ namespace RenvoVio.X.Challenge.UI.Main
                 {
                     m_SelectChallengePage.Dispose();
                     Navigation.PopModalAsync(false);
+                    m_SelectChallengePage = null;
                 }
                 else if (m_ViewReportPage != null)
                 {
@@ -2527,11 +2530,11 @@ namespace RenvoVio.X.Challenge.UI.Main
         {
             try
             {
-                // One button name shows a one-button alert. Two or more names also show the
+                // One button name shows a one-button alert. Two or more names show only the
                 // two-button form.
                 if (strButtonName != null)
                 {
-                    if (strButtonName.Length > 0)
+                    if (strButtonName.Length == 1)
                     {
                         DisplayAlert(strTitle, strMent, strButtonName[0]);
                     }
@@ -2553,7 +2556,7 @@ namespace RenvoVio.X.Challenge.UI.Main
             {
                 if (strButtonName != null)
                 {
-                    if (strButtonName.Length > 0)
+                    if (strButtonName.Length == 1)
                     {
                         await DisplayAlert(strTitle, strMent, strButtonName[0]);
                     }
@@ -2811,7 +2814,7 @@ namespace RenvoVio.X.Challenge.UI.Main
                         break;
                     default:
                         {
-
+                            EvtSetVisibleTabBlank(this, false);
                         }
                         break;
                 }
