@@ -227,6 +227,10 @@ namespace RenvoVio.X.Challenge.UI.Main
             }
             catch (Exception e)
             {
+                Device.BeginInvokeOnMainThread(() =>
+                {
+                    EvtCloseLoading?.Invoke(null, null);
+                });
                 ServerLog.ServerWriteLog("Exception", "", e.ToString(), "", "", "appdebug");
             }
         }
