@@ -105,6 +105,12 @@ namespace RenvoVio.X.Challenge.UI.Main
             catch (Exception err)
             {
                 ServerLog.ServerWriteLog("Exception", "", err.ToString(), "", "", "appdebug");
+                Device.BeginInvokeOnMainThread(() =>
+                {
+                    IsBusy = false;
+                    OnPropertyChanged("");
+                    OnPropertyChanged("MissionUserDetailListView");
+                });
             }
             return 0;
         }
