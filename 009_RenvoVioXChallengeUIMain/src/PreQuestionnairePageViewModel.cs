@@ -283,7 +283,7 @@ namespace RenvoVio.X.Challenge.UI.Main
                             foreach (GuideSurveyDataModel data in obj)
                             {
                                 m_DicSurvey.Add(data.QuestionNumber, data.Answer);
-                                strItemValue = data.Answer;
+                                strItemValue = data.Answer ?? string.Empty;
                                 break;
                             }
                         }
@@ -343,7 +343,7 @@ namespace RenvoVio.X.Challenge.UI.Main
                             foreach (GuideSurveyDataModel data in obj)
                             {
                                 m_DicSurvey.Add(data.QuestionNumber, data.Answer);
-                                strItemValue = data.Answer;
+                                strItemValue = data.Answer ?? string.Empty;
                                 // An empty saved answer still goes into the dictionary, so the
                                 // question counts as unanswered and stays disabled.
                                 if (string.IsNullOrEmpty(data.Answer))
@@ -414,7 +414,7 @@ namespace RenvoVio.X.Challenge.UI.Main
                             foreach (GuideSurveyDataModel data in obj)
                             {
                                 m_DicSurvey.Add(data.QuestionNumber, data.Answer);
-                                strItemValue = data.Answer;
+                                strItemValue = data.Answer ?? string.Empty;
                                 if (string.IsNullOrEmpty(data.Answer))
                                 {
                                     break;
@@ -489,7 +489,7 @@ namespace RenvoVio.X.Challenge.UI.Main
                             foreach (GuideSurveyDataModel data in obj)
                             {
                                 m_DicSurvey.Add(data.QuestionNumber, data.Answer);
-                                strItemValue = data.Answer;
+                                strItemValue = data.Answer ?? string.Empty;
                                 break;
                             }
                         }
@@ -557,7 +557,7 @@ namespace RenvoVio.X.Challenge.UI.Main
                             foreach (GuideSurveyDataModel data in obj)
                             {
                                 m_DicSurvey.Add(data.QuestionNumber, data.Answer);
-                                strItemValue = data.Answer;
+                                strItemValue = data.Answer ?? string.Empty;
                                 break;
                             }
                         }
@@ -602,7 +602,7 @@ namespace RenvoVio.X.Challenge.UI.Main
                 bool bIsBlank = false;
                 foreach (string key in m_DicSurvey.Values)
                 {
-                    if (string.IsNullOrEmpty(key) && !key.Equals("-1"))
+                    if (string.IsNullOrEmpty(key) && !"-1".Equals(key))
                     {
                         bIsBlank = true;
                     }
