@@ -1512,7 +1512,7 @@ namespace RenvoVio.X.Challenge.UI.Main {
                 return;
             }
 
-            var logCode = DateTime.Today.ToString ("yyyy-MM-dd hh:mm:ss", CultureInfo.CurrentCulture);
+            var logCode = DateTime.Now.ToString ("yyyy-MM-dd HH:mm:ss", CultureInfo.CurrentCulture);
 
             // Missing differences are sent as 0 rather than null.
             if (!m_QuestionGoal.DiffBFM.HasValue) {
