@@ -252,7 +252,10 @@ namespace RenvoVio.X.Challenge.UI.Main
                         SetQuestionView(true);
                         // The goal request runs without being awaited. Its result arrives later
                         // through GetGoalSurvey's own main-thread callback.
-                        CallGetGoalSurvey(m_QuestionGoalModel.Week, m_QuestionGoalModel.GoalCode, m_QuestionGoalModel.GoalValue, m_QuestionGoalModel.LogCode);
+                        if (m_QuestionGoalModel != null)
+                        {
+                            CallGetGoalSurvey(m_QuestionGoalModel.Week, m_QuestionGoalModel.GoalCode, m_QuestionGoalModel.GoalValue, m_QuestionGoalModel.LogCode);
+                        }
                     }
                     
                     // Busy is cleared and every binding refreshed after parsing, whether or not a
@@ -504,7 +507,7 @@ namespace RenvoVio.X.Challenge.UI.Main
                             // Only the first matching saved answer is taken; any later entries
                             // with the same question number are ignored.
                             DicSurveyValue.Add(guideSurveyData.QuestionNumber, guideSurveyData.Answer);
-                            strValue = guideSurveyData.Answer;
+                            strValue = guideSurveyData.Answer ?? string.Empty;
                             break;
                         }
                     }
@@ -658,7 +661,7 @@ namespace RenvoVio.X.Challenge.UI.Main
                             foreach (GuideSurveyDataModel guideSurveyData in guideSurveyList)
                             {
                                 DicSurveyValue.Add(guideSurveyData.QuestionNumber, guideSurveyData.Answer);
-                                strValue = guideSurveyData.Answer;
+                                strValue = guideSurveyData.Answer ?? string.Empty;
                                 break;
                             }
                         }
@@ -682,7 +685,7 @@ namespace RenvoVio.X.Challenge.UI.Main
                             ItemStepperType = StepperType.BFM,
                             ItemExtValue = 0,
                             ItemExtMaxValue = 5,
-                            IsSelected = strValue.Equals("1"),
+                            IsSelected = strValue.Equals("BFM"),
                             ItemTitle = Survey.survey_q_5_a_1,
                             ItemTitleColor = Color.Black,
                             ItemExplainColor = (Color)DefaultResource["COLOR_TEXT_GRAY6"],
@@ -695,7 +698,7 @@ namespace RenvoVio.X.Challenge.UI.Main
                             ItemStepperType = StepperType.SMM,
                             ItemExtValue = 0,
                             ItemExtMaxValue = 5,
-                            IsSelected = strValue.Equals("2"),
+                            IsSelected = strValue.Equals("SMM"),
                             ItemTitle = Survey.survey_q_5_a_2,
                             ItemTitleColor = Color.Black,
                             ItemExplainColor = (Color)DefaultResource["COLOR_TEXT_GRAY6"],
@@ -743,7 +746,7 @@ namespace RenvoVio.X.Challenge.UI.Main
                             foreach (GuideSurveyDataModel guideSurveyData in guideSurveyList)
                             {
                                 DicSurveyValue.Add(guideSurveyData.QuestionNumber, guideSurveyData.Answer);
-                                strValue = guideSurveyData.Answer;
+                                strValue = guideSurveyData.Answer ?? string.Empty;
                                 break;
                             }
                         }
@@ -817,7 +820,7 @@ namespace RenvoVio.X.Challenge.UI.Main
                             foreach (GuideSurveyDataModel guideSurveyData in guideSurveyList)
                             {
                                 DicSurveyValue.Add(guideSurveyData.QuestionNumber, guideSurveyData.Answer);
-                                strValue = guideSurveyData.Answer;
+                                strValue = guideSurveyData.Answer ?? string.Empty;
                                 break;
                             }
                         }
@@ -952,7 +955,7 @@ namespace RenvoVio.X.Challenge.UI.Main
                                 // break stops further entries. This matters because Dictionary.Add
                                 // throws if the same key is added twice.
                                 DicSurveyValue.Add(guideSurveyData.QuestionNumber, guideSurveyData.Answer);
-                                strValue = guideSurveyData.Answer;
+                                strValue = guideSurveyData.Answer ?? string.Empty;
 
                                 // Questions 1-2 and 1-3 start disabled with grey text. They become
                                 // enabled with normal colours only when a saved non-empty answer
@@ -1059,7 +1062,7 @@ namespace RenvoVio.X.Challenge.UI.Main
                             foreach (GuideSurveyDataModel guideSurveyData in guideSurveyList)
                             {
                                 DicSurveyValue.Add(guideSurveyData.QuestionNumber, guideSurveyData.Answer);
-                                strValue = guideSurveyData.Answer;
+                                strValue = guideSurveyData.Answer ?? string.Empty;
 
                                 if (string.IsNullOrEmpty(guideSurveyData.Answer) == true)
                                 {
@@ -1188,7 +1191,7 @@ namespace RenvoVio.X.Challenge.UI.Main
                             foreach (GuideSurveyDataModel guideSurveyData in guideSurveyList)
                             {
                                 DicSurveyValue.Add(guideSurveyData.QuestionNumber, guideSurveyData.Answer);
-                                strValue = guideSurveyData.Answer;
+                                strValue = guideSurveyData.Answer ?? string.Empty;
                                 break;
                             }
                         }
@@ -1293,7 +1296,7 @@ namespace RenvoVio.X.Challenge.UI.Main
                             foreach (GuideSurveyDataModel guideSurveyData in guideSurveyList)
                             {
                                 DicSurveyValue.Add(guideSurveyData.QuestionNumber, guideSurveyData.Answer);
-                                strValue = guideSurveyData.Answer;
+                                strValue = guideSurveyData.Answer ?? string.Empty;
                                 break;
                             }
                         }
@@ -1402,7 +1405,7 @@ namespace RenvoVio.X.Challenge.UI.Main
             // eight keys: 4, 5, 5-1, 1-1, 1-2, 1-3, 2 and 3.
             foreach (string strValue in DicSurveyValue.Values)
             {
-                if (string.IsNullOrEmpty(strValue) == true && strValue.Equals("-1") == false)
+                if (string.IsNullOrEmpty(strValue) == true && "-1".Equals(strValue) == false)
                 {
                     bIsDisabled = true;
                 }
