@@ -272,7 +272,7 @@ namespace RenvoVio.X.Challenge.UI.Main
             {
                 if (this.overlay != null)
                 {
-                    this.overlay.IsVisible = false;
+                    this.overlay.IsVisible = bStatus;
                 }
             }
             catch (Exception ex)
@@ -374,10 +374,8 @@ namespace RenvoVio.X.Challenge.UI.Main
                 ClsInterfaceSettings.getInstance().ChallengeTypeCode = e.ChallengeTypeCode;
                 ClsInterfaceSettings.getInstance().ChallengeIconImage = e.ChallengeIconImage;
 
-                // The icon field takes m_strSelectedChallengeIconImage, not e.ChallengeIconImage.
-                // That field is only updated by EvtSelectChallengeID, and only when the new icon
-                // is non-empty.
-                string challengeInfo = JsonConvert.SerializeObject(new ChallengeInfoTuple<string, string, string, string, CHALLENGE_TYPE>(chall_ID, ClsInterfaceSettings.getInstance().ChallengeTitle, m_strSelectedChallengeIconImage, "", ClsInterfaceSettings.getInstance().ChallengeTypeCode));
+                // The icon field takes the clicked challenge's icon, e.ChallengeIconImage.
+                string challengeInfo = JsonConvert.SerializeObject(new ChallengeInfoTuple<string, string, string, string, CHALLENGE_TYPE>(chall_ID, ClsInterfaceSettings.getInstance().ChallengeTitle, e.ChallengeIconImage, "", ClsInterfaceSettings.getInstance().ChallengeTypeCode));
                 evtChangeChallengeID?.Invoke(null, challengeInfo);
             }
             catch (Exception ex)
@@ -397,8 +395,9 @@ namespace RenvoVio.X.Challenge.UI.Main
                     #region ApplicableChallengeList
                     StackLayoutApplyChallengeList.ItemsSource = m_SelectChallengeNewPageViewModel.ApplicableChallengeList;
 
-                    // Image lookup runs on a separate thread so that walking every child and
-                    // binding model does not hold up the thread that assigned ItemsSource. It
+                    // The walk runs on a separate thread and posts each lookup to the main thread,
+                    // so walking every child and binding model does not hold up the thread that
+                    // assigned ItemsSource. It
                     // reads Children at the moment it runs, so any children added after that are
                     // not covered by this pass.
                     Thread thrFind = new Thread(() =>
@@ -414,8 +413,10 @@ namespace RenvoVio.X.Challenge.UI.Main
                                     // so the task reads Children[i] before the loop moves i on.
                                     // Without the wait, the lambda could capture a later i or run
                                     // past Children.Count.
-                                    Task<Task<bool>> result = Task.Factory.StartNew(() =>
+                                    Task<Task<bool>> result = Device.InvokeOnMainThreadAsync<Task<bool>>(() =>
                                     {
+                                        if (i >= StackLayoutApplyChallengeList.Children.Count)
+                                            return Task.FromResult(false);
                                         return new CommonUtils().SetFindBindingImage(StackLayoutApplyChallengeList.Children[i], cellBindingModel.vThisView, StackLayoutApplyChallengeList.Children[i].BindingContext, cellBindingModel.bindingPath);
                                     });
                                     result.Wait();
@@ -442,8 +443,10 @@ namespace RenvoVio.X.Challenge.UI.Main
                             {
                                 foreach (var cellBindingModel in StackLayoutApplyChallengeList.CellBindingModels)
                                 {
-                                    Task<Task<bool>> result = Task.Factory.StartNew(() =>
+                                    Task<Task<bool>> result = Device.InvokeOnMainThreadAsync<Task<bool>>(() =>
                                     {
+                                        if (i >= StackLayoutApplyChallengeList.Children.Count)
+                                            return Task.FromResult(false);
                                         return new CommonUtils().SetFindBindingImage(StackLayoutApplyChallengeList.Children[i], cellBindingModel.vThisView, StackLayoutApplyChallengeList.Children[i].BindingContext, cellBindingModel.bindingPath);
                                     });
                                     result.Wait();
@@ -457,8 +460,10 @@ namespace RenvoVio.X.Challenge.UI.Main
                             {
                                 foreach (var cellBindingModel in StackLayoutMyChallengeList.CellBindingModels)
                                 {
-                                    Task<Task<bool>> result = Task.Factory.StartNew(() =>
+                                    Task<Task<bool>> result = Device.InvokeOnMainThreadAsync<Task<bool>>(() =>
                                     {
+                                        if (i >= StackLayoutMyChallengeList.Children.Count)
+                                            return Task.FromResult(false);
                                         return new CommonUtils().SetFindBindingImage(StackLayoutMyChallengeList.Children[i], cellBindingModel.vThisView, StackLayoutMyChallengeList.Children[i].BindingContext, cellBindingModel.bindingPath);
                                     });
                                     result.Wait();
