@@ -141,7 +141,7 @@ namespace RenvoVio.X.Challenge.UI.Main
 
             // The form fields identify the user, the locale and the device for the joined and
             // joinable challenge query.
-            using (var httpContent = new FormUrlEncodedContent(
+            var httpContent = new FormUrlEncodedContent(
                         new List<KeyValuePair<string, string>>(){
                                 new KeyValuePair<string, string>("UID", ClsInterfaceSettings.getInstance().UID),
                                 new KeyValuePair<string, string>("CUID", ClsInterfaceSettings.getInstance().CUID),
@@ -151,12 +151,10 @@ namespace RenvoVio.X.Challenge.UI.Main
                                 new KeyValuePair<string, string>("AppVersion",  ClsInterfaceSettings.getInstance().AppVersion),
                                 new KeyValuePair<string, string>("OSVersion",  ClsInterfaceSettings.getInstance().OSVersion),
                                 new KeyValuePair<string, string>("PhoneModel",  ClsInterfaceSettings.getInstance().PhoneModel),
-                }))
-            {
-                // GetMyChallenge is async void and returns at its first await. The lists below are
-                // assigned before the response is handled, and that handling reads them.
-                GetMyChallenge(httpContent);
-            }
+                });
+            // GetMyChallenge is async void and returns at its first await. The lists below are
+            // assigned before the response is handled, and that handling reads them.
+            GetMyChallenge(httpContent);
 
             // These are placeholder headers. After the response they are replaced by the same
             // texts with counts appended.
