@@ -161,7 +161,7 @@ namespace RenvoVio.X.Challenge.UI.Main
             {
                 if (overlay != null)
                 {
-                    overlay.IsVisible = false;
+                    overlay.IsVisible = bStatus;
                 }
 
             }
