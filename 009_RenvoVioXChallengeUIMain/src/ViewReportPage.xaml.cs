@@ -224,6 +224,8 @@ namespace RenvoVio.X.Challenge.UI.Main
                 return;
             }
              
+            btnSelectChallengeList.IsEnabled = true;
+
             // A URL that does not parse leaves the previous icon in place.
             if (!string.IsNullOrEmpty(m_ViewReportPageViewModel.CurChallengeReportWeekModel.ReportWeekIconUrl))
             {
