@@ -251,8 +251,8 @@ namespace RenvoVio.X.Challenge.UI.Mission
                     selectCount++;
                 }
             }
-            // When no slot is checked, RepeatTimesCode keeps its previous value and only the label
-            // changes to the placeholder text.
+            // When no slot is checked, RepeatTimesCode is cleared, the label changes to the
+            // placeholder text and the time is marked as not set.
             if (time != null && time.Length > 0)
             {
                 lblRepeatTimes.Text = time;
@@ -262,9 +262,10 @@ namespace RenvoVio.X.Challenge.UI.Mission
             else
             {
                 lblRepeatTimes.Text = AppResources.challenge_mission_mymission_40;
+                addMyMissionPageViewModel.RepeatTimesCode = code;
             }
 
-            addMyMissionPageViewModel.IsTimeSet = true;
+            addMyMissionPageViewModel.IsTimeSet = selectCount > 0;
 
             if (m_EditMyMissionWeekPage != null)
             {
