@@ -17,6 +17,8 @@ namespace RenvoVio.X.Challenge.UI.Mission
         {
             // A null or "null" JSON string gives a null item, which defaults to showing the
             // picture card. Malformed JSON throws.
+            if (!(value is string))
+                return true;
             var item = JsonConvert.DeserializeObject(value as string, typeof(MissionDetailLandingData)) as MissionDetailLandingData;
             if (item == null)
                 return true;
