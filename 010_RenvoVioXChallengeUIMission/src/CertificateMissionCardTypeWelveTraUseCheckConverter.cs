@@ -16,7 +16,7 @@ namespace RenvoVio.X.Challenge.UI.Mission
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
             // A null or "null" string yields null and hides this card. Malformed JSON throws.
-            var item = JsonConvert.DeserializeObject(value as string, typeof(MissionDetailLandingData)) as MissionDetailLandingData;
+            var item = value is string json ? JsonConvert.DeserializeObject(json, typeof(MissionDetailLandingData)) as MissionDetailLandingData : null;
             if (item == null)
                 return false;
 
