@@ -73,8 +73,7 @@ namespace RenvoVio.X.Challenge.UI.Mission
 
                     if (e.OldValue != null && e.NewValue != null)
                     {
-                        // Index 1 is the day column and index 0 is the month column, but the
-                        // values are then used as if they held a month name and a year.
+                        // Index 1 is the day column and index 0 is the month column.
                         if ((e.OldValue as System.Collections.IList)[1] != (e.NewValue as System.Collections.IList)[1])
                         {
                             flag = true;
@@ -91,12 +90,11 @@ namespace RenvoVio.X.Challenge.UI.Mission
 
 
 
-                        // The Months lookup throws while the dictionary is empty. The catch below
-                        // then swallows it, so no columns change.
-                        int n = DateTime.ParseExact(Months[(e.NewValue as System.Collections.IList)[1].ToString()], "MMMM", System.Globalization.CultureInfo.InvariantCulture).Month;
+                        // The month column holds month numbers and the year column holds years.
+                        int n = int.Parse((e.NewValue as System.Collections.IList)[0].ToString());
                         int i;
                         {
-                            i = int.Parse((e.NewValue as System.Collections.IList)[0].ToString());
+                            i = int.Parse((e.NewValue as System.Collections.IList)[2].ToString());
                             for (int j = 1; j <= DateTime.DaysInMonth(i, n); j++)
                             {
                                 if (j < 10)
@@ -106,11 +104,11 @@ namespace RenvoVio.X.Challenge.UI.Mission
                             }
                         }
 
-                        // The day column, at index 2 in Date, is replaced by the new list of days.
+                        // The day column, at index 1 in Date, is replaced by the new list of days.
                         if (dates.Count > 0)
                         {
-                            Date.RemoveAt(2);
-                            Date.Insert(2, dates);
+                            Date.RemoveAt(1);
+                            Date.Insert(1, dates);
                         }
                     }
                 }
