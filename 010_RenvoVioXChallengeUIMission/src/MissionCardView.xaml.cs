@@ -92,9 +92,10 @@ namespace RenvoVio.X.Challenge.UI.Mission
 
         void AddView_Clicked(object sender, System.EventArgs e)
         {
-            // Throws InvalidCastException if the context is not a MissionLibraryModel, for example
+            // Does nothing if the context is not a MissionLibraryModel, for example
             // a MissionDetailPageViewModel that had no inner model.
-            MissionLibraryModel missionLibraryModel = (MissionLibraryModel)BindingContext;
+            MissionLibraryModel missionLibraryModel = BindingContext as MissionLibraryModel;
+            if (missionLibraryModel == null) { return; }
 
             if (!isHiddenTitleView)
             {
