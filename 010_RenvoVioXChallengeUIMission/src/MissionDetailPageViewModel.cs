@@ -94,7 +94,7 @@ namespace RenvoVio.X.Challenge.UI.Mission
                 // cleared only once this block runs.
                 Device.BeginInvokeOnMainThread(() =>
                 {
-                    if (responseCode.IsSuccess)
+                    if (responseCode.IsSuccess && missionDetailList != null)
                     {
                         foreach (MissionDetailModel missionDetail in missionDetailList)
                         {
@@ -115,6 +115,7 @@ namespace RenvoVio.X.Challenge.UI.Mission
                     }
 
                     IsBusy = false;
+                    OnPropertyChanged("IsBusy");
                     OnPropertyChanged("MissionUserDetailListView");
                 });
             }
