@@ -85,13 +85,13 @@ namespace RenvoVio.X.Challenge.UI.Mission
             {
                 string body = JsonConvert.SerializeObject(responseCode.Data);
 
-                // DeserializeObject returns null for a JSON null, and the foreach then throws
+                // DeserializeObject returns null for a JSON null; the list is then skipped
                 // inside the main-thread callback.
                 List<MissionDetailModel> missionDetailList = JsonConvert.DeserializeObject(body, typeof(List<MissionDetailModel>)) as List<MissionDetailModel>;
 
                 Device.BeginInvokeOnMainThread(() =>
                 {
-                    if (responseCode.IsSuccess)
+                    if (responseCode.IsSuccess && missionDetailList != null)
                     {
                         // Entries keep server order; each is appended after the existing items,
                         // never replacing them.
