@@ -459,9 +459,14 @@ namespace RenvoVio.X.Challenge.UI.Mission
                 strSecondMent = AppResources.challenge_mission_mymission_42;
             }
 
+            if (m_achieveGraph != null)
+            {
+                gridAchieveGraph.Children.Remove(m_achieveGraph);
+                m_achieveGraph.Dispose();
+            }
             m_achieveGraph = new ClsAchieveGraph(fGraphMaxWidth, (float)nGraphMaxHeight, fRate, ((int)fRate).ToString(), "%", strComplete, AppResources.challenge_mission_mymission_41, false, nGraphStep);
-            // A new graph is added on every refresh and earlier ones are not removed from
-            // gridAchieveGraph. Only the newest one is kept in m_achieveGraph for Dispose.
+            // A new graph is added on every refresh after the previous one is removed from
+            // gridAchieveGraph and disposed. The current one is kept in m_achieveGraph for Dispose.
             gridAchieveGraph.Children.Add(m_achieveGraph);
             Grid.SetColumn(m_achieveGraph, 1);
 
