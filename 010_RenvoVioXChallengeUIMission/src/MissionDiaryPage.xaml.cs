@@ -53,14 +53,16 @@ namespace RenvoVio.X.Challenge.UI.Mission
             pnlBaseHelperView.HelperTitle = AppResources.challenge_mission_missionlibrary_2;
             pnlBaseHelperView.HelperMent = AppResources.challenge_mission_diary_6;
 
-            // The camera path can also deliver a photo through this message; only the preview
-            // image changes here, m_byteFood1 is not set, so such a photo is shown but not
-            // uploaded by DoneButton_Clicked.
+            // The camera path can also deliver a photo through this message; the bytes are kept
+            // in m_byteFood1 and the photo grid is shown, so DoneButton_Clicked uploads it.
             MessagingCenter.Subscribe<byte[]>(this, "ImageSelected", (args) => 
             {
                 Device.BeginInvokeOnMainThread(() =>
                 {
+                    m_byteFood1 = args;
                     imgFood1.Source = ImageSource.FromStream(() => new MemoryStream(args)); //카메라로 가져온 사진 적용
+                    gridFood1.IsVisible = true;
+                    CheckAddPhotoVisible();
                 });
             });
 
