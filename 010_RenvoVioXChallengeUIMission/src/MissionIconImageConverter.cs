@@ -184,13 +184,13 @@ namespace RenvoVio.X.Challenge.UI.Mission
                         // The save is awaited before returning true, so the caller's immediate
                         // read-back finds the file.
                         await DependencyService.Get<IPhotoLibrary>().SavePhotoLocalPathAsync(result, "WelveTraCache", strFileName);
-                        CheckLog_MainMissionList("UriImage Download(Blob)(" + imageUrl + ")");
+                        RenvoVio.X.Base.Interface.ClsInterfaceSettings.getInstance().CheckLastLocalTime("UriImage Download(Blob)(" + imageUrl + ")", false);
                         IsSuccess = true;
                         return IsSuccess;
                     }
                     else
                     {
-                        CheckLog_MainMissionList("UriImage Download(Blob) Fail(" + imageUrl + ")");
+                        RenvoVio.X.Base.Interface.ClsInterfaceSettings.getInstance().CheckLastLocalTime("UriImage Download(Blob) Fail(" + imageUrl + ")", false);
                         IsSuccess = false;
                     }
                 }
@@ -198,7 +198,7 @@ namespace RenvoVio.X.Challenge.UI.Mission
             }
             catch (Exception)
             {
-                CheckLog_MainMissionList("UriImage Download Exception(" + imageUrl + ")");
+                RenvoVio.X.Base.Interface.ClsInterfaceSettings.getInstance().CheckLastLocalTime("UriImage Download Exception(" + imageUrl + ")", false);
                 return false;
             }
         }
