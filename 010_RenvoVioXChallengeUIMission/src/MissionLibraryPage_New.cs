@@ -172,10 +172,11 @@ namespace RenvoVio.X.Challenge.UI.Mission
             }
             else
             {
-                // On failure no MissionLibraryListView notification is raised, so the page's
-                // loading overlay is not hidden by this path.
+                // On failure the MissionLibraryListView notification is still raised, so the page's
+                // loading overlay is hidden by this path as well.
                 IsBusy = false;
                 OnPropertyChanged(string.Empty);
+                OnPropertyChanged(nameof(MissionLibraryListView));
                 await page.DisplayAlert("", responseResult.ErrorMsg, AppResources.common_string_1);
             }
             return 0;
