@@ -395,7 +395,7 @@ namespace RenvoVio.X.Challenge.UI.Mission
 
 
                     var missionCategoryColumn = new ColumnDefinition();
-                    missionCategoryColumn.SetBinding(VisualElement.WidthProperty, new Binding(nameof(MissionInfoModel.MissionCategory),
+                    missionCategoryColumn.SetBinding(ColumnDefinition.WidthProperty, new Binding(nameof(MissionInfoModel.MissionCategory),
                                 BindingMode.OneWay,
                                 new MissionCategoryWidthConverter()));
 
