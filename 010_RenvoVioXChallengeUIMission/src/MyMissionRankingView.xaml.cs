@@ -213,7 +213,11 @@ namespace RenvoVio.X.Challenge.UI.Mission
 
             // Not awaited, so this returns before the ranking arrives, and the UI is updated when
             // the request completes.
-            GetMissionRanking(httpContent);
+            GetMissionRanking(httpContent).ContinueWith(t =>
+            {
+                ServerLog.ServerWriteLog("Exception", "", t.Exception.ToString(), "", "", "appdebug");
+                Device.BeginInvokeOnMainThread(() => EvtIsLoading?.Invoke(null, false));
+            }, TaskContinuationOptions.OnlyOnFaulted);
         }
 
         public async Task<int> GetMissionRanking(HttpContent httpContent)
@@ -493,10 +497,9 @@ namespace RenvoVio.X.Challenge.UI.Mission
                 // again past the end adds nothing.
                 m_nRankingPage++;
 
-                // The ItemsSource is assigned only the first time. A later call to SetRankingList
-                // replaces m_ViewListitems, so the list keeps showing the collection it was first
-                // given.
-                if (listRanking.ItemsSource == null)
+                // The ItemsSource is assigned again whenever SetRankingList has replaced
+                // m_ViewListitems, so the list always shows the current collection.
+                if (listRanking.ItemsSource != m_ViewListitems)
                     listRanking.ItemsSource = m_ViewListitems;
 
                 // The list is sized to fit its rows at 48 units each, so 40 shown entries request
@@ -504,10 +507,7 @@ namespace RenvoVio.X.Challenge.UI.Mission
                 if (m_ViewListitems.Count > 0)
                     listRanking.HeightRequest = m_ViewListitems.Count * 48;
 
-                if (bRankingListFul)
-                {
-                    pnlAddViewRanking.IsVisible = false;
-                }
+                pnlAddViewRanking.IsVisible = !bRankingListFul;
 
                 // The loading indicator is cleared after a one-second delay instead of straight
                 // away. The timer callback returns false, so it runs only once.
