@@ -242,6 +242,7 @@ namespace RenvoVio.X.Challenge.UI.Mission
             // is built for the new data.
             if (m_achieveGraph != null)
             {
+                this.gridAchieveGraph.Children.Remove(m_achieveGraph);
                 m_achieveGraph.Dispose();
                 m_achieveGraph = null;
             }
