@@ -55,6 +55,7 @@ namespace RenvoVio.X.Challenge.UI.Mission
 		public async Task<int> SetMissionAlarm(HttpContent httpContent)
 		{
 			IsBusy = true;
+			OnPropertyChanged("IsBusy");
 
 			// The 10000 is passed as the request timeout argument for the "challenge_v3"
 			// SetMissionAlarm call.
@@ -92,6 +93,7 @@ namespace RenvoVio.X.Challenge.UI.Mission
 		public async Task<int> SetMissionStop(HttpContent httpContent)
 		{
 			IsBusy = true;
+			OnPropertyChanged("IsBusy");
 
 			ResponseCode responseCode = await new Network().HttpRequestAPI("SetMissionStop", httpContent, "challenge_v3", 10000d);
 
