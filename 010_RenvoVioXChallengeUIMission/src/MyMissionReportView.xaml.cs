@@ -436,7 +436,14 @@ namespace RenvoVio.X.Challenge.UI.Mission
                     , false
                     , nData);
 
-            // Each call adds a new graph to column 1 of gridAchieveGraph.
+            // Each call replaces the graph in column 1 of gridAchieveGraph.
+            for (int i = gridAchieveGraph.Children.Count - 1; i >= 0; i--)
+            {
+                if (gridAchieveGraph.Children[i] is Challenge.UI.Base.ClsAchieveGraph)
+                {
+                    gridAchieveGraph.Children.RemoveAt(i);
+                }
+            }
             gridAchieveGraph.Children.Add(achieveGraph);
             Grid.SetColumn(achieveGraph, 1);
         }
@@ -714,12 +721,12 @@ namespace RenvoVio.X.Challenge.UI.Mission
         }
 
         /// <summary>
-        /// After a mission is added, only the report is reloaded.
+        /// After a mission is added, the report and the full mission list are reloaded.
         /// </summary>
         private void M_MissionLibraryPage_EvtAdd(object sender, string e)
         {
             this.Navigation.PopModalAsync(false);
-            RequestGetMissionReport();
+            UpdateData();
 
             GC.Collect(GC.MaxGeneration);
         }
