@@ -157,9 +157,9 @@ namespace RenvoVio.X.Challenge.UI.Mission
             }
 
             string s = string.Empty;
-            // The weekday name is placed inside the format string, so any format characters in the
-            // resource text would be read as date format tokens.
-            s += m_dtMissionDate.ToString("yy.MM.dd ("+GetDayOfWeek(m_dtMissionDate)+")");
+            // The weekday name is appended after formatting, so its resource text is shown as it
+            // is.
+            s += m_dtMissionDate.ToString("yy.MM.dd") + " (" + GetDayOfWeek(m_dtMissionDate) + ")";
             lblDateTime.Text = s;
 
             // Once the user's challenge has ended, the add panel is hidden. SetMissionUserList
