@@ -203,9 +203,9 @@ namespace RenvoVio.X.Challenge.UI.Mission
             this.btnDateTimeRightBlank.IsEnabled = this.btnDateTimeRight.IsEnabled;
 
             string strDateInfo = string.Empty;
-            // The localized weekday name is placed inside the format string, giving a label such
+            // The localized weekday name is appended after the formatted date, giving a label such
             // as "24.03.05 (Tue)".
-            strDateInfo += m_dtMissionDate.ToString("yy.MM.dd (" + GetDayOfWeek(m_dtMissionDate) + ")");
+            strDateInfo += m_dtMissionDate.ToString("yy.MM.dd") + " (" + GetDayOfWeek(m_dtMissionDate) + ")";
             this.lblDateTime.Text = strDateInfo;
             // When the user's challenge has ended, the add-mission panel is hidden and disabled.
             // SetMissionUserList then stops showing the empty-mission panel.
