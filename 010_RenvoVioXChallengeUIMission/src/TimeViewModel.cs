@@ -54,9 +54,9 @@ namespace RenvoVio.X.Challenge.UI.Mission
                 arrTime.Add(intHour.ToString());
             }
 
-            // The minute is not zero-padded, for example 5 becomes "5". So it will not equal the
-            // picker's "05" item for minutes under 10.
-            arrTime.Add(DateTime.Now.Minute.ToString());
+            // The minute is zero-padded, for example 5 becomes "05", so it equals the picker's
+            // "05" item for minutes under 10.
+            arrTime.Add(DateTime.Now.Minute.ToString("00"));
 
             if (intHour >= 12)
             {
