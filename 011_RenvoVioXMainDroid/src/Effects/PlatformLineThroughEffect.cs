@@ -53,8 +53,8 @@ namespace RenvoVio.X.Main.Droid.Effects
                     }
                     else
                     {
-                        // Clearing sets every paint flag to zero, not only StrikeThruText.
-                        textView.PaintFlags = 0;
+                        // Clearing removes only StrikeThruText and keeps the other paint flags.
+                        textView.PaintFlags = textView.PaintFlags & ~AndroidG.PaintFlags.StrikeThruText;
                     }
                 }
             }
