@@ -45,6 +45,7 @@ namespace RenvoVio.X.Main.Droid
         IntentFilter m_IntentFilter;
         StartActivityForResultBroadcastReceiver m_StartActivityForResultBroadcastReceiver;
         IntentFilter m_IntentFilterStartActivityForResult;
+        bool m_bReceiversRegistered = false;
 
 
         string m_strPageName = "";
@@ -155,7 +156,7 @@ namespace RenvoVio.X.Main.Droid
             }
 
             // Receivers are local to the app process and are created once per instance. OnStop
-            // unregisters them, and this method is the only place that registers them.
+            // unregisters them, and OnStart registers them again after a stop.
             if (m_MyBroadcastReceiver == null)
             {
 
@@ -176,6 +177,7 @@ namespace RenvoVio.X.Main.Droid
                 LocalBroadcastManager.GetInstance(this).RegisterReceiver(m_StartActivityForResultBroadcastReceiver, m_IntentFilterStartActivityForResult);
 
             }
+            m_bReceiversRegistered = true;
 
 
 
@@ -309,6 +311,12 @@ namespace RenvoVio.X.Main.Droid
         {
             System.Console.WriteLine("WELVETRA Xamarin - MyActivity : OnStart()");
             base.OnStart();
+            if (!m_bReceiversRegistered && m_MyBroadcastReceiver != null && m_StartActivityForResultBroadcastReceiver != null)
+            {
+                LocalBroadcastManager.GetInstance(this).RegisterReceiver(m_MyBroadcastReceiver, m_IntentFilter);
+                LocalBroadcastManager.GetInstance(this).RegisterReceiver(m_StartActivityForResultBroadcastReceiver, m_IntentFilterStartActivityForResult);
+                m_bReceiversRegistered = true;
+            }
         }
 
         protected override void OnStop()
@@ -326,6 +334,7 @@ namespace RenvoVio.X.Main.Droid
                 System.Console.WriteLine("WELVETRA Xamarin - MyActivity : OnStop() - UnregisterReceiver (m_StartActivityForResultBroadcastReceiver)");
                 LocalBroadcastManager.GetInstance(this).UnregisterReceiver(m_StartActivityForResultBroadcastReceiver);
             }
+            m_bReceiversRegistered = false;
 
 
             base.OnStop();
