@@ -112,14 +112,21 @@ namespace RenvoVio.X.Main.Droid.Renderer
 
             if (Control != null)
             {
-                // Get the id of the field in the native object that we want to grab access to.
-                var editTextClass = Android.Runtime.JNIEnv.FindClass(typeof(Android.Widget.TextView));
-                // "I" is the JNI signature for an int field. Lookup fails when the private field
-                // is not present.
-                var cursorDrawableResFieldId = Android.Runtime.JNIEnv.GetFieldID(editTextClass, "mCursorDrawableRes", "I");
+                try
+                {
+                    // Get the id of the field in the native object that we want to grab access to.
+                    var editTextClass = Android.Runtime.JNIEnv.FindClass(typeof(Android.Widget.TextView));
+                    // "I" is the JNI signature for an int field. Lookup fails when the private field
+                    // is not present.
+                    var cursorDrawableResFieldId = Android.Runtime.JNIEnv.GetFieldID(editTextClass, "mCursorDrawableRes", "I");
 
-                // Qualify that we're passing 0 just to set the internal cursorDrawableRes field to its default value.
-                Android.Runtime.JNIEnv.SetField(Control.Handle, cursorDrawableResFieldId, 0);
+                    // Qualify that we're passing 0 just to set the internal cursorDrawableRes field to its default value.
+                    Android.Runtime.JNIEnv.SetField(Control.Handle, cursorDrawableResFieldId, 0);
+                }
+                catch (Java.Lang.Throwable)
+                {
+                    // The field is not reachable on this Android version; keep the default cursor.
+                }
 
                 if (e.NewElement != null)
                 {
