@@ -31,8 +31,9 @@ namespace RenvoVio.X.Main.Droid.Resize
             Bitmap originalImage = BitmapFactory.DecodeByteArray(imageData, 0, imageData.Length);
             // Filter false picks the nearest pixel instead of smoothing.
             Bitmap resizedImage = Bitmap.CreateScaledBitmap(originalImage,(int)width, (int)height,false);
-            // Frees the decoded source's native memory before encoding the copy.
-            originalImage.Dispose();
+            // Frees the decoded source's native memory before encoding the copy, unless scaling returned the source itself.
+            if (!ReferenceEquals(resizedImage, originalImage))
+                originalImage.Dispose();
 
             using (MemoryStream ms = new MemoryStream())
             {
