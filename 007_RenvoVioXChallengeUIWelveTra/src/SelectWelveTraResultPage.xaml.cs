@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 
 using Xamarin.Forms;
@@ -110,10 +111,10 @@ namespace RenvoVio.X.Challenge.UI.WelveTra
                     DateTime dtmDatetime = DateTime.ParseExact(clsChallengeWelveTraDataModel.Datetimes, "yyyyMMddHHmmss", null);
                     string strDate = dtmDatetime.ToString("yy.MM.dd (ddd) HH:mm");
 
-                    // WT and PBF go through float.Parse with the current culture, so a malformed
+                    // WT and PBF go through float.Parse with the invariant culture, so a malformed
                     // value throws out of the constructor.
-                    float fWT = float.Parse(clsChallengeWelveTraDataModel.WT);
-                    float fPBF = float.Parse(clsChallengeWelveTraDataModel.PBF);
+                    float fWT = float.Parse(clsChallengeWelveTraDataModel.WT, CultureInfo.InvariantCulture);
+                    float fPBF = float.Parse(clsChallengeWelveTraDataModel.PBF, CultureInfo.InvariantCulture);
 
                     string strWeight = AppResources.challenge_main_entrychallengepage_22 + " : " + new CommonUtils().ConvertKgToFloat(fWT) + strWeightUnit;
                     string strData = "";
