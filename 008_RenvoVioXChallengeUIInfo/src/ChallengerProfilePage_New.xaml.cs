@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Threading.Tasks;
 
 using Xamarin.Forms;
@@ -775,10 +776,10 @@ namespace RenvoVio.X.Challenge.UI.Info
                             clsChallengeWelveTraDatas.Count > i &&
                             clsChallengeWelveTraDatas[i] != null)
                         {
-                            // float.Parse uses the current culture, and it throws on null or
+                            // float.Parse uses the invariant culture, and it throws on null or
                             // non-numeric strings.
-                            clsWelveTraMapData.BCD[i].PSMM = float.Parse(clsChallengeWelveTraDatas[i].PSMM);
-                            clsWelveTraMapData.BCD[i].PBFM = float.Parse(clsChallengeWelveTraDatas[i].PFATNEW);
+                            clsWelveTraMapData.BCD[i].PSMM = float.Parse(clsChallengeWelveTraDatas[i].PSMM, CultureInfo.InvariantCulture);
+                            clsWelveTraMapData.BCD[i].PBFM = float.Parse(clsChallengeWelveTraDatas[i].PFATNEW, CultureInfo.InvariantCulture);
                             clsWelveTraMapData.BCD[i].Datetimes = clsChallengeWelveTraDatas[i].Datetimes;
                         }
                     }
@@ -796,8 +797,8 @@ namespace RenvoVio.X.Challenge.UI.Info
                             clsChallengeWelveTraDatas.Count > nBefCount + i &&
                             clsChallengeWelveTraDatas[nBefCount + i] != null)
                         {
-                            clsWelveTraMapData.CD[i].PSMM = float.Parse(clsChallengeWelveTraDatas[nBefCount + i].PSMM);
-                            clsWelveTraMapData.CD[i].PBFM = float.Parse(clsChallengeWelveTraDatas[nBefCount + i].PFATNEW);
+                            clsWelveTraMapData.CD[i].PSMM = float.Parse(clsChallengeWelveTraDatas[nBefCount + i].PSMM, CultureInfo.InvariantCulture);
+                            clsWelveTraMapData.CD[i].PBFM = float.Parse(clsChallengeWelveTraDatas[nBefCount + i].PFATNEW, CultureInfo.InvariantCulture);
                             clsWelveTraMapData.CD[i].Datetimes = clsChallengeWelveTraDatas[nBefCount + i].Datetimes;
                         }
                         // Only the last challenge-period row, the one right before "cGOAL", is
@@ -820,8 +821,8 @@ namespace RenvoVio.X.Challenge.UI.Info
                     clsChallengeWelveTraDatas.Count > nChallengeEndCount + 1 &&
                     clsChallengeWelveTraDatas[nChallengeEndCount + 1] != null)
                 {
-                    clsWelveTraMapData.GD.PSMM = float.Parse(clsChallengeWelveTraDatas[nChallengeEndCount + 1].PSMM);
-                    clsWelveTraMapData.GD.PBFM = float.Parse(clsChallengeWelveTraDatas[nChallengeEndCount + 1].PFATNEW);
+                    clsWelveTraMapData.GD.PSMM = float.Parse(clsChallengeWelveTraDatas[nChallengeEndCount + 1].PSMM, CultureInfo.InvariantCulture);
+                    clsWelveTraMapData.GD.PBFM = float.Parse(clsChallengeWelveTraDatas[nChallengeEndCount + 1].PFATNEW, CultureInfo.InvariantCulture);
                 }
             }
         }
@@ -855,10 +856,10 @@ namespace RenvoVio.X.Challenge.UI.Info
 
             // The change over the challenge is the end row minus the first challenge row. For
             // example, WT values of 72.4 and 70.1 give a difference of -2.3.
-            float nDiffWT = float.Parse(clsEndWelvetraData.WT) - float.Parse(clsBeforeWelvetraData.WT);
-            float nDiffSMM = float.Parse(clsEndWelvetraData.SMM) - float.Parse(clsBeforeWelvetraData.SMM);
-            float nDiffBFM = float.Parse(clsEndWelvetraData.BFM) - float.Parse(clsBeforeWelvetraData.BFM);
-            float nDiffPBF = float.Parse(clsEndWelvetraData.PBF) - float.Parse(clsBeforeWelvetraData.PBF);
+            float nDiffWT = float.Parse(clsEndWelvetraData.WT, CultureInfo.InvariantCulture) - float.Parse(clsBeforeWelvetraData.WT, CultureInfo.InvariantCulture);
+            float nDiffSMM = float.Parse(clsEndWelvetraData.SMM, CultureInfo.InvariantCulture) - float.Parse(clsBeforeWelvetraData.SMM, CultureInfo.InvariantCulture);
+            float nDiffBFM = float.Parse(clsEndWelvetraData.BFM, CultureInfo.InvariantCulture) - float.Parse(clsBeforeWelvetraData.BFM, CultureInfo.InvariantCulture);
+            float nDiffPBF = float.Parse(clsEndWelvetraData.PBF, CultureInfo.InvariantCulture) - float.Parse(clsBeforeWelvetraData.PBF, CultureInfo.InvariantCulture);
 
             string strDiffWT = nDiffWT.ToString("0.0");
             string strDiffSMM = nDiffSMM.ToString("0.0");
@@ -895,10 +896,10 @@ namespace RenvoVio.X.Challenge.UI.Info
 
             // The goal-row values are shown as they are, in parentheses, with the same sign and
             // zero rules as the change labels above.
-            float nGDiffWT = float.Parse(clsGoalWelvetraData.WT);
-            float nGDiffSMM = float.Parse(clsGoalWelvetraData.SMM);
-            float nGDiffBFM = float.Parse(clsGoalWelvetraData.BFM);
-            float nGDiffPBF = float.Parse(clsGoalWelvetraData.PBF);
+            float nGDiffWT = float.Parse(clsGoalWelvetraData.WT, CultureInfo.InvariantCulture);
+            float nGDiffSMM = float.Parse(clsGoalWelvetraData.SMM, CultureInfo.InvariantCulture);
+            float nGDiffBFM = float.Parse(clsGoalWelvetraData.BFM, CultureInfo.InvariantCulture);
+            float nGDiffPBF = float.Parse(clsGoalWelvetraData.PBF, CultureInfo.InvariantCulture);
 
             string strGDiffWT = nGDiffWT.ToString("0.0");
             string strGDiffSMM = nGDiffSMM.ToString("0.0");
