@@ -187,7 +187,7 @@ namespace RenvoVio.X.Challenge.UI.Main
                         // upload, the upload-complete handler and M_MissionDiaryPage_EvtUpdate all
                         // read them later. m_strCurTime is the card's Time, used to scroll the
                         // refresh back to this card.
-                        var selectMissionTime = dtCurrentDay.ToString("yyyy-MM-dd", System.Globalization.CultureInfo.CurrentCulture);
+                        var selectMissionTime = dtCurrentDay.ToString("yyyy-MM-dd", System.Globalization.CultureInfo.InvariantCulture);
                         m_strMissionDate = selectMissionTime;
                         m_strMissionLibraryID = evtModel.LinkData;
                         m_strCurTime = evtModel.Time;
@@ -497,7 +497,7 @@ namespace RenvoVio.X.Challenge.UI.Main
 
                 // The day is formatted as four-digit year, two-digit month and two-digit day,
                 // dash-separated, for the server.
-                var strTouchDay = dtCurrentDay.ToString("yyyy-MM-dd", System.Globalization.CultureInfo.CurrentCulture);
+                var strTouchDay = dtCurrentDay.ToString("yyyy-MM-dd", System.Globalization.CultureInfo.InvariantCulture);
 
                 if (!string.IsNullOrEmpty(strButtonBottomLink)
                 && !string.IsNullOrEmpty(strTouchDay)
