@@ -90,9 +90,9 @@ namespace RenvoVio.X.Challenge.UI.Mission
 
             DateTime date = m_dtMissionDate;
             string strDate = String.Empty;
-            // The weekday text is placed inside the format string, so a localized name holding
-            // format characters such as y, M or d would be read as a date pattern.
-            strDate += date.ToString("yy.MM.dd (" + GetDayOfWeek(m_dtMissionDate) + ")");
+            // The weekday text is appended after formatting, so its resource text is shown as it
+            // is.
+            strDate += date.ToString("yy.MM.dd") + " (" + GetDayOfWeek(m_dtMissionDate) + ")";
             lblHeaderTitle.Text = strDate;
 
             m_MyMissionDateMissionView.InitData(m_dtMissionDate);
