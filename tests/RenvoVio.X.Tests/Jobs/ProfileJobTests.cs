@@ -8,7 +8,8 @@ namespace RenvoVio.X.Tests.Jobs
     public class ProfileJobTests
     {
         // Job 6: the profile shows the user, the body map's change and the challenges; the edit page refuses an
-        // empty nickname, then saves nickname, job, promise and a camera photo, read back on return; the photo is removed.
+        // empty nickname, then saves nickname, job, promise and a camera photo, read back on return; a cancelled photo
+        // choice keeps it; the photo is removed.
         [Fact]
         public void The_profile_edit_saves_nickname_job_promise_and_photo()
         {
@@ -36,6 +37,11 @@ namespace RenvoVio.X.Tests.Jobs
             Assert.Contains("\"PhotoFilePath\":\"http", user);
             host.Run("tap btnHeaderRight");
             Assert.Contains("#lblJobName \"Student\"", host.Screen("EditProfilePage"));
+            host.Run("tap btnEditPhoto", "choose challenge_main_entrychallengepage_30", "tap btnHeaderRight");   // cancelled: the photo stays
+            host.Screen("ChallengerProfilePage_New");
+            Assert.Contains("\"PhotoFilePath\":\"http", host.Post("challenge_v3/GetChallengeUserInfo", ("CUID", "5001")));
+            host.Run("tap btnHeaderRight");
+            host.Screen("EditProfilePage");
             host.Run("tap btnEditPhoto", "choose challenge_main_editprofile_10", "tap btnHeaderRight");   // the photo removed
             host.Screen("ChallengerProfilePage_New");
             Assert.Contains("\"PhotoFilePath\":\"\"", host.Post("challenge_v3/GetChallengeUserInfo", ("CUID", "5001")));
