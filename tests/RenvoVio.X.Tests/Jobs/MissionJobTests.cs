@@ -98,6 +98,28 @@ namespace RenvoVio.X.Tests.Jobs
             Assert.Contains("Sleep 7 hours", todayList);
         }
 
+        // Job 10 from the report tab: a user with no missions adds one from the report's add button, and the report
+        // lists it.
+        [Fact]
+        public void A_mission_added_from_the_report_tab_is_listed_on_the_report()
+        {
+            using var host = new JobHost();
+            host.Run("setInterfaceUserInfo 1001 5000 100 \"\" M 34 010 0");
+            host.Screen("btnTotalMissionChange");
+            host.Run("wait 1000", "tap btnTotalMissionChange");
+            host.Screen("> MyMissionPage");
+            host.Run("tap btnTab2");
+            host.Screen("#btnAddMission\n");
+            host.Run("tap btnAddMission");
+            host.Screen("Drink 8 glasses of water");
+            host.Run("tap challenge_mission_missionlibrary_8");   // the first mission: ML01
+            host.Screen("> AddMyMissionPage");
+            host.Run("tap btnHeaderRight", "wait 1000", "tap btnHeaderLeft");
+            var screen = host.Screen("MyMissionReportCardView");
+            Assert.Contains("> MyMissionPage", screen);
+            Assert.Contains("#lblMissionName \"Drink 8 glasses of water\"", screen);
+        }
+
         // Job 11: a row of today's list opens the mission's detail page, whose diary button opens MissionDiaryPage; a
         // cancelled photo adds none, a gallery photo and the text are saved, shown by the detail page and read back by
         // the diary page.
