@@ -11,7 +11,7 @@ namespace RenvoVio.X.Challenge.UI.Main
 {
     /// <summary>
     /// Declaration piece of the normal challenge dashboard: constructor, events, constants and
-    /// fields that the method pieces (.xaml.cs, .2 to .7) use. The named elements come from
+    /// fields that the method pieces (InChallengeView_New.*.cs) use. The named elements come from
     /// InChallengeView_New.xaml.
     /// </summary>
     public partial class InChallengeView_New : ContentView, IDisposable

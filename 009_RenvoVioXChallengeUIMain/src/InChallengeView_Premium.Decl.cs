@@ -16,8 +16,8 @@ namespace RenvoVio.X.Challenge.UI.Main
 {
     /// <summary>
     /// Declaration piece of the premium (charged) challenge dashboard: constructor, events,
-    /// constants and fields that the method pieces (.xaml.cs, .2 to .8, MyMissionPage.xaml.cs)
-    /// use. The named elements are looked up by InitializeComponent in .8.
+    /// constants and fields that the method pieces (InChallengeView_Premium.*.cs) use. The named
+    /// elements are looked up by InitializeComponent in InChallengeView_Premium.InitializeComponent.cs.
     /// </summary>
     public partial class InChallengeView_Premium : ContentView, IDisposable
     {
