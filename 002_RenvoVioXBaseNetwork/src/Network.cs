@@ -45,10 +45,9 @@ namespace RenvoVio.X.Base.Network
                 bool bIsURL = false;
                 try
                 {
-                    Uri abcd;
                     // RelativeOrAbsolute accepts almost any string, so this mainly rejects null; a
                     // relative URL then fails in PostAsync and lands in the catch below.
-                    bIsURL = Uri.TryCreate(strURL, UriKind.RelativeOrAbsolute, out abcd);
+                    bIsURL = Uri.TryCreate(strURL, UriKind.RelativeOrAbsolute, out _);
                 }
                 catch
                 {
