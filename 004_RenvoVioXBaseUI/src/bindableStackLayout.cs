@@ -20,9 +20,9 @@ namespace RenvoVio.X.Base.UI
             {
                 return;
             }
-            ((b as BindableStackLayout) as Xamarin.Forms.StackLayout).Children.Clear();
+            ((BindableStackLayout)b).Children.Clear();
             foreach (var existing in items)
-                ((b as BindableStackLayout) as Xamarin.Forms.StackLayout).Children.Add(existing);
+                ((BindableStackLayout)b).Children.Add(existing);
             items.CollectionChanged +=
                 (object coll, System.Collections.Specialized.NotifyCollectionChangedEventArgs arg) => {
                     switch (arg.Action)
@@ -31,11 +31,11 @@ namespace RenvoVio.X.Base.UI
                             // Added views are appended at the end of Children, whatever index they
                             // took in the collection.
                             foreach (var element in arg.NewItems)
-                                ((b as BindableStackLayout) as Xamarin.Forms.StackLayout).Children.Add(element as Xamarin.Forms.View);
+                                ((BindableStackLayout)b).Children.Add(element as Xamarin.Forms.View);
                             break;
                         case System.Collections.Specialized.NotifyCollectionChangedAction.Remove:
                             foreach (var element in arg.OldItems)
-                                ((b as BindableStackLayout) as Xamarin.Forms.StackLayout).Children.Remove(element as Xamarin.Forms.View);
+                                ((BindableStackLayout)b).Children.Remove(element as Xamarin.Forms.View);
                             break;
                         // Replace and Move do not touch Children, so after them the layout order
                         // no longer matches the collection.
