@@ -1,5 +1,5 @@
 // Stand-in for the challenge backend's API methods: one handler per "<path>/<method>" that the app
-// posts to (gaps/api.md), reading and writing the State; answers in the shapes of the app's models.
+// posts to, reading and writing the State; answers in the shapes of the app's models.
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -28,7 +28,7 @@ namespace RenvoVio.X.Tests.Jobs
         static int ButtonsBefore(string screen, string title) => screen.Substring(0, screen.IndexOf('"' + title + '"')).Split('\n')
             .Count(l => (l.Trim() == "Button" || l.Trim().StartsWith("Button ")) && !l.Contains("(hidden)"));
 
-        // Job 12: a paid mission's photo button hands the camera to the host (Android); the host certifies and
+        // A paid mission's photo button hands the camera to the host (Android); the host certifies and
         // returns the photo; the mission detail list, the certificate rule page and the checkbox web view open.
         [Fact]
         public void A_paid_mission_is_certified_with_the_hosts_photo_and_its_pages_open()
@@ -72,7 +72,7 @@ namespace RenvoVio.X.Tests.Jobs
             Assert.Contains("\"Followed the guide\"", host.Screen("CommonWebVewPageNew"));
         }
 
-        // Job 13: the weekly reports; a week the challenge has no report for shows the first week; another week is
+        // The weekly reports; a week the challenge has no report for shows the first week; another week is
         // chosen on the report list page.
         [Fact]
         public void The_weekly_report_opens_and_another_week_is_chosen_from_the_list()
@@ -96,7 +96,7 @@ namespace RenvoVio.X.Tests.Jobs
             Assert.Contains("report_week_2.png", screen);
         }
 
-        // Job 14: the guide landing opens the guide page, or the intro and its survey (saved) from its data; with
+        // The guide landing opens the guide page, or the intro and its survey (saved) from its data; with
         // no data the dashboard's GuideNoMessage shows; the survey does not start without a body-composition goal.
         [Fact]
         public void The_guide_landing_opens_the_guide_or_its_intro_and_the_survey_is_saved()
@@ -116,7 +116,7 @@ namespace RenvoVio.X.Tests.Jobs
             Assert.Contains("\"QuestionNumber\":\"2\"", host.Post("DietGuide/GetGuideSurvey", ("UID", "1001")));
         }
 
-        // Job 15: the body contest on the online dashboard: the open week's photo goes to the host's camera (a week
+        // The body contest on the online dashboard: the open week's photo goes to the host's camera (a week
         // not open yet does nothing) and the host's reload after the upload reaches the dashboard; the info page
         // withdraws the candidacy on the server and the dashboard follows.
         [Fact]

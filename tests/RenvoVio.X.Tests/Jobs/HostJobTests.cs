@@ -13,7 +13,7 @@ namespace RenvoVio.X.Tests.Jobs
     {
         static ClsVariableSettings Current => ClsInterfaceSettings.getInstance();
 
-        // Job 1: the host's settings and user are stored and read back; an empty challenge ID takes the stored one.
+        // The host's settings and user are stored and read back; an empty challenge ID takes the stored one.
         [Fact]
         public void The_host_start_stores_the_settings_and_the_user()
         {
@@ -33,7 +33,7 @@ namespace RenvoVio.X.Tests.Jobs
             Assert.Equal(("", ""), (Settings.GeneralSettingsChallengeID, Settings.GeneralSettingsLanguage));
         }
 
-        // Job 3: the online challenge view the host embeds (type 3: no MainPage opens behind it, its landings reach
+        // The online challenge view the host embeds (type 3: no MainPage opens behind it, its landings reach
         // MainView); a dead API address falls back to the cached dashboard.
         [Fact]
         public void The_online_view_shows_its_dashboard_and_the_cached_one_offline()
@@ -80,7 +80,7 @@ namespace RenvoVio.X.Tests.Jobs
             Assert.Contains("ChallengeMissionSummaryView", host.Screen("ChallengeMissionSummaryView"));
         }
 
-        // Job 18: a crash is kept in the CSV log and sent by the next getView; ServerLog lines reach the log server.
+        // A crash is kept in the CSV log and sent by the next getView; ServerLog lines reach the log server.
         [Fact]
         public void Logs_and_the_crash_log_reach_the_log_server()
         {
@@ -104,7 +104,7 @@ namespace RenvoVio.X.Tests.Jobs
             Assert.Matches(hours + "TabInfo is null", logs);
         }
 
-        // Job 19: the codes that only broadcast, a photo handed to the open page, back and the tabs closing to the host.
+        // The codes that only broadcast, a photo handed to the open page, back and the tabs closing to the host.
         [Fact]
         public void Close_tabs_and_host_messages_reach_the_host_and_the_page()
         {
@@ -153,7 +153,7 @@ namespace RenvoVio.X.Tests.Jobs
             Assert.StartsWith("screen: host showing MainView", host.Screen("screen: host showing MainView"));
         }
 
-        // Job 19 (F9): back in a contest challenge closes the activity and tells the host.
+        // Back in a contest challenge closes the activity and tells the host.
         [Fact]
         public void Back_in_a_contest_challenge_sends_close_to_the_host()
         {
@@ -165,7 +165,7 @@ namespace RenvoVio.X.Tests.Jobs
             Assert.StartsWith("screen: host", host.Screen("screen: host"));
         }
 
-        // Job 20: the language picks the resource table and the server's texts; "0" picks lbs and inch,
+        // The language picks the resource table and the server's texts; "0" picks lbs and inch,
         // anything else (an empty value too) kg and cm; an unknown language takes the English table.
         [Theory]
         [InlineData("ko", "0", "AppResources_ko_KR", "-4.2lbs", "inch", "회사원")]

@@ -6,7 +6,7 @@ namespace RenvoVio.X.Tests.Jobs
     [Collection(nameof(JobHost))]
     public class HostStartJobTests
     {
-        // Job 2: the main dashboard of the user's challenge type (premium here), filled from the server:
+        // The main dashboard of the user's challenge type (premium here), filled from the server:
         // its daily and weekly missions; a second showMainPage while it shows starts no second activity.
         [Fact]
         public void The_main_page_shows_the_premium_dashboard_from_the_server()

@@ -7,7 +7,7 @@ namespace RenvoVio.X.Tests.Jobs
     [Collection(nameof(JobHost))]
     public class JoinJobTests
     {
-        // Job 4: choose a challenge and join it (MainView host), a taken nickname refused on the way; then a B2B challenge.
+        // Choose a challenge and join it (MainView host), a taken nickname refused on the way; then a B2B challenge.
         [Fact]
         public void A_new_user_joins_a_challenge_through_intro_and_entry_and_gets_its_dashboard()
         {
@@ -55,7 +55,7 @@ namespace RenvoVio.X.Tests.Jobs
             Assert.Contains("EntryChallengeView1", host.Screen("EntryChallengeView1"));
         }
 
-        // Job 5: the challenge info page, and the web landings acting on each view code (MainPage host).
+        // The challenge info page, and the web landings acting on each view code (MainPage host).
         [Fact]
         public void Challenge_info_and_web_landings_act_on_their_view_codes()
         {
@@ -81,7 +81,7 @@ namespace RenvoVio.X.Tests.Jobs
             Assert.Contains(host.Broadcasts(), b => b.StartsWith("CHALL_SELECT_COMPLETE:{\"ChallengeID\":\"102\""));
         }
 
-        // Job 16: the ads of the online challenge, then its application (a taken nickname refused on the way).
+        // The ads of the online challenge, then its application (a taken nickname refused on the way).
         [Fact]
         public void The_online_challenge_shows_its_ads_and_takes_an_application()
         {

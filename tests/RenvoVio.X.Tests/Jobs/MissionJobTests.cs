@@ -23,7 +23,7 @@ namespace RenvoVio.X.Tests.Jobs
         string Done(JobHost host, string mission, DateTime day) => host.Post("challenge_v3/GetMissionUserDetail",
             ("CUID", "5001"), ("MissionLibraryID", mission), ("MissionDate", day.ToString("yyyy-MM-dd")));
 
-        // Job 9: MyMissionPage shows today's missions: one is checked and unchecked, another day is shown; on the report
+        // MyMissionPage shows today's missions: one is checked and unchecked, another day is shown; on the report
         // a mission is stopped and another's alarm days set; its calendar gives a day's missions (a day long past is
         // refused); the ranking.
         [Fact]
@@ -62,7 +62,7 @@ namespace RenvoVio.X.Tests.Jobs
             Assert.Contains("RunLee", host.Screen("YogaPark"));
         }
 
-        // Job 10: today's list opens the mission library, whose add button opens a library mission; its week days
+        // Today's list opens the mission library, whose add button opens a library mission; its week days
         // (unchecking every day is refused) and times are set and the mission is created in today's list, which the
         // library closes on.
         [Fact]
@@ -98,8 +98,7 @@ namespace RenvoVio.X.Tests.Jobs
             Assert.Contains("Sleep 7 hours", todayList);
         }
 
-        // Job 10 from the report tab: a user with no missions adds one from the report's add button, and the report
-        // lists it.
+        // A user with no missions adds one from the report tab's add button, and the report lists it.
         [Fact]
         public void A_mission_added_from_the_report_tab_is_listed_on_the_report()
         {
@@ -120,7 +119,7 @@ namespace RenvoVio.X.Tests.Jobs
             Assert.Contains("#lblMissionName \"Drink 8 glasses of water\"", screen);
         }
 
-        // Job 11: a row of today's list opens the mission's detail page, whose diary button opens MissionDiaryPage; a
+        // A row of today's list opens the mission's detail page, whose diary button opens MissionDiaryPage; a
         // cancelled photo adds none, a gallery photo and the text are saved, shown by the detail page and read back by
         // the diary page.
         [Fact]

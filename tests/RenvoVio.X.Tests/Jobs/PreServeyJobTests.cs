@@ -5,7 +5,7 @@ namespace RenvoVio.X.Tests.Jobs
     [Collection(nameof(JobHost))]
     public class PreServeyJobTests
     {
-        // Job 17: the host starts the pre-survey flow with the guide landing's data: with an image the intro opens,
+        // The host starts the pre-survey flow with the guide landing's data: with an image the intro opens,
         // its start opens the survey (saved), completing it the guide ext page, which closes; without an image the
         // guide ext page opens at once; empty data shows nothing.
         [Fact]

@@ -7,7 +7,7 @@ namespace RenvoVio.X.Tests.Jobs
     [Collection(nameof(JobHost))]
     public class ProfileJobTests
     {
-        // Job 6: the profile shows the user, the body map's change and the challenges; the edit page refuses an
+        // The profile shows the user, the body map's change and the challenges; the edit page refuses an
         // empty nickname, then saves nickname, job, promise and a camera photo, read back on return; a cancelled photo
         // choice keeps it; the photo is removed.
         [Fact]
@@ -47,7 +47,7 @@ namespace RenvoVio.X.Tests.Jobs
             Assert.Contains("\"PhotoFilePath\":\"\"", host.Post("challenge_v3/GetChallengeUserInfo", ("CUID", "5001")));
         }
 
-        // Job 7: a new badge pops up over the profile once (the next check finds none), the badge list shows
+        // A new badge pops up over the profile once (the next check finds none), the badge list shows
         // every badge (a badge gained with its _M image, one not gained with its _GM image), a badge not gained
         // shows without sharing, and the badge landing loads its badge.
         [Fact]
@@ -73,7 +73,7 @@ namespace RenvoVio.X.Tests.Jobs
             Assert.Contains("art/badge_B04_L.png", screen);
         }
 
-        // Job 8: the body composition page: summary, map with another result chosen, ranking with its filter;
+        // The body composition page: summary, map with another result chosen, ranking with its filter;
         // a user with no goal gets the goal setting first, and the saved goal opens the summary.
         [Fact]
         public void Body_composition_shows_summary_map_ranking_and_sets_a_missing_goal()
