@@ -854,9 +854,8 @@ namespace RenvoVio.X.Challenge.UI.Main
                         if (strSplitLines != null && strSplitLines.Length > 0)
                         {
                             // The base count is the number of lines, so one line with no breaks
-                            // starts at 1. Each part then adds one line for
-                            // every extra row it wraps to at 18pt within the display width minus
-                            // 64.
+                            // starts at 1. Each part then adds one line for every extra row it
+                            // wraps to at 18pt within the display width minus 64.
                             nLimitLine = strSplitLines.Length;
 
                             foreach (string splitString in strSplitLines)

@@ -397,9 +397,8 @@ namespace RenvoVio.X.Challenge.UI.Main
 
                     // The walk runs on a separate thread and posts each lookup to the main thread,
                     // so walking every child and binding model does not hold up the thread that
-                    // assigned ItemsSource. It
-                    // reads Children at the moment it runs, so any children added after that are
-                    // not covered by this pass.
+                    // assigned ItemsSource. It reads Children at the moment it runs, so any children
+                    // added after that are not covered by this pass.
                     Thread thrFind = new Thread(() =>
                     {
                         if (StackLayoutApplyChallengeList != null && StackLayoutApplyChallengeList.CellBindingModels != null)
