@@ -215,9 +215,8 @@ namespace RenvoVio.X.Challenge.UI.Mission
 
 				CommonUtils.RemoveSubview(gridMainView);
 
-				// Clearing the list also empties any caller list passed to InitData, since it is
-				// the same object.
-				if (m_EditWeeItems != null) m_EditWeeItems.Clear();
+				// The list passed to InitData is the caller's own (evtSave hands it back), so it is
+				// let go, not cleared.
 				m_EditWeeItems = null;
 			}
 		}

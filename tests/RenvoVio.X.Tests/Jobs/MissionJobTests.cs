@@ -63,7 +63,7 @@ namespace RenvoVio.X.Tests.Jobs
         }
 
         // Today's list opens the mission library, whose add button opens a library mission; its week days
-        // (unchecking every day is refused) and times are set and the mission is created in today's list, which the
+        // (unchecking every day is refused; the saved days open again) and times are set and the mission is created in today's list, which the
         // library closes on.
         [Fact]
         public void A_library_mission_is_added_with_its_week_and_times()
@@ -84,7 +84,9 @@ namespace RenvoVio.X.Tests.Jobs
             for (int i = 1; i <= 7; i++)   // every day, today last
                 host.Run($"tap challenge_mission_mymission_{33 + (today + i) % 7} 1");   // its label
             Assert.Contains("challenge_mission_mymission_21", host.Screen("challenge_mission_mymission_21"));
-            host.Run("choose 0", "tap btnHeaderLeft", "tap btnRepeatTimes");
+            host.Run("choose 0", "tap btnHeaderLeft", "tap btnRepeatWeeks");   // the saved days open again
+            Assert.Contains("> EditMyMissionWeekPage", host.Screen("> EditMyMissionWeekPage"));
+            host.Run("tap btnHeaderLeft", "tap btnRepeatTimes");
             host.Screen("EditMyMissionTimesPage_New");
             host.Run("pick girdswitchTimer1 0 7", "pick girdswitchTimer1 1 45", "pick girdswitchTimer1 2 common_string_6");   // 7:45 AM
             host.Run("tap btnHeaderLeft", "tap btnHeaderRight", "wait 1000");
