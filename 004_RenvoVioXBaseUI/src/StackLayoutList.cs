@@ -339,8 +339,8 @@ namespace RenvoVio.X.Base.UI
             // Setting this to false lets the later SetListView report completion.
             m_bIsUpdate = false;
 
-            // This writes into a temporary array, so m_ItemsSource itself does not change.
-            m_ItemsSource.ToArray()[nIndex] = obj;
+            // The item is written into the source list itself, so a later refresh keeps it.
+            if (m_ItemsSource is System.Collections.IList itemsSource) itemsSource[nIndex] = obj;
             m_LoadItemsSource[nIndex] = obj;
 
             object itemContent = m_ItemTemplate.CreateContent();

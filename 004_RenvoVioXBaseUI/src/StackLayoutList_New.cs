@@ -166,18 +166,14 @@ namespace RenvoVio.X.Base.UI
         }
 
         /// <summary>
-        /// Both actions are queued on the main thread. The rebind is queued before the copy, so it
-        /// sees the previous copy. The try block covers only the queuing, not exceptions thrown
-        /// inside the queued actions.
+        /// Both actions are queued on the main thread. The rebind is queued after the copy, so it
+        /// sees the new items, as in the ItemsSource setter. The try block covers only the queuing,
+        /// not exceptions thrown inside the queued actions.
         /// </summary>
         public void SetItemsSource()
         {
             try
             {
-                Xamarin.Forms.Device.BeginInvokeOnMainThread(() =>
-                {
-                    this.ChangeBindingContext();
-                });
                 Xamarin.Forms.Device.BeginInvokeOnMainThread(() =>
                 {
                     if (this.m_LoadItemsSource == null)
@@ -194,6 +190,10 @@ namespace RenvoVio.X.Base.UI
                         this.m_LoadItemsSourceObserver = this.m_LoadItemsSource;
                         this.SetListView();
                     }
+                });
+                Xamarin.Forms.Device.BeginInvokeOnMainThread(() =>
+                {
+                    this.ChangeBindingContext();
                 });
             }
             catch (System.Exception ex)

@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System.Threading.Tasks;
+using HeadlessAndroid;
 using RenvoVio.X.Base.Interface;
 using RenvoVio.X.Base.UI;
 using RenvoVio.X.Base.UI.Shared;
@@ -27,6 +29,25 @@ namespace RenvoVio.X.Tests.Part004
             Assert.Empty(grid.Children);
             Assert.True(leaf.Disposed);
             Assert.False(((DisposableBox)skipped.Children[0]).Disposed);
+        }
+
+        [Fact]
+        public void List_layouts_rebind_to_the_changed_items_and_write_an_updated_item_into_the_source()
+        {
+            Forms.Init(null, null);
+            var template = new DataTemplate(() => new Label());
+            var items = new List<object> { "a", "b" };
+            var list = new StackLayoutList_New { ItemTemplate = template, ItemsSource = items };
+            items[0] = "c";
+            list.SetItemsSource();
+            UiThread.WaitIdle();
+            Assert.Equal("c", list.Children[0].BindingContext);
+
+            var source = new List<object> { "a", "b" };
+            var oldList = new StackLayoutList { ItemTemplate = template, IsAllData = true, ItemsSource = source };
+            UiThread.WaitIdle();
+            UiThread.Run(() => oldList.UpdateView(0, "c"));
+            Assert.Equal("c", source[0]);
         }
 
         // The account keys of the first commit are redacted: blob calls must fail softly (null/false),
