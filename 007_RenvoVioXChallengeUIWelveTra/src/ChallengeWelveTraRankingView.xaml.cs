@@ -340,9 +340,9 @@ namespace RenvoVio.X.Challenge.UI.WelveTra
         #region 랭킹(목표달성률)
         public void GetAchieveRateRanking()
         {
-            // This request always uses the "T_T" code (both gender and age set to "T"), whatever
-            // the current filter fields hold.
-            string strCode = ClsInterfaceSettings.getInstance().ChallengeID + "_Goal" + "_" + "T" + "_" + "T";
+            // The code carries the current filter, as in GetRankingStandardData, so a reload after
+            // the filter page saves asks for the chosen gender and age.
+            string strCode = ClsInterfaceSettings.getInstance().ChallengeID + "_Goal" + "_" + m_strGenderType + "_" + m_strAgeType;
 
             HttpContent content = new FormUrlEncodedContent(new[] {
                         new KeyValuePair<string, string>("CUID", ClsInterfaceSettings.getInstance().CUID),
