@@ -85,8 +85,8 @@ namespace RenvoVio.X.Challenge.UI.Mission
             // The property-changed handler must be attached before the content is assigned, or the
             // first page's change notice would be missed.
             missionLibraryPageViewModel = new MissionLibraryPageViewModel(this);
-            missionLibraryPageViewModel.HttpPostContent = content;
             missionLibraryPageViewModel.PropertyChanged += MissionLibraryPageViewModel_PropertyChanged;
+            missionLibraryPageViewModel.HttpPostContent = content;
 
             BindingContext = missionLibraryPageViewModel;
 
