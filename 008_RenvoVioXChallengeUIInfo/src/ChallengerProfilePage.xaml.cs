@@ -627,7 +627,8 @@ namespace RenvoVio.X.Challenge.UI.Info
                 clsWelveTraMapData = new WelveTraMapData();
 
                 //BeforeChallengeData
-                int nBeforeChallengeDataCnt = nStartIndex1;
+                // With no challenge row the start index stays -1, so no record counts as before.
+                int nBeforeChallengeDataCnt = Math.Max(nStartIndex1, 0);
                 clsWelveTraMapData.BCD = new BeforeChallengeData[nBeforeChallengeDataCnt];
 
                 for (int i = 0; i < clsWelveTraMapData.BCD.Length; i++)
@@ -641,7 +642,8 @@ namespace RenvoVio.X.Challenge.UI.Info
                 }
 
                 //ChallengeData
-                int nChallengeDataCnt = nStartIndex2 + 1 - nStartIndex1;
+                // Without a challenge row or a goal row there is no challenge run to draw.
+                int nChallengeDataCnt = (nStartIndex1 == -1 || nStartIndex2 == -1) ? 0 : nStartIndex2 + 1 - nStartIndex1;
                 clsWelveTraMapData.CD = new ChallengeData[nChallengeDataCnt];
 
                 for (int i = 0; i < clsWelveTraMapData.CD.Length; i++)
@@ -659,10 +661,13 @@ namespace RenvoVio.X.Challenge.UI.Info
 
                 //GoalData
                 clsWelveTraMapData.GD = new GoalData();
-                // Index nStartIndex2 + 1 is the "cGOAL" row. If no goal row exists, this reads
-                // index 0.
-                clsWelveTraMapData.GD.PSMM = float.Parse(clsChallengeWelveTraDatas[nStartIndex2 + 1].PSMM, CultureInfo.InvariantCulture);
-                clsWelveTraMapData.GD.PBFM = float.Parse(clsChallengeWelveTraDatas[nStartIndex2 + 1].PFATNEW, CultureInfo.InvariantCulture);
+                // Index nStartIndex2 + 1 is the "cGOAL" row. If no goal row exists, the goal stays
+                // empty and the map draws no goal point.
+                if (nStartIndex2 != -1)
+                {
+                    clsWelveTraMapData.GD.PSMM = float.Parse(clsChallengeWelveTraDatas[nStartIndex2 + 1].PSMM, CultureInfo.InvariantCulture);
+                    clsWelveTraMapData.GD.PBFM = float.Parse(clsChallengeWelveTraDatas[nStartIndex2 + 1].PFATNEW, CultureInfo.InvariantCulture);
+                }
                 //===================================================================//
             }
         }
