@@ -329,8 +329,8 @@ namespace RenvoVio.X.Challenge.UI.Main
                 Spacing = 0,
             };
 
-            // The template is built only while none exists yet. Later calls to SetView keep the
-            // first template and its handlers, so the row events are subscribed once per template.
+            // The row factory is built only while none exists yet. Later calls to SetView keep the
+            // first factory and its handlers, and the new list layout gets a template made from it.
             if (m_DataTemplateListView == null)
             {
                 m_DataTemplateListView = () =>
@@ -347,9 +347,8 @@ namespace RenvoVio.X.Challenge.UI.Main
 
                     return contentView;
                 };
-
-                m_StackLayoutListView.ItemTemplate = new DataTemplate(m_DataTemplateListView);
             }
+            m_StackLayoutListView.ItemTemplate = new DataTemplate(m_DataTemplateListView);
 
             // The order of these additions sets the vertical order on the card.
             stackLayout.Children.Add(gdTopArea);
