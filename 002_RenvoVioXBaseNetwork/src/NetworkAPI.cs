@@ -4,39 +4,42 @@ using System.Net.Http;
 namespace RenvoVio.X.Base.Network
 {
     /// <summary>
-    /// Callback shape for reporting a response by sender name; no method shown here invokes it.
+    /// Callback shape for reporting a response by sender name, as NetworkAPI's methods do.
     /// </summary>
     public delegate void DelegateNetworkAPI(string strSenderName, Models.ResponseCode responseCode);
 
     public class NetworkAPI
     {
+        public event DelegateNetworkAPI EvtNetworkAPI;
+
         public NetworkAPI()
         {
         }
 
         /// <summary>
-        /// async void: the caller cannot await this or see its result, and exceptions escaping it
-        /// go to the synchronization context. The sender name is not used.
+        /// async void: the caller cannot await this, and exceptions escaping it go to the
+        /// synchronization context. The response comes back through EvtNetworkAPI with the sender
+        /// name.
         /// </summary>
         public async void NetworkAPI_GetChallengeUser(string strSenderName, HttpContent httpContent)
         {
             var _strURL = "GetChallengeUser";
             var network = new Network();
-            await network.HttpRequestAPI(_strURL, httpContent, "challenge_v3");
+            EvtNetworkAPI?.Invoke(strSenderName, await network.HttpRequestAPI(_strURL, httpContent, "challenge_v3"));
         }
 
         public async void NetworkAPI_GetMyChallenge(string strSenderName, HttpContent httpContent)
         {
             var _strURL = "GetMyChallenge";
             var network = new Network();
-            await network.HttpRequestAPI(_strURL, httpContent, "challenge_v3");
+            EvtNetworkAPI?.Invoke(strSenderName, await network.HttpRequestAPI(_strURL, httpContent, "challenge_v3"));
         }
 
         public async void NetworkAPI_GetApplyChallenge(string strSenderName, HttpContent httpContent)
         {
             var _strURL = "GetApplyChallenge";
             var network = new Network();
-            await network.HttpRequestAPI(_strURL, httpContent, "challenge_v3");
+            EvtNetworkAPI?.Invoke(strSenderName, await network.HttpRequestAPI(_strURL, httpContent, "challenge_v3"));
         }
     }
 }

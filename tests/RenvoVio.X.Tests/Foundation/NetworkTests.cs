@@ -27,6 +27,21 @@ namespace RenvoVio.X.Tests.Foundation
             Assert.Equal("7", ((JObject)answer.Data)["CUID"].ToString());
         }
 
+        [Fact]
+        public async Task NetworkAPI_hands_the_answer_back_with_the_sender_name()
+        {
+            using var server = new LoopbackServer { Answer = _ => Encoding.UTF8.GetBytes("{\"IsSuccess\":true,\"ErrorMsg\":\"\",\"Data\":{\"CUID\":\"7\"}}") };
+            Settings.GeneralSettingsCountryAPI = server.Url;
+            var answered = new TaskCompletionSource<(string, Base.Network.Models.ResponseCode)>();
+            var api = new Base.Network.NetworkAPI();
+            api.EvtNetworkAPI += (sender, answer) => answered.SetResult((sender, answer));
+            api.NetworkAPI_GetChallengeUser("profile", new StringContent("a=1"));
+            var (name, response) = await answered.Task.WaitAsync(System.TimeSpan.FromSeconds(10));
+            Assert.Equal("profile", name);
+            Assert.Equal("7", ((JObject)response.Data)["CUID"].ToString());
+            Assert.Equal("/challenge_v3/GetChallengeUser", server.Requests.Single().Item1);
+        }
+
         [Theory]
         [InlineData(500, 0, 10000)]   // a non-2xx answer
         [InlineData(200, 3000, 300)]  // a timeout
