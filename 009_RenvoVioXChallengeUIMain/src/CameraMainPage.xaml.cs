@@ -652,11 +652,16 @@ namespace RenvoVio.X.Challenge.UI.Main
             return rotated.Bytes;
         }
         /// <summary>
-        /// Same rotation rule as RotateToByteArray, but it returns the bitmap itself.
+        /// Same rotation rule as RotateToByteArray, but it returns the bitmap itself. If decoding
+        /// fails, the result is null.
         /// </summary>
         public SKBitmap Rotate(string strFilePath)
         {
             var bitmap = SKBitmap.Decode(strFilePath);
+            if (bitmap == null)
+            {
+                return null;
+            }
             if (bitmap.Height > bitmap.Width)
             {
                 return bitmap;
