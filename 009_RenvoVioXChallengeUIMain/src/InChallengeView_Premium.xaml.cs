@@ -82,9 +82,9 @@ namespace RenvoVio.X.Challenge.UI.Main
                 Console.WriteLine("WELVETRA Xamarin - GetDashboardData() -> toDay : " + dtCurrentDay.ToShortDateString() + ", CUID : " + ClsInterfaceSettings.getInstance().CUID
                     + ", ChallengeID : " + ClsInterfaceSettings.getInstance().ChallengeID);
                 List<KeyValuePair<string, string>> APIJsonData = new List<KeyValuePair<string, string>>();
-                // toDay uses ToShortDateString, so its format depends on the device culture. For
-                // example, 2024-03-04 can be sent as "3/4/2024" or "04.03.2024".
-                APIJsonData.Add(new KeyValuePair<string, string>("toDay", dtCurrentDay.ToShortDateString()));
+                // toDay is sent as yyyy-MM-dd in the invariant culture, as InChallengeView_New sends
+                // it, whatever the device culture.
+                APIJsonData.Add(new KeyValuePair<string, string>("toDay", dtCurrentDay.ToString("yyyy-MM-dd", System.Globalization.CultureInfo.InvariantCulture)));
                 APIJsonData.Add(new KeyValuePair<string, string>("CUID", ClsInterfaceSettings.getInstance().CUID));
                 APIJsonData.Add(new KeyValuePair<string, string>("ChallengeID", ClsInterfaceSettings.getInstance().ChallengeID));
                 APIJsonData.Add(new KeyValuePair<string, string>("AppType", ClsInterfaceSettings.getInstance().AppType));
