@@ -82,7 +82,7 @@ namespace RenvoVio.X.Challenge.UI.Mission
         #region RequestGetChargedWelveTraChange
         /// <summary>
         /// This is async void, so callers cannot await it. Every failure, including a null response
-        /// that fails at IsSuccess, is logged and goes no further.
+        /// that fails at IsSuccess, is logged and closes the loading indicator.
         /// </summary>
         async void GetChargedWelveTraChange(System.Net.Http.HttpContent httpContent)
         {
@@ -128,6 +128,7 @@ namespace RenvoVio.X.Challenge.UI.Mission
             catch (Exception ex)
             {
                 ServerLog.ServerWriteLog("Exception", "", ex.ToString(), "", "", "appdebug");
+                Device.BeginInvokeOnMainThread(() => EvtCloseLoading?.Invoke(null, null));
             }
         }
         #endregion
@@ -195,6 +196,7 @@ namespace RenvoVio.X.Challenge.UI.Mission
             catch (Exception ex)
             {
                 ServerLog.ServerWriteLog("Exception", "", ex.ToString(), "", "", "appdebug");
+                EvtCloseLoading?.Invoke(this, null);
             }
         }
         #endregion
