@@ -63,8 +63,8 @@ namespace RenvoVio.X.Tests.Jobs
         }
 
         // Today's list opens the mission library, whose add button opens a library mission; its week days
-        // (unchecking every day is refused; the saved days open again) and times are set and the mission is created in today's list, which the
-        // library closes on.
+        // (unchecking every day is refused; the saved days open again) and times are set and the mission is
+        // created in today's list, which the library closes on.
         [Fact]
         public void A_library_mission_is_added_with_its_week_and_times()
         {
